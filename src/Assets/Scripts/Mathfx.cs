@@ -1,0 +1,234 @@
+using System;
+
+using UnityEngine;
+
+public class Mathfx 
+{
+	public static bool SlowMachine = true;
+
+	public static int MachineVersion;
+
+	public static bool IsEditor;
+
+	public Mathfx()
+	{
+	}
+
+	public static void SetupMachine()
+	{
+		Mathfx.SlowMachine = false;
+		if (iPhoneSettings.generation == iPhoneGeneration.iPhone || iPhoneSettings.generation == iPhoneGeneration.iPhone3G || iPhoneSettings.generation == iPhoneGeneration.iPodTouch1Gen || iPhoneSettings.generation == iPhoneGeneration.iPodTouch2Gen)
+		{
+			Mathfx.SlowMachine = true;
+		}
+		Mathfx.IsEditor = false;
+		Mathfx.MachineVersion = 0;
+		if (iPhoneSettings.generation == iPhoneGeneration.iPad1Gen || iPhoneSettings.generation == iPhoneGeneration.iPad2Gen || (Screen.width == 2048 && (double)Screen.dpi > 320.0))
+		{
+			Mathfx.MachineVersion = 1;
+		}
+		if (iPhoneSettings.generation != iPhoneGeneration.iPad1Gen && iPhoneSettings.generation != iPhoneGeneration.iPad2Gen && Screen.width > 480)
+		{
+			Mathfx.MachineVersion = 1;
+		}
+		if (iPhoneSettings.generation != iPhoneGeneration.iPad1Gen && iPhoneSettings.generation != iPhoneGeneration.iPad2Gen && (Screen.width == 960 || Screen.width == 1136))
+		{
+			Mathfx.MachineVersion = 2;
+		}
+		if (Screen.width == 2048 && (double)Screen.dpi > 320.0)
+		{
+			Mathfx.MachineVersion = 1;
+		}
+		if (iPhoneSettings.generation == iPhoneGeneration.Unknown)
+		{
+			if ((double)Screen.width > 480.0)
+			{
+				Mathfx.MachineVersion = 1;
+			}
+			if ((double)Screen.width >= 960.0)
+			{
+				Mathfx.MachineVersion = 2;
+			}
+		}
+		if (Screen.width == 1024 && (double)Screen.dpi == 260.0)
+		{
+			Mathfx.MachineVersion = 1;
+		}
+		if (Application.isEditor)
+		{
+			if ((double)Screen.width > 480.0)
+			{
+				Mathfx.MachineVersion = 1;
+			}
+			if ((double)Screen.width == 960.0)
+			{
+				Mathfx.MachineVersion = 2;
+			}
+			Mathfx.IsEditor = true;
+		}
+		Mathfx.IsEditor = true;
+		Mathfx.MachineVersion = 1;
+	}
+
+	public static string GetLoadLevel(int lev)
+	{
+		Mathfx.SetupMachine();
+
+		switch (lev) {
+		case 1:
+			if (Debug.isDebugBuild) {
+				Debug.Log ("Loading FE");
+			}
+			return "scene_ipad-Frontend";
+		case 2:
+			if (Debug.isDebugBuild) {
+				Debug.Log ("Loading GAME");
+			}
+			return "scene_game";
+		case 3:
+			if (Debug.isDebugBuild) {
+				Debug.Log ("Loading LOADING");
+			}
+			return "scene_ipad-LOADING";
+		}
+		return "ERROR";
+
+	}
+
+	public void ScaleGuiTexture(ref Rect rec)
+	{
+		rec.x = Mathfx.ScreenX(rec.x);
+		rec.y = Mathfx.ScreenY(rec.y);
+		rec.width = Mathfx.ScreenX(rec.width);
+		rec.height = Mathfx.ScreenY(rec.height);
+	}
+
+	public static float KeepAspectScreen(float value)
+	{
+		float single = (float)Screen.width / 480f;
+		float single1 = (float)Screen.height / 320f;
+		if (single < single1)
+		{
+			value *= single;
+		}
+		else
+		{
+			value *= single1;
+		}
+		return value;
+	}
+
+	public static float ScreenX(float value)
+	{
+		value *= (float)Screen.width / 480f;
+		return value;
+	}
+
+	public static float ScreenY(float value)
+	{
+		value *= (float)Screen.height / 320f;
+		return value;
+	}
+
+	public static float IpadDouble(float value)
+	{
+		if (Mathfx.MachineVersion == 1)
+		{
+			return value * 2;
+		}
+		if (Mathfx.MachineVersion == 2)
+		{
+			return value * 2;
+		}
+		return value;
+	}
+
+	public static float Berp(float start, float end, float value)
+	{
+		value = Mathf.Clamp01(value);
+		value = (Mathf.Sin(value * 3.14159274f * (0.2f + 2.5f * value * value * value)) * Mathf.Pow(1f - value, 2.2f) + value) * (1f + 1.2f * (1f - value));
+		return start + (end - start) * value;
+	}
+	
+	public static bool Approx(float val, float about, float range)
+	{
+		return Mathf.Abs(val - about) < range;
+	}
+	
+	public static bool Approx(Vector3 val, Vector3 about, float range)
+	{
+		return (val - about).sqrMagnitude < range * range;
+	}
+	
+	public static float Bounce(float x)
+	{
+		return Mathf.Abs(Mathf.Sin(6.28f * (x + 1f) * (x + 1f)) * (1f - x));
+	}
+	
+	public static float Clerp(float start, float end, float value)
+	{
+		float single = 0f;
+		float single1 = 360f;
+		float single2 = Mathf.Abs((single1 - single) / 2f);
+		float single3 = 0f;
+		float single4 = 0f;
+		if (end - start < -single2)
+		{
+			single4 = (single1 - start + end) * value;
+			single3 = start + single4;
+		}
+		else if (end - start <= single2)
+		{
+			single3 = start + (end - start) * value;
+		}
+		else
+		{
+			single4 = -(single1 - end + start) * value;
+			single3 = start + single4;
+		}
+		return single3;
+	}
+	
+	public static float Coserp(float start, float end, float value)
+	{
+		return Mathf.Lerp(start, end, 1f - Mathf.Cos(value * 3.14159274f * 0.5f));
+	}
+
+	public static float Hermite(float start, float end, float value)
+	{
+		return Mathf.Lerp(start, end, value * value * (3f - 2f * value));
+	}
+	
+	public static float Lerp(float start, float end, float value)
+	{
+		return (1f - value) * start + value * end;
+	}
+	
+	public static Vector3 NearestPoint(Vector3 lineStart, Vector3 lineEnd, Vector3 point)
+	{
+		Vector3 vector3 = Vector3.Normalize(lineEnd - lineStart);
+		float single = Vector3.Dot(point - lineStart, vector3) / Vector3.Dot(vector3, vector3);
+		return lineStart + single * vector3;
+	}
+	
+	public static Vector3 NearestPointStrict(Vector3 lineStart, Vector3 lineEnd, Vector3 point)
+	{
+		Vector3 vector3 = lineEnd - lineStart;
+		Vector3 vector31 = Vector3.Normalize(vector3);
+		float single = Vector3.Dot(point - lineStart, vector31) / Vector3.Dot(vector31, vector31);
+		return lineStart + Mathf.Clamp(single, 0f, Vector3.Magnitude(vector3)) * vector31;
+	}
+	
+	public static float Sinerp(float start, float end, float value)
+	{
+		return Mathf.Lerp(start, end, Mathf.Sin(value * 3.14159274f * 0.5f));
+	}
+	
+	public static float SmoothStep(float x, float min, float max)
+	{
+		x = Mathf.Clamp(x, min, max);
+		float single = (x - min) / (max - min);
+		float single1 = (x - min) / (max - min);
+		return -2f * single * single * single + 3f * single1 * single1;
+	}
+}

@@ -1,0 +1,1127 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Main Tutorial for Burleigh Heads
+public class BurlSE : ControllableGenericBase 
+{
+	// References
+	public GuiController GC;
+	
+	public TextAsset	[]Page1;
+	public TextAsset	[]Page2;
+	public TextAsset	[]Page3;
+	public TextAsset	[]Page4;
+	public TextAsset	[]Page5;
+	public TextAsset	[]Page6;
+	public TextAsset	[]Page7;
+	public TextAsset	WinSpeech;
+	public TextAsset	LoseSpeech;
+	
+	public Font font1;
+	public Font font2;
+	private bool InitDone = false;
+	private bool NextTapped = false;
+	private bool MainTutorialFinished = false;
+	
+	private int MondoPoints;
+	private int NewMondoPoints;
+	
+	private bool AerialDone;
+	
+	TimeManager timeManager;
+	UI  ui;
+	Achievements	achievements;
+	LocationManager	locationManager;
+	GameManager		GM;
+
+	void	Awake()
+	{
+	}
+	void	Start() 
+	{
+		MainTutorialFinished = false;
+		// Store References
+		GameObject gameManager = GameObject.FindWithTag("GameManager");
+		timeManager = (TimeManager)gameManager.GetComponent(typeof(TimeManager));
+		achievements = (Achievements)gameManager.GetComponent(typeof(Achievements));
+		locationManager = (LocationManager)gameManager.GetComponent(typeof(LocationManager));
+		GM = (GameManager)gameManager.GetComponent(typeof(GameManager));
+		
+		GameObject UIobject = GameObject.FindWithTag("UI");
+		ui = (UI)UIobject.GetComponent(typeof(UI));
+		
+		locationManager.FullPopulateLocationsArray();
+		
+		string Location = PlayerPrefs.GetString("location", "BurleighHeads");
+		Location CurrentLocation = locationManager.GetLocation(Location);
+		
+		CurrentLocation.LocationTricks[0]._num = 3;
+		CurrentLocation.LocationTricks[0]._trick = LocationTrick.TricksNum.Aerial;
+		
+		CurrentLocation.LocationTricks[1]._num = 2;
+		CurrentLocation.LocationTricks[1]._trick = LocationTrick.TricksNum.Aerial;
+
+		CurrentLocation.LocationTricks[2]._num = 1;
+		CurrentLocation.LocationTricks[2]._trick = LocationTrick.TricksNum.Aerial;
+		
+		StartCoroutine("MainTutorial");
+		StartCoroutine("EndTutorial");
+		
+		LastButtonState = new Dictionary<GamePadButton,bool>()
+			{
+				{GamePadButton.Button_A, true},
+				{GamePadButton.Button_B, true}
+			};
+		
+		FInit();
+	}
+	void	Update()
+	{
+		if (!InitDone)
+		{
+			InitDone = true;
+		}
+	}
+
+	
+	
+	// Initialisers
+	void	InitSkip()
+	{
+		float offset = Screen.height/720.0f;
+		
+		GC.CreateNew("Skip");
+		GC.UseRealTime("Skip", true);
+		GC.Activate("Skip", true);
+		GC.ImageActive("Skip", true);
+		GC.TextActive("Skip", true);
+		GC.SetText("Skip", Language.Translate("Skip"));
+		GC.SetImage("Skip", "whitebar");
+		Vector2 wh = GC.GetImagePixelWH("Skip");
+		GC.SetImagePixelWH("Skip", wh.x*offset, wh.y*offset);
+		GC.SetTextColour("Skip", Color.black);
+		GC.SetImageColour("Skip", Color.white);
+		GC.TextAlign("Skip", TextAlignment.Center, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Skip", TextAnchor.MiddleCenter);
+		GC.SetTextOffset("Skip", new Vector2(-0.1f, 0));
+		GC.SetFont("Skip", font1);
+		GC.SetPosition("Skip", new Vector3(1.0f, 0.4f, 0));
+		GC.SetTarget("Skip", new Vector3(0.43f, 0.4f, 0));
+		
+		if (GamePadController.Instance.CurrentDevice != null)
+		{
+			GC.SetControllerButtonTexture("Skip", GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_B));
+		}
+	}
+	void	InitNext()
+	{
+		float offset = Screen.height/720.0f;
+		
+		GC.CreateNew("Next");
+		GC.UseRealTime("Next", true);
+		GC.Activate("Next", true);
+		GC.ImageActive("Next", true);
+		GC.TextActive("Next", true);
+		GC.SetText("Next", Language.Translate("Next"));
+		GC.SetImage("Next", "whitebar");
+		Vector2 wh = GC.GetImagePixelWH("Next");
+		GC.SetImagePixelWH("Next", wh.x*offset, wh.y*offset);
+		GC.SetTextColour("Next", Color.black);
+		GC.SetImageColour("Next", Color.white);
+		GC.TextAlign("Next", TextAlignment.Center, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Next", TextAnchor.MiddleCenter);
+		GC.SetTextOffset("Next", new Vector2(-0.1f, 0));
+		GC.SetFont("Next", font1);
+		GC.SetPosition("Next", new Vector3(1.0f, -0.4f, 0));
+		GC.SetTarget("Next", new Vector3(0.43f, -0.4f, 0));
+		
+		if (GamePadController.Instance.CurrentDevice != null)
+		{
+			GC.SetControllerButtonTexture("Next", GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_A));
+		}
+	}
+	
+	void	StartRiderPage(string _speech)
+	{
+		float HeightOffset = -0.11f;
+		if (Mathfx.MachineVersion == 1)
+			HeightOffset = -0.2f;
+		NextTapped = false;
+		GC.CreateNew("Rider");
+		GC.UseRealTime("Rider", true);
+		GC.Activate("Rider", true);
+		GC.ImageActive("Rider", true);
+		GC.TextActive("Rider", false);
+		GC.SetImage("Rider", "irons");
+		GC.SetImageAnchor("Rider", TextAnchor.MiddleCenter);
+		GC.SetPosition("Rider", new Vector3(-1.0f, HeightOffset, 0));
+		GC.SetTarget("Rider", new Vector3(-0.37f, HeightOffset, 0));
+		GC.SetImageLayer("Rider", 2);
+		GC.SetScale("Rider", 1.0f, 1.0f, true);
+		
+		GC.CreateNew("Speech");
+		GC.UseRealTime("Speech", true);
+		GC.Activate("Speech", true);
+		GC.ImageActive("Speech", true);
+		GC.TextActive("Speech", true);
+		GC.SetText("Speech", _speech);
+		GC.SetImage("Speech", "frame");
+		GC.SetTextColour("Speech", Color.white);
+		GC.SetImageColour("Speech", new Color(0, 0 ,0 , 0.6f));
+		GC.TextAlign("Speech", TextAlignment.Left, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Speech", TextAnchor.MiddleCenter);
+		GC.SetFont("Speech", font1);
+		GC.SetPosition("Speech", new Vector3(1.0f, 0, 0));
+		GC.SetTarget("Speech", new Vector3(0.08f, 0, 0));
+		GC.TextShadowActive("Speech", true);
+		GC.SetTextOffset("Speech", new Vector2(-0.3f, 0));
+		GC.SetScale("Speech", 1.5f, 1.5f, false);
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	FadeRiderPage()
+	{
+		NextTapped = false;
+		GC.SetTarget("Speech", new Vector3(1.0f, 0, 0));
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+	void	NextRiderPage(string _speech)
+	{
+		NextTapped = false;
+		GC.SetText("Speech", _speech);
+		GC.SetTarget("Speech", new Vector3(0.1f, 0, 0));
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopRiderPage()
+	{
+		NextTapped = false;
+		GC.Exit("Rider");
+		GC.Exit("Speech");
+	}
+	
+	void	InitTapScreen()
+	{
+		NextTapped = false;
+		GC.CreateNew("iphone");
+		GC.UseRealTime("iphone", true);
+		GC.Activate("iphone", true);
+		GC.ImageActive("iphone", true);
+		GC.TextActive("iphone", false);
+		GC.SetImage("iphone", "frame");
+		GC.SetScale("iphone", 1.2f, 1.2f);
+		GC.SetPosition("iphone", new Vector3(0, -1, 0));
+		GC.SetTarget("iphone", new Vector3(0, -0.0f, 0));
+		
+		GC.CreateNew("GreenArrow");
+		GC.UseRealTime("GreenArrow", true);
+		GC.Activate("GreenArrow", true);
+		GC.ImageActive("GreenArrow", true);
+		GC.TextActive("GreenArrow", false);
+		GC.SetImage("GreenArrow", "green_arrow_02");
+		GC.SetScale("GreenArrow", 1.5f, 1.5f);
+		GC.SetPosition("GreenArrow", new Vector3(0, -1, 0));
+		GC.SetTarget("GreenArrow", new Vector3(0, 0.1f, 0));
+		GC.SetImageLayer("GreenArrow", 2);
+		
+		GC.CreateNew("iphoneimage");
+		GC.UseRealTime("iphoneimage", true);
+		GC.Activate("iphoneimage", true);
+		GC.ImageActive("iphoneimage", true);
+		GC.TextActive("iphoneimage", true);
+		GC.SetImage("iphoneimage", "img_01");
+		GC.SetScale("iphoneimage", 1.2f, 1.2f);
+		GC.SetPosition("iphoneimage", new Vector3(0, -1, 0));
+		GC.SetTarget("iphoneimage", new Vector3(0, -0.0f, 0));
+		GC.SetFont("iphoneimage", font1);
+		GC.SetText("iphoneimage", Language.Translate("Tap To Go!"));
+		GC.SetTextOffset("iphoneimage", new Vector2(0, -0.15f));
+		GC.TextShadowActive("iphoneimage", true);
+		GC.SetImageLayer("iphoneimage", 1);
+		
+		GC.CreateNew("Title");
+		GC.UseRealTime("Title", true);
+		GC.Activate("Title", true);
+		GC.ImageActive("Title", false);
+		GC.TextActive("Title", true);
+		GC.SetPosition("Title", new Vector3(0, -1, 0));
+		GC.SetTarget("Title", new Vector3(0, -0.4f, 0));
+		GC.SetText("Title", Language.Translate("Tap the arrow to go stright to the wave."));
+		GC.SetFont("Title", font1);
+		GC.TextShadowActive("Title", true);
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopTapScreen()
+	{
+		GC.Exit("iphone");
+		GC.Exit("GreenArrow");
+		GC.Exit("iphoneimage");
+		GC.Exit("Title");
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+
+	void	InitArrowScreen()
+	{
+		NextTapped = false;
+		GC.CreateNew("GreenArrow");
+		GC.UseRealTime("GreenArrow", true);
+		GC.Activate("GreenArrow", true);
+		GC.ImageActive("GreenArrow", true);
+		GC.TextActive("GreenArrow", true);
+		GC.SetImage("GreenArrow", "green_arrow");
+		GC.SetScale("GreenArrow", 1.5f, 1.5f);
+		GC.SetPosition("GreenArrow", new Vector3(-1, 0, 0));
+		GC.SetTarget("GreenArrow", new Vector3(-0.3f, 0.1f, 0));
+		GC.SetImageLayer("GreenArrow", 1);
+		GC.SetText("GreenArrow", Language.Translate("Massive wave.") + "\n" + Language.Translate("Supersonic Manouvers!"));
+		GC.SetTextOffset("GreenArrow", new Vector2(0, 0.2f));
+		GC.SetFont("GreenArrow", font1);
+		GC.TextShadowActive("GreenArrow", true);
+		
+		GC.CreateNew("YellowArrow");
+		GC.UseRealTime("YellowArrow", true);
+		GC.Activate("YellowArrow", true);
+		GC.ImageActive("YellowArrow", true);
+		GC.TextActive("YellowArrow", true);
+		GC.SetImage("YellowArrow", "yellow_arrow");
+		GC.SetScale("YellowArrow", 1.5f, 1.5f);
+		GC.SetPosition("YellowArrow", new Vector3(-0, -1, 0));
+		GC.SetTarget("YellowArrow", new Vector3(-0f, -0.04f, 0));
+		GC.SetImageLayer("YellowArrow", 1);
+		GC.SetText("YellowArrow", Language.Translate("Medium wave.") + "\n" + Language.Translate("OK Manouvers!"));
+		GC.SetTextOffset("YellowArrow", new Vector2(0, 0.2f));
+		GC.SetFont("YellowArrow", font1);
+		GC.TextShadowActive("YellowArrow", true);
+		
+		GC.CreateNew("RedArrow");
+		GC.UseRealTime("RedArrow", true);
+		GC.Activate("RedArrow", true);
+		GC.ImageActive("RedArrow", true);
+		GC.TextActive("RedArrow", true);
+		GC.SetImage("RedArrow", "red_arrow");
+		GC.SetScale("RedArrow", 1.5f, 1.5f);
+		GC.SetPosition("RedArrow", new Vector3(1, 0, 0));
+		GC.SetTarget("RedArrow", new Vector3(0.3f, -0.14f, 0));
+		GC.SetImageLayer("RedArrow", 1);
+		GC.SetText("RedArrow", Language.Translate("Small wave.") + "\n" + Language.Translate("Poor for Manouvers!"));
+		GC.SetTextOffset("RedArrow", new Vector2(0, 0.2f));
+		GC.SetFont("RedArrow", font1);
+		GC.TextShadowActive("RedArrow", true);
+		
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopArrowScreen()
+	{
+		GC.Exit("GreenArrow");
+		GC.Exit("YellowArrow");
+		GC.Exit("RedArrow");
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+	
+	void	InitRightStickScreen()
+	{
+		NextTapped = false;
+		GC.CreateNew("Title");
+		GC.UseRealTime("Title", true);
+		GC.Activate("Title", true);
+		GC.ImageActive("Title", false);
+		GC.TextActive("Title", true);
+		GC.SetPosition("Title", new Vector3(0, -1, 0));
+		GC.SetTarget("Title", new Vector3(0, -0.4f, 0));
+		GC.SetText("Title", Language.Translate("Controls"));
+		GC.SetFont("Title",  font2);
+		GC.TextShadowActive("Title", true);
+		
+		GC.CreateNew("iphone");
+		GC.UseRealTime("iphone", true);
+		GC.Activate("iphone", true);
+		GC.ImageActive("iphone", true);
+		GC.TextActive("iphone", false);
+		GC.SetImage("iphone", "frame");
+		GC.SetScale("iphone", 0.6f, 0.6f);
+		GC.SetPosition("iphone", new Vector3(-0.2f, -1, 0));
+		GC.SetTarget("iphone", new Vector3(-0.2f, 0.15f, 0));
+
+		GC.CreateNew("iphoneimage");
+		GC.UseRealTime("iphoneimage", true);
+		GC.Activate("iphoneimage", true);
+		GC.ImageActive("iphoneimage", true);
+		GC.TextActive("iphoneimage", false);
+		GC.SetImage("iphoneimage", "img_01");
+		GC.SetScale("iphoneimage", 0.6f, 0.6f);
+		GC.SetPosition("iphoneimage", new Vector3(-0.2f, -1, 0));
+		GC.SetTarget("iphoneimage", new Vector3(-0.2f, 0.15f, 0));
+		GC.SetImageLayer("iphoneimage", 1);
+
+		GC.CreateNew("SmallLeftStick");
+		GC.UseRealTime("SmallLeftStick", true);
+		GC.Activate("SmallLeftStick", true);
+		GC.ImageActive("SmallLeftStick", true);
+		GC.TextActive("SmallLeftStick", false);
+		GC.SetImage("SmallLeftStick", "leftPad");
+		GC.SetScale("SmallLeftStick", 0.4f, 0.4f);
+		GC.SetPosition("SmallLeftStick", new Vector3(-0.28f, -1, 0));
+		GC.SetTarget("SmallLeftStick", new Vector3(-0.28f, 0.1f, 0));
+		GC.SetImageLayer("SmallLeftStick", 2);
+		
+		GC.CreateNew("SmallRightStick");
+		GC.UseRealTime("SmallRightStick", true);
+		GC.Activate("SmallRightStick", true);
+		GC.ImageActive("SmallRightStick", true);
+		GC.TextActive("SmallRightStick", false);
+		GC.SetImage("SmallRightStick", "rightPad");
+		GC.SetScale("SmallRightStick", 0.4f, 0.4f);
+		GC.SetPosition("SmallRightStick", new Vector3(-0.12f, -1, 0));
+		GC.SetTarget("SmallRightStick", new Vector3(-0.12f, 0.1f, 0));
+		GC.SetImageLayer("SmallRightStick", 2);
+		
+		GC.CreateNew("selection");
+		GC.UseRealTime("selection", true);
+		GC.Activate("selection", true);
+		GC.ImageActive("selection", true);
+		GC.TextActive("selection", false);
+		GC.SetImage("selection", "selection");
+		GC.SetScale("selection", -1.5f, 1.5f);
+		GC.SetPosition("selection", new Vector3(0.02f, -1, 0));
+		GC.SetImageLayer("selection", 3);
+		GC.SetTarget("selection", new Vector3(0.02f, -0.01f, 0));
+		
+		if (Mathfx.MachineVersion == 1)
+			GC.SetTarget("selection", new Vector3(0.013f, 0.005f, 0));
+		
+		GC.CreateNew("LargeRight");
+		GC.UseRealTime("LargeRight", true);
+		GC.Activate("LargeRight", true);
+		GC.ImageActive("LargeRight", true);
+		GC.TextActive("LargeRight", true);
+		GC.SetImage("LargeRight", "rightPad");
+		GC.SetScale("LargeRight", 1.3f, 1.3f);
+		GC.SetPosition("LargeRight", new Vector3(0.09f, -1, 0));
+		GC.SetFont("LargeRight", font1);
+		GC.SetText("LargeRight", Language.Translate("Right stick to perform manouvers."));
+		GC.SetTextOffset("LargeRight", new Vector2(0, -0.2f));
+		GC.TextShadowActive("LargeRight", true);
+		GC.SetTarget("LargeRight", new Vector3(0.09f, -0.02f, 0));
+		
+		if (Mathfx.MachineVersion == 1)
+			GC.SetTarget("LargeRight", new Vector3(0.08f, -0.009f, 0));
+		
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopRightStickScreen()
+	{
+		GC.Exit("Title");
+		GC.Exit("iphone");
+		GC.Exit("iphoneimage");
+		GC.Exit("SmallLeftStick");
+		GC.Exit("SmallRightStick");
+		GC.Exit("selection");
+		GC.Exit("LargeRight");
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+
+	void	InitLeftStickScreen()
+	{
+		NextTapped = false;
+		GC.CreateNew("Title");
+		GC.UseRealTime("Title", true);
+		GC.Activate("Title", true);
+		GC.ImageActive("Title", false);
+		GC.TextActive("Title", true);
+		GC.SetPosition("Title", new Vector3(0, -1, 0));
+		GC.SetTarget("Title", new Vector3(0, -0.4f, 0));
+		GC.SetText("Title", Language.Translate("Controls"));
+		GC.SetFont("Title", font2);
+		GC.TextShadowActive("Title", true);
+		
+		GC.CreateNew("iphone");
+		GC.UseRealTime("iphone", true);
+		GC.Activate("iphone", true);
+		GC.ImageActive("iphone", true);
+		GC.TextActive("iphone", false);
+		GC.SetImage("iphone", "frame");
+		GC.SetScale("iphone", 0.6f, 0.6f);
+		GC.SetPosition("iphone", new Vector3(0.2f, -1, 0));
+		GC.SetTarget("iphone", new Vector3(0.2f, 0.15f, 0));
+
+		GC.CreateNew("iphoneimage");
+		GC.UseRealTime("iphoneimage", true);
+		GC.Activate("iphoneimage", true);
+		GC.ImageActive("iphoneimage", true);
+		GC.TextActive("iphoneimage", false);
+		GC.SetImage("iphoneimage", "img_01");
+		GC.SetScale("iphoneimage", 0.6f, 0.6f);
+		GC.SetPosition("iphoneimage", new Vector3(0.2f, -1, 0));
+		GC.SetTarget("iphoneimage", new Vector3(0.2f, 0.15f, 0));
+		GC.SetImageLayer("iphoneimage", 1);
+
+		GC.CreateNew("SmallLeftStick");
+		GC.UseRealTime("SmallLeftStick", true);
+		GC.Activate("SmallLeftStick", true);
+		GC.ImageActive("SmallLeftStick", true);
+		GC.TextActive("SmallLeftStick", false);
+		GC.SetImage("SmallLeftStick", "leftPad");
+		GC.SetScale("SmallLeftStick", 0.4f, 0.4f);
+		GC.SetPosition("SmallLeftStick", new Vector3(0.12f, -1, 0));
+		GC.SetTarget("SmallLeftStick", new Vector3(0.12f, 0.1f, 0));
+		GC.SetImageLayer("SmallLeftStick", 2);
+		
+		GC.CreateNew("SmallRightStick");
+		GC.UseRealTime("SmallRightStick", true);
+		GC.Activate("SmallRightStick", true);
+		GC.ImageActive("SmallRightStick", true);
+		GC.TextActive("SmallRightStick", false);
+		GC.SetImage("SmallRightStick", "rightPad");
+		GC.SetScale("SmallRightStick", 0.4f, 0.4f);
+		GC.SetPosition("SmallRightStick", new Vector3(0.28f, -1, 0));
+		GC.SetTarget("SmallRightStick", new Vector3(0.28f, 0.1f, 0));
+		GC.SetImageLayer("SmallRightStick", 2);
+		
+		GC.CreateNew("selection");
+		GC.UseRealTime("selection", true);
+		GC.Activate("selection", true);
+		GC.ImageActive("selection", true);
+		GC.TextActive("selection", false);
+		GC.SetImage("selection", "selection");
+		GC.SetScale("selection", 1.5f, 1.5f);
+		GC.SetPosition("selection", new Vector3(-0.02f, -1, 0));
+		GC.SetTarget("selection", new Vector3(-0.02f, -0.01f, 0));
+		
+		if (Mathfx.MachineVersion == 1)
+			GC.SetTarget("selection", new Vector3(-0.013f, 0.005f, 0));
+		
+		GC.SetImageLayer("selection", 3);
+		
+		GC.CreateNew("LargeLeft");
+		GC.UseRealTime("LargeLeft", true);
+		GC.Activate("LargeLeft", true);
+		GC.ImageActive("LargeLeft", true);
+		GC.TextActive("LargeLeft", true);
+		GC.SetImage("LargeLeft", "leftPad");
+		GC.SetScale("LargeLeft", 1.3f, 1.3f);
+		GC.SetPosition("LargeLeft", new Vector3(-0.09f, -1, 0));
+		GC.SetFont("LargeLeft", font1);
+		GC.SetText("LargeLeft", Language.Translate("Left stick to control surfer."));
+		GC.SetTextOffset("LargeLeft", new Vector2(0, -0.2f));
+		GC.TextShadowActive("LargeLeft", true);
+		GC.SetTarget("LargeLeft", new Vector3(-0.09f, -0.02f, 0));
+		
+		if (Mathfx.MachineVersion == 1)
+			GC.SetTarget("LargeLeft", new Vector3(-0.08f, -0.009f, 0));
+		
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopLeftStickScreen()
+	{
+		GC.Exit("Title");
+		GC.Exit("iphone");
+		GC.Exit("iphoneimage");
+		GC.Exit("SmallLeftStick");
+		GC.Exit("SmallRightStick");
+		GC.Exit("selection");
+		GC.Exit("LargeLeft");
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+	
+	void	InitAerialScreen()
+	{
+		NextTapped = false;
+		
+		float field_x_off = -0.05f;
+		float field_y_off = 0.05f;
+		
+		GC.CreateNew("Title");
+		GC.UseRealTime("Title", true);
+		GC.Activate("Title", true);
+		GC.ImageActive("Title", false);
+		GC.TextActive("Title", true);
+		GC.SetPosition("Title", new Vector3(0, -1, 0));
+		GC.SetTarget("Title", new Vector3(0, -0.4f, 0));
+		GC.SetText("Title", Language.Translate("Perform an Aerial"));
+		GC.SetFont("Title", font2);
+		GC.TextShadowActive("Title", true);
+		
+		// Number 1
+		GC.CreateNew("one");
+		GC.UseRealTime("one", true);
+		GC.Activate("one", true);
+		GC.ImageActive("one", true);
+		GC.TextActive("one", false);
+		GC.SetImage("one", "n1");
+		GC.SetScale("one", 0.6f, 0.6f);
+		GC.SetPosition("one", new Vector3(-1, 0.3f, 0));
+		GC.SetTarget("one", new Vector3(-0.37f, 0.3f, 0));
+		StartCoroutine(Flash("one", 0, 0.6f));
+		
+		GC.CreateNew("GreenArrow");
+		GC.UseRealTime("GreenArrow", true);
+		GC.Activate("GreenArrow", true);
+		GC.ImageActive("GreenArrow", true);
+		GC.TextActive("GreenArrow", true);
+		GC.SetImage("GreenArrow", "green_arrow");
+		GC.SetScale("GreenArrow", 1.0f, 1.0f);
+		GC.SetPosition("GreenArrow", new Vector3(-1, 0, 0));
+		GC.SetTarget("GreenArrow", new Vector3(-0.3f, 0.3f, 0));
+		GC.SetImageLayer("GreenArrow", 1);
+		GC.SetText("GreenArrow", Language.Translate("Catch the wave."));
+		GC.SetTextOffset("GreenArrow", new Vector2(0, -0.12f));
+		GC.SetFont("GreenArrow", font1);
+		GC.TextShadowActive("GreenArrow", true);
+		
+		// Number 2
+		GC.CreateNew("two");
+		GC.UseRealTime("two", true);
+		GC.Activate("two", true);
+		GC.ImageActive("two", true);
+		GC.TextActive("two", false);
+		GC.SetImage("two", "n2");
+		GC.SetScale("two", 0.6f, 0.6f);
+		GC.SetPosition("two", new Vector3(-0.18f, -1, 0));
+		GC.SetTarget("two", new Vector3(-0.18f + field_x_off, -0.0f + field_y_off, 0));
+		StartCoroutine(Flash("two", 20, 0.6f));
+		
+		GC.CreateNew("Image2");
+		GC.UseRealTime("Image2", true);
+		GC.Activate("Image2", true);
+		GC.ImageActive("Image2", true);
+		GC.TextActive("Image2", true);
+		GC.SetImage("Image2", "img_5");
+		GC.SetScale("Image2", 0.8f, 0.8f);
+		GC.SetPosition("Image2", new Vector3(-0, -1, 0));
+		GC.SetTarget("Image2", new Vector3(-0f + field_x_off, -0.1f + field_y_off, 0));
+		GC.SetImageLayer("Image2", 0);
+		GC.SetText("Image2", Language.Translate("Build speed at")+"\n"+Language.Translate("bottom of wave."));
+		GC.SetTextOffset("Image2", new Vector2(-0.05f, -0.2f));
+		GC.SetFont("Image2", font1);
+		GC.TextAlign("Image2", TextAlignment.Left, TextAnchor.MiddleLeft);
+		GC.TextShadowActive("Image2", true);
+		
+		GC.CreateNew("2Left");
+		GC.UseRealTime("2Left", true);
+		GC.Activate("2Left", true);
+		GC.ImageActive("2Left", true);
+		GC.TextActive("2Left", false);
+		GC.SetImage("2Left", "leftPad");
+		GC.SetScale("2Left", 1.0f, 1.0f);
+		GC.SetPosition("2Left", new Vector3(-0.15f, -1, 0));
+		GC.SetTarget("2Left", new Vector3(-0.15f + field_x_off, -0.22f + field_y_off, 0));
+		GC.SetImageLayer("2Left", 1);
+		
+		GC.CreateNew("2LeftSel");
+		GC.UseRealTime("2LeftSel", true);
+		GC.Activate("2LeftSel", true);
+		GC.ImageActive("2LeftSel", true);
+		GC.TextActive("2LeftSel", false);
+		GC.SetImage("2LeftSel", "selection_arrow");
+		GC.SetScale("2LeftSel", 1.0f, 1.0f);
+		GC.SetPosition("2LeftSel", new Vector3(-0.15f, -1, 0));
+		GC.SetTarget("2LeftSel", new Vector3(-0.15f + field_x_off, -0.28f + field_y_off, 0));
+		GC.SetRotation("2LeftSel", 90);
+		GC.SetImageLayer("2LeftSel", 2);
+		
+		GC.CreateNew("2Chap");
+		GC.UseRealTime("2Chap", true);
+		GC.Activate("2Chap", true);
+		GC.ImageActive("2Chap", true);
+		GC.TextActive("2Chap", false);
+		GC.SetImage("2Chap", "man_1");
+		GC.SetScale("2Chap", 0.6f, 0.6f);
+		GC.SetPosition("2Chap", new Vector3(-0.02f, -1, 0));
+		GC.SetTarget("2Chap", new Vector3(-0.02f + field_x_off, -0.14f + field_y_off, 0));
+		GC.SetImageLayer("2Chap", 3);
+		field_x_off = -0.03f;
+		// Number 3
+		GC.CreateNew("three");
+		GC.UseRealTime("three", true);
+		GC.Activate("three", true);
+		GC.ImageActive("three", true);
+		GC.TextActive("three", false);
+		GC.SetImage("three", "n3");
+		GC.SetScale("three", 0.6f, 0.6f);
+		GC.SetPosition("three", new Vector3(0.07f, -1, 0));
+		GC.SetTarget("three", new Vector3(0.07f + field_x_off, 0.2f + field_y_off, 0));
+		StartCoroutine(Flash("three", 40, 0.6f));
+		
+		GC.CreateNew("Image3");
+		GC.UseRealTime("Image3", true);
+		GC.Activate("Image3", true);
+		GC.ImageActive("Image3", true);
+		GC.TextActive("Image3", true);
+		GC.SetImage("Image3", "img_5");
+		GC.SetScale("Image3", 0.8f, 0.8f);
+		GC.SetPosition("Image3", new Vector3(0.25f, -1, 0));
+		GC.SetTarget("Image3", new Vector3(0.25f + field_x_off, 0.1f + field_y_off, 0));
+		GC.SetImageLayer("Image3", 0);
+		GC.SetText("Image3", Language.Translate("Push both sticks up!") + "\n" + Language.Translate("Try it!"));
+		GC.SetTextOffset("Image3", new Vector2(-0.1f, -0.2f));
+		GC.SetFont("Image3", font1);
+		GC.TextAlign("Image3", TextAlignment.Left, TextAnchor.MiddleLeft);
+		GC.TextShadowActive("Image3", true);
+		GC.SetImageLayer("Image3", 1);
+		
+		GC.CreateNew("3Left");
+		GC.UseRealTime("3Left", true);
+		GC.Activate("3Left", true);
+		GC.ImageActive("3Left", true);
+		GC.TextActive("3Left", false);
+		GC.SetImage("3Left", "leftPad");
+		GC.SetScale("3Left", 0.5f, 0.5f);
+		GC.SetPosition("3Left", new Vector3(0.15f, -1, 0));
+		GC.SetTarget("3Left", new Vector3(0.15f + field_x_off, 0.05f + field_y_off, 0));
+		GC.SetImageLayer("3Left", 2);
+		
+		GC.CreateNew("3LeftSel");
+		GC.UseRealTime("3LeftSel", true);
+		GC.Activate("3LeftSel", true);
+		GC.ImageActive("3LeftSel", true);
+		GC.TextActive("3LeftSel", false);
+		GC.SetImage("3LeftSel", "selection_arrow");
+		GC.SetScale("3LeftSel", 0.5f, 0.5f);
+		GC.SetPosition("3LeftSel", new Vector3(0.15f, -1, 0));
+		GC.SetTarget("3LeftSel", new Vector3(0.15f + field_x_off, 0.08f + field_y_off, 0));
+		GC.SetRotation("3LeftSel", -90);
+		GC.SetImageLayer("3LeftSel", 3);
+		
+		GC.CreateNew("3Right");
+		GC.UseRealTime("3Right", true);
+		GC.Activate("3Right", true);
+		GC.ImageActive("3Right", true);
+		GC.TextActive("3Right", false);
+		GC.SetImage("3Right", "rightPad");
+		GC.SetScale("3Right", 0.5f, 0.5f);
+		GC.SetPosition("3Right", new Vector3(0.35f, -1, 0));
+		GC.SetTarget("3Right", new Vector3(0.35f + field_x_off, 0.05f + field_y_off, 0));
+		GC.SetImageLayer("3Right", 2);
+		
+		GC.CreateNew("3RightSel");
+		GC.UseRealTime("3RightSel", true);
+		GC.Activate("3RightSel", true);
+		GC.ImageActive("3RightSel", true);
+		GC.TextActive("3RightSel", false);
+		GC.SetImage("3RightSel", "selection_arrow");
+		GC.SetScale("3RightSel", 0.5f, 0.5f);
+		GC.SetPosition("3RightSel", new Vector3(0.35f, -1, 0));
+		GC.SetTarget("3RightSel", new Vector3(0.35f + field_x_off, 0.08f + field_y_off, 0));
+		GC.SetRotation("3RightSel", -90);
+		GC.SetImageLayer("3RightSel", 3);
+
+		GC.CreateNew("3Chap");
+		GC.UseRealTime("3Chap", true);
+		GC.Activate("3Chap", true);
+		GC.ImageActive("3Chap", true);
+		GC.TextActive("3Chap", false);
+		GC.SetImage("3Chap", "man_2");
+		GC.SetScale("3Chap", 0.6f, 0.6f);
+		GC.SetPosition("3Chap", new Vector3(0.3f, -1, 0));
+		GC.SetTarget("3Chap", new Vector3(0.3f + field_x_off, 0.14f + field_y_off, 0));
+		GC.SetImageLayer("3Chap", 3);
+		
+		GC.SetTarget("Next", new Vector3(0.45f, -0.4f, 0));
+	}
+	void	StopAerialScreen()
+	{
+		GC.Exit("Title");
+		GC.Exit("one");
+		GC.Exit("GreenArrow");
+		GC.Exit("two");
+		GC.Exit("Image2");
+		GC.Exit("2Left");
+		GC.Exit("2LeftSel");
+		GC.Exit("2Chap");
+		GC.Exit("three");
+		GC.Exit("Image3");
+		GC.Exit("3Left");
+		GC.Exit("3LeftSel");
+		GC.Exit("3Right");
+		GC.Exit("3RightSel");
+		GC.Exit("3Chap");
+		GC.SetTarget("Next", new Vector3(1.0f, -0.4f, 0));
+	}
+
+	// Remove all GUI controller images etc
+	void	RemoveAll()
+	{
+		GC.ExitAll();
+	}
+	
+	// Others
+	
+	IEnumerator	Wiggle(string _name, float _minAngle, float _maxAngle)
+	{
+		GC.SetRotation(_name, -_minAngle);
+		GC.SetTargetRotation(_name, 20);
+		bool Direction = true;
+		
+		while (GC.IsRegistered(_name))
+		{
+			if (Direction)
+			{
+				if (GC.RotationAtTarget(_name, 10))
+				{	Direction = false; GC.SetTargetRotation(_name, _minAngle);}
+			}
+			else
+			{
+				if (GC.RotationAtTarget(_name, 10))
+				{	Direction = true; GC.SetTargetRotation(_name, _maxAngle);}
+			}
+			yield return true;
+		}
+	}
+	IEnumerator	Flash(string _name, int _Delay, float _scale)
+	{
+		while (_Delay > 0)
+		{
+			_Delay--;
+			yield return true;
+		}
+	
+		while (GC.IsRegistered(_name))
+		{
+			GC.SetScale(_name, _scale, _scale);
+			GC.SetTargetScale(_name, _scale+0.5f, _scale+0.5f);
+			int Time = 0;
+			while (Time < 20)
+			{
+				Time++;
+				yield return true;
+			}
+			GC.SetScale(_name, _scale, _scale);
+			
+			Time = 0;
+			while (Time < 60)
+			{
+				Time++;
+				yield return true;
+			}
+		}
+	}
+	
+	void	UnlockLocal(string n) // called by the tutorial on win
+	{
+		locationManager.FullPopulateLocationsArray();
+		locationManager.UnlockLocation(n);
+		
+		Location CurrentLocation = locationManager.GetLocation(n);
+
+		string Msg = "Unlocked the beach "+ CurrentLocation.locationName + " , " + CurrentLocation.locationCountry + ".";
+	}
+	
+	void	CalcScore(bool Win)
+	{
+		Debug.Log("CALC SCORE");
+		MondoPoints = PlayerPrefs.GetInt("mondoPoints", 0);
+		float ScoreMulti = 0.05f;
+		
+		for (float s = ui.score.score; s > 1000 && ScoreMulti>0.01f; s -= 1000, ScoreMulti -= 0.0003f) ;
+		if (ScoreMulti < 0.01f) ScoreMulti = 0.01f;
+		if (!Win) ScoreMulti *= 0.5f;
+		
+		float AddPoints = (ui.score.score*ScoreMulti);
+		MondoPoints += (int)AddPoints;
+		NewMondoPoints = (int)AddPoints;
+		PlayerPrefs.SetInt("mondoPoints", MondoPoints);
+		
+		int LocalBestScore = (int)ui.score.score;
+		string Location = PlayerPrefs.GetString("location", "BurleighHeads");
+		locationManager.SetLocationScore(Location, LocalBestScore);
+		locationManager.SavePrefabInfo();
+		
+		Location CurrentLocation = locationManager.GetLocation(Location);
+		PlayerPrefs.SetInt("LastScore", LocalBestScore);
+	}
+
+	
+	// Main Touch - Skip and Next Buttons 
+	void	TouchTapMain(TouchInformation ti)
+	{
+		NextTapped = false;
+		if (GC.IsRegistered("Next"))
+		{	if (GC.CheckForTap("Next", (int)ti.Position.x, (int)ti.Position.y))
+			{	ui.HuntingtonSpecialcase = false; NextTapped = true;}}
+		if (GC.IsRegistered("Skip"))
+		{	if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
+			{	EndMain();}}
+	}
+	
+	void	GamePadListener(GamePadDevice device)
+	{
+		if (device.IsButtonDown(GamePadButton.Button_A) && LastButtonState[GamePadButton.Button_A] == false)
+		{
+			ui.HuntingtonSpecialcase = false;
+			NextTapped = true;
+		}
+		if (device.IsButtonDown(GamePadButton.Button_B) && LastButtonState[GamePadButton.Button_B] == false)
+		{
+			EndMain();
+		}
+		UpdateButtonStates();
+	}
+	
+	void	TrickDone(string trick)
+	{
+		
+		if (Time.timeScale == 1.0)
+		{
+			if (trick == "Aerial")
+			{
+				AerialDone = true;
+			}
+		}
+	}
+	
+	IEnumerator	MainTutorial()
+	{
+		if (Screen.width < 800)
+		{
+			font1 = ui.TutorialFont;
+			font2 = ui.TutorialLargeFont;
+		}
+		else
+		{
+			font1 = ui.TutorialFontiPad;
+			font2 = ui.TutorialLargeFontiPad;
+		}
+		
+		yield return new WaitForSeconds(0.1f);
+		ui.ActivateUI(false);
+		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		timeManager.PauseTime(1.0f);
+		InitNext();
+		InitSkip();
+		int NumActive = GC.GetNumberActive();
+		
+		int page = 0;
+		for (int i = 0; i < Page1.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page1[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page1[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		InitTapScreen();
+		while (!NextTapped)	yield return true;
+		StopTapScreen();
+		
+		while (NumActive != GC.GetNumberActive()) yield return true;
+		
+		page = 0;
+		for (int i = 0; i < Page2.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page2[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page2[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		InitArrowScreen();
+		while (!NextTapped)	yield return true;
+		StopArrowScreen();
+		
+		while (NumActive != GC.GetNumberActive()) yield return true;
+		
+		page = 0;
+		for (int i = 0; i < Page3.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page3[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page3[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		InitLeftStickScreen();
+		while (!NextTapped)	yield return true;
+		StopLeftStickScreen();
+		
+		while (NumActive != GC.GetNumberActive()) yield return true;
+		
+		page = 0;
+		for (int i = 0; i < Page4.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page4[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page4[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		InitRightStickScreen();
+		while (!NextTapped)	yield return true;
+		StopRightStickScreen();
+		
+		while (NumActive != GC.GetNumberActive()) yield return true;
+		
+		page = 0;
+		for (int i = 0; i < Page5.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page5[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page5[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		InitAerialScreen();
+		while (!NextTapped)	yield return true;
+		StopAerialScreen();
+		
+		while (NumActive != GC.GetNumberActive()) yield return true;
+		
+		page = 0;
+		for (int i = 0; i < Page6.Length; i++)
+		{
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page6[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page6[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		StopRiderPage();
+		
+		ui.HuntingtonSpecialcase = true;
+		ui.timer.StopTime = true;
+		Messenger<string>.AddListener("TrickDone", TrickDone);
+		AerialDone = false;
+		while (!AerialDone) yield return true;
+		Messenger<string>.RemoveListener("TrickDone", TrickDone);
+		
+		yield return new WaitForSeconds(1);
+		ui.timer.StopTime = false;
+		ui.HuntingtonSpecialcase = false;
+		
+		ui.ActivateUI(false);
+		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		timeManager.PauseTime(1.0f);
+		InitNext();
+		InitSkip();
+		NumActive = GC.GetNumberActive();
+		
+		page = 0;
+		for (int i = 0; i < Page7.Length; i++)
+		{
+			if (i == (Page7.Length-1)) GC.SetText("Next", Language.Translate("Surf"));
+			if (i==0)		StartRiderPage(Language.GetTextAsset(Page7[page++]));
+			else			NextRiderPage(Language.GetTextAsset(Page7[page++]));
+			while (!NextTapped)	yield return true;
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		}
+		EndMain();
+	}
+	
+	IEnumerator	WaitForTricks()
+	{
+		Debug.Log ("WAITING FOR TRICKS");
+		ui.HuntingtonSpecialcase = false;
+		while (!achievements.CheckAchievementsDone())
+			yield return true;
+		
+		// set the time to 0
+		ui.timer.currentTime = 0;
+	}
+	
+	void	EndMain()
+	{
+		StopCoroutine("MainTutorial");
+		StopRiderPage();
+		NextTapped = true;
+		ui.HuntingtonSpecialcase = false;
+		// Tell GameManager that skip was pressed
+		GM.skipPressed = true;
+		RemoveAll();
+		MainTutorialFinished = true;
+		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		timeManager.UnpauseTime(1.0f);
+		ui.ActivateUI(true);
+		StartCoroutine("WaitForTricks");
+		if (Debug.isDebugBuild)
+			Debug.Log ("End Main");
+	}
+	
+	void	TouchTapEnd(TouchInformation ti)
+	{
+		// Next / skip
+		NextTapped = false;
+		if (GC.IsRegistered("Next"))
+		{	if (GC.CheckForTap("Next", (int)ti.Position.x, (int)ti.Position.y))
+			{	ui.HuntingtonSpecialcase = false; NextTapped = true; Debug.Log ("Next Tapped");}}
+		if (GC.IsRegistered("Skip"))
+		{	if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
+			{	if (Debug.isDebugBuild) Debug.Log ("Skip Tapped");
+				EndMain();}}
+	}
+	
+	IEnumerator	EndTutorial()
+	{
+		bool Win = false;
+		string EndText = Language.GetTextAsset(LoseSpeech);
+		
+		while (!MainTutorialFinished) 
+			yield return true;
+
+		while (ui.timer.currentTime > 0)
+			yield return new WaitForSeconds(0.1f);
+		
+		ui.ActivateUI(false);
+		if (achievements.CheckAchievementsDone())
+		{
+			Win = true;
+			EndText = Language.GetTextAsset(WinSpeech);
+			UnlockLocal("Uluwatu");
+			GM.tutorialComplete = true;
+			
+			// for sorting out the winning scene
+			PlayerPrefs.SetString("NextBeach", "Uluwatu, Bali");
+			
+		}
+		else
+			GM.tutorialComplete = true;
+		
+		// unlock super hero
+		Character CurrentCharacter = ui.characterManager.characters[1];
+		CurrentCharacter.UnlockSuit(2);
+		
+		// calc score and next beach
+		CalcScore(Win);
+		
+		string Score = string.Format("{0:0}", (int)ui.score.score);
+		string Mondo = string.Format("{0:0}", NewMondoPoints);
+		EndText = EndText.Replace("(SCORE)", Score);
+		EndText = EndText.Replace("(MONDO)", Mondo);
+		
+		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);
+		
+		timeManager.PauseTime(1.0f);
+		InitNext();
+		InitSkip();
+		
+		int page = 0;
+		StartRiderPage(EndText);
+
+		GC.SetText("Skip", Language.Translate("Retry"));
+		if (Win)
+			GC.SetText("Next", Language.Translate("Next Beach"));
+		else
+			GC.SetText("Next", Language.Translate("Main Menu"));
+
+		while (!NextTapped)	yield return true;
+		FadeRiderPage();
+		while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
+		StopRiderPage();
+		
+		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
+		timeManager.UnpauseTime(1.0f);
+		RemoveAll();
+	}
+}

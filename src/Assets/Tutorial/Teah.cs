@@ -1,0 +1,473 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class Teah : ControllableGenericBase {
+
+	public GuiController GC;
+	public TextAsset[] Page1;
+	public TextAsset WinSpeech;
+	public TextAsset WinSpeech2;
+	public TextAsset LoseSpeech;
+	public Font font1, font2;
+
+
+	bool InitDone = false;
+	bool NextTapped = false;
+	bool MainTutorialFinished = false;
+
+	int MondoPoints = 0;
+	int NewMondoPoints = 0;
+
+	TimeManager timeManager;
+	UI ui;
+	Achievements achievements;
+	LocationManager locationManager;
+	GameManager GM;
+	BoardManager boardManager;
+
+	void Start()
+	{
+		MainTutorialFinished = false;
+
+		GameObject GameManagerObject = GameObject.FindWithTag("GameManager");
+		timeManager = (TimeManager) GameManagerObject.GetComponent(typeof(TimeManager));
+		achievements = (Achievements) GameManagerObject.GetComponent(typeof(Achievements));
+		locationManager = (LocationManager) GameManagerObject.GetComponent(typeof(LocationManager));
+		GM = (GameManager)  GameManagerObject.GetComponent(typeof(GameManager));
+		boardManager = (BoardManager) GameManagerObject.GetComponent(typeof(BoardManager));
+
+		GameObject UIObject = GameObject.FindWithTag ("UI");
+		ui = (UI) UIObject.GetComponent(typeof(UI));
+
+		StartCoroutine("MainTutorial");
+		StartCoroutine("EndTutorial");	
+
+		LastButtonState = new System.Collections.Generic.Dictionary<GamePadButton, bool>() { {GamePadButton.Button_A, true}, {GamePadButton.Button_B, true} };
+
+		FInit();
+	}
+
+	void Update () {
+
+		if (!InitDone)
+		{
+			InitDone = true;
+		}
+
+	}
+
+	void InitSkip()
+	{
+		float uiScaler = Screen.height/720.0f;
+
+		GC.CreateNew("Skip");
+		GC.UseRealTime("Skip", true);
+		GC.Activate("Skip", true);
+		GC.ImageActive("Skip", true);
+		GC.TextActive("Skip", true);
+		
+		GC.SetText("Skip", Language.Translate ("Skip"));
+		
+		GC.SetImage("Skip", "whitebar");
+		Vector2 wh = GC.GetImagePixelWH("Skip");
+		GC.SetImagePixelWH("Skip",wh.x*uiScaler, wh.y*uiScaler);
+		
+		GC.SetTextColour("Skip", Color.black);
+		GC.SetImageColour("Skip", Color.white);
+		GC.TextAlign("Skip", TextAlignment.Center, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Skip", TextAnchor.MiddleCenter);
+		
+		GC.SetTextOffset("Skip", new Vector2(-0.1f,0f));
+		
+		GC.SetFont("Skip", font1);
+		
+		GC.SetPosition("Skip", new Vector3(1.0f, +0.4f, 0.0f));
+		GC.SetTarget("Skip", new Vector3(+0.45f, 0.4f, 0.0f));
+
+		if(GamePadController.Instance.CurrentDevice != null){
+			GC.SetControllerButtonTexture("Skip", GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_B));
+		}
+	}
+
+	void InitNext()
+	{
+		float uiScaler = UnityEngine.Screen.height/720.0f;
+		
+		GC.CreateNew("Next");
+		GC.UseRealTime("Next", true);
+		GC.Activate("Next", true);
+		GC.ImageActive("Next", true);
+		GC.TextActive("Next", true);
+		
+		GC.SetText("Next", Language.Translate("Next"));
+		
+		GC.SetImage("Next", "whitebar");
+		Vector2 wh = GC.GetImagePixelWH("Next");
+		GC.SetImagePixelWH("Next",wh.x*uiScaler, wh.y*uiScaler);
+		
+		GC.SetTextColour("Next", Color.black);
+		GC.SetImageColour("Next", Color.yellow);
+		GC.TextAlign("Next", TextAlignment.Center, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Next", TextAnchor.MiddleCenter);
+		
+		GC.SetTextOffset("Next", new Vector2(-0.1f,0f));
+		
+		GC.SetFont("Next", font1);
+		
+		GC.SetPosition("Next", new Vector3(1.0f, -0.4f, 0.0f));
+		GC.SetTarget("Next", new Vector3(+0.45f, -0.4f, 0.0f));
+
+		if(GamePadController.Instance.CurrentDevice != null){
+			GC.SetControllerButtonTexture("Next", GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_A));
+		}
+	}
+	
+	
+	void StartRiderPage(string _speech)
+	{
+		float yOffset = -0.11f;
+		if (Mathfx.MachineVersion == 1) { yOffset = -0.2f; }
+		
+		
+		
+		NextTapped = false;
+		
+		GC.CreateNew("Rider");
+		GC.UseRealTime("Rider", true);
+		GC.Activate("Rider", true);
+		GC.ImageActive("Rider", true);
+		GC.TextActive("Rider",false);
+		
+		GC.SetImage("Rider", "taj");
+		GC.SetImageAnchor("Rider", TextAnchor.MiddleCenter);
+		
+		GC.SetPosition("Rider", new Vector3(-1.0f, yOffset, 0.0f));
+		GC.SetTarget("Rider", new Vector3(-0.37f, yOffset, 0.0f));
+		
+		GC.SetImageLayer("Rider", 2);
+		GC.SetScale("Rider", 1.0f, 1.0f, true);
+		
+		
+		GC.CreateNew("Speech");
+		GC.UseRealTime("Speech", true);
+		GC.Activate("Speech", true);
+		GC.ImageActive("Speech", true);
+		GC.TextActive("Speech",true);
+
+		GC.SetText("Speech", _speech);
+		
+		GC.SetImage("Speech", "frame");
+		
+		GC.SetTextColour("Speech", Color.white);
+		GC.SetImageColour("Speech", new Color(0.0f, 0.0f, 0.0f, 0.6f));
+		GC.TextAlign("Speech", TextAlignment.Left, TextAnchor.MiddleLeft);
+		GC.SetImageAnchor("Speech", TextAnchor.MiddleCenter);
+		
+		GC.SetFont("Speech", font1);
+		
+		GC.SetPosition("Speech", new Vector3(1.0f, 0f, 0.0f));
+		GC.SetTarget("Speech", new Vector3(+0.1f, 0f, 0.0f));
+		
+		GC.TextShadowActive("Speech",true);
+		GC.SetTextOffset("Speech", new Vector2(-0.3f,0.0f));
+		GC.SetScale("Speech", 1.5f, 1.5f, false);
+
+		GC.SetTarget("Next", new Vector3(+0.45f, -0.4f, 0.0f));
+		
+	}
+	
+	void FadeRiderPage()
+	{
+		NextTapped = false;
+		GC.SetTarget("Speech", new Vector3(1f, 0f, 0.0f));
+		GC.SetTarget("Next", new Vector3(1f, -0.4f, 0.0f));
+	}
+
+	void NextRiderPage(string _speech)
+	{
+		NextTapped = false;
+		GC.SetText("Speech", _speech);
+		
+		GC.SetTarget("Speech", new Vector3(+0.1f, 0f, 0.0f));
+		GC.SetTarget("Next", new Vector3(+0.45f, -0.4f, 0.0f));
+	}
+
+	void StopRiderPage()
+	{
+		NextTapped = false;
+		GC.Exit("Rider");
+		GC.Exit("Speech");
+	}
+	
+	void RemoveAll()
+	{
+		GC.ExitAll();
+	}
+
+	void UnlockLocal(string n)
+	{
+		locationManager.FullPopulateLocationsArray();
+		locationManager.UnlockLocation(n);
+		Location l = locationManager.GetLocation(n);
+		string stringCheck = "Unlocked the beach " + l.locationName + " , " + l.locationCountry + ".";
+	}
+
+	void CalcScore(bool Win)
+	{
+
+		MondoPoints = PlayerPrefs.GetInt("mondoPoints", 0);
+
+		float percent = 5.0f / 100.0f;
+		
+
+		//	THIS BIT APPLIES FOR EVERY 1000 points!
+		for (float f = ui.score.score; f > 1000 && percent > 0.01f; f -= 1000, percent -= (0.03f / 100.0f) ){}
+		
+		if (percent < 0.01f) { percent = 0.01f; }
+		
+		//If LOSE give half
+		if (!Win) { percent *= 0.5f; }
+		
+		float MondoToGive = ui.score.score * percent;
+		
+		MondoPoints += (int) MondoToGive;
+		NewMondoPoints = (int) MondoToGive;
+		
+		//Update player prefs
+		PlayerPrefs.SetInt("mondoPoints", MondoPoints);
+		
+		int s = (int) ui.score.score;
+		string l = PlayerPrefs.GetString("location", "BurleighHeads");
+		locationManager.SetLocationScore(l, s);
+		locationManager.SavePrefabInfo();
+		
+		Location loc = locationManager.GetLocation(l);
+		
+		PlayerPrefs.SetInt("LastScore",s);
+	}
+
+	void TouchTapMain(TouchInformation ti)
+	{
+		NextTapped = false;
+		
+		if (GC.IsRegistered("Next"))
+		{
+			if (GC.CheckForTap("Next", (int)ti.Position.x, (int)ti.Position.y))
+			{
+				NextTapped = true;
+			}
+		}
+
+		if (GC.IsRegistered("Skip"))
+		{
+			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
+			{
+				EndMain();
+			}
+
+		}	
+	}
+
+	void GamePadListener(GamePadDevice device){
+
+		if(device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]){
+			NextTapped = true;
+		}
+
+		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]){
+			EndMain();
+		}
+
+		UpdateButtonStates();
+
+	}
+
+	IEnumerator MainTutorial()
+	{
+		if (Screen.width < 800)
+		{
+			font1 = ui.TutorialFont;
+			font2 = ui.TutorialLargeFont;
+		}
+		else
+		{
+			font1 = ui.TutorialFontiPad;
+			font2 = ui.TutorialLargeFontiPad;
+		}
+		
+		
+		
+		yield return new WaitForSeconds(0.1f);
+		
+		ui.ActivateUI(false);
+		
+		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		
+		timeManager.PauseTime(1.0f);
+		InitNext();
+		InitSkip();
+		int NumActive = GC.GetNumberActive();
+		
+		int page=0;
+		for (int i = 0; i < Page1.Length; i++)
+		{
+			if (i == Page1.Length-1) { GC.SetText("Next", Language.Translate("Surf")); }
+			
+			if (i == 0) { StartRiderPage(Language.GetTextAsset(Page1[page++])); }
+			else { NextRiderPage(Language.GetTextAsset(Page1[page++])); }
+			
+			
+			
+			while (!NextTapped) { yield return true; }
+			
+			FadeRiderPage();
+			while (!GC.PositionAtTarget("Speech", 0.01f)) { yield return true; }
+		}
+		
+		StopRiderPage();
+		EndMain();
+	}
+
+	IEnumerator WaitForTricks()
+	{
+		Debug.Log ("WAITING FOR TRICKS");
+		
+		ui.HuntingtonSpecialcase = false;
+		
+		while (!achievements.CheckAchievementsDone()) { yield return true; }
+		
+		ui.timer.currentTime = 0f;
+		
+	}
+
+	void EndMain()
+	{
+		StopCoroutine("MainTutorial");
+		StopRiderPage();
+		
+		NextTapped = true;
+		ui.HuntingtonSpecialcase = false;
+		GM.skipPressed = true;
+		
+		RemoveAll();
+		
+		MainTutorialFinished = true;
+		
+		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		
+		timeManager.UnpauseTime(1.0f);
+		
+		ui.ActivateUI(true);
+		
+		StartCoroutine("WaitForTricks");
+
+		if (Debug.isDebugBuild) {
+			Debug.Log ("End Main");
+		}
+	}
+
+	void TouchTapEnd(TouchInformation ti)
+	{
+		NextTapped = false;
+
+		if (GC.IsRegistered("Next"))
+		{
+			if (GC.CheckForTap("Next", (int)ti.Position.x, (int)ti.Position.y))
+			{
+				NextTapped = true;
+				if (Debug.isDebugBuild) {
+					Debug.Log ("Next Tapped");
+				}
+				
+			}
+		}
+		
+		if (GC.IsRegistered("Skip"))
+		{
+			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
+			{
+				EndMain();
+			}
+			
+		}
+	}
+    IEnumerator EndTutorial() 
+	{
+		bool Win = false;
+		string EndText = Language.GetTextAsset(LoseSpeech);
+		
+		
+		while (!MainTutorialFinished) { yield return true; }
+		
+		while (ui.timer.currentTime > 0.0) { yield return new WaitForSeconds(0.1f); }
+		
+		ui.ActivateUI(false);
+		
+		if (achievements.CheckAchievementsDone())
+		{
+			Win = true;
+			EndText = Language.GetTextAsset(WinSpeech);
+			
+			GM.tutorialComplete = true;
+			UnlockLocal("RibeiraIlhas");
+			
+			PlayerPrefs.SetString("NextBeach", "Ribeira Ilhas");
+			
+
+
+			Character CurrentCharacter = ui.characterManager.characters[1];
+			CurrentCharacter.UnlockShirt(5);
+
+		}
+		else
+		{
+			GM.tutorialComplete = true;
+		}
+
+
+		CalcScore(Win);
+		
+		string Score = string.Format("{0:0}",(int) ui.score.score);
+		string Mondo = string.Format("{0:0}",(int) NewMondoPoints);
+		
+		EndText = EndText.Replace("(SCORE)", Score);
+		EndText = EndText.Replace("(MONDO)", Mondo);
+		
+		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		
+		timeManager.PauseTime(1.0f);
+		InitNext();
+		InitSkip();
+		
+		int page = 0;
+		StartRiderPage(EndText);
+		GC.SetText("Skip", Language.Translate("Retry"));
+		if (Win) { GC.SetText("Next", Language.Translate("Next Beach")); } else { GC.SetText("Next", Language.Translate("Main Menu")); }
+		
+		while (!NextTapped) { yield return true; }
+		
+		FadeRiderPage();
+		
+		while (!GC.PositionAtTarget("Speech", 0.01f)) { yield return true; }
+		
+		NextRiderPage(Language.GetTextAsset(WinSpeech2));
+		
+		while (!NextTapped) { yield return true; }
+		
+		FadeRiderPage();
+		
+		while (!GC.PositionAtTarget("Speech", 0.01f)) { yield return true; }
+		
+		
+		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		timeManager.UnpauseTime(1.0f);
+		RemoveAll();
+		
+	} 
+
+}

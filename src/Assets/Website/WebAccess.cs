@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WebAccess : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Sides of the player.
+/// </summary>
+public enum Side
+{
+	/// <summary>Left.</summary>
+	Left,
+
+	/// <summary>Right.</summary>
+	Right
+}

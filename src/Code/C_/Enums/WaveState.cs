@@ -1,0 +1,23 @@
+/// <summary>
+/// Wave states.
+/// </summary>
+public enum WaveState
+{
+	/// <summary>Inactive.</summary>
+	Inactive,
+
+	/// <summary>Approaching.</summary>
+	Approaching,
+
+	/// <summary>Steepening.</summary>
+	Steepening,
+
+	/// <summary>Breaking.</summary>
+	Breaking,
+
+	/// <summary>Spreading.</summary>
+	Spreading,
+
+	/// <summary>Shrinking.</summary>
+	Shrinking
+}

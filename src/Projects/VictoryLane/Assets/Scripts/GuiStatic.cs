@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class GuiStatic : MonoBehaviour
+{
+    public SpriteManager SM;
+	
+	public string ImageName;
+	public Color Col;
+	public SheetPListParser ImageParser;
+	public bool IsActive;
+	public int Layer;
+	
+	Sprite sprite;
+	
+	Vector2 PixelDimensions;
+	
+	float currentposition = 0;
+	bool passed;
+	
+	// Use this for initialization
+	void Awake ()
+	{
+	}
+	
+	public void Init()
+	{
+		GameObject go = GameObject.FindGameObjectWithTag("GuiController");
+		SM = (SpriteManager)go.GetComponent(typeof(SpriteManager));
+		ImageParser = (SheetPListParser)go.GetComponent(typeof(SheetPListParser));
+		
+		Rect r = ImageParser.FindImage(ImageName);
+
+		sprite = SM.AddSprite(gameObject,
+			(int)r.width, (int)r.height,
+			(int)r.x, (int)(r.y + (r.height-1)), // notice!!! the y coord has to be adjusted because we are going down from the top, not up from the bottom!
+			(int)r.width, (int)r.height,
+			false);
+			
+		PixelDimensions = new Vector2(r.width, r.height);
+		
+		sprite.SetColor(Col);
+		
+		IsActive = true;
+		
+		SetActive(false);
+	}
+
+	void  Start ()
+	{
+		currentposition = 0;
+	}
+	
+	public void SetLayer(int _layer)
+	{
+		sprite.SetDrawLayer(_layer);
+	}
+	
+	public void SetActive(bool _active)
+	{
+		if (IsActive != _active)
+		{
+			if (_active == true)
+			{
+				SM.ShowSprite(sprite);
+			}
+			else
+			{
+				SM.HideSprite(sprite);
+			}
+		}
+		
+		IsActive = _active;
+	}
+	
+	public void SetColour(Color _col)
+	{
+		sprite.SetColor(_col);
+	}
+	
+	public void SetImage(string _image)
+	{
+		Rect r = ImageParser.FindImage(_image);
+
+		sprite.lowerLeftUV = SM.PixelCoordToUVCoord((int)r.x, (int)(r.y + (r.height-1)));
+		sprite.uvDimensions = SM.PixelSpaceToUVSpace((int)r.width, (int)r.height);
+		sprite.SetSizeXY((int)r.width, (int)r.height);
+		
+		PixelDimensions = new Vector2(r.width, r.height);
+	}
+	
+	public void SetPixelWH(float _w, float _h)
+	{
+		sprite.SetSizeXY((int)_w, (int)_h);
+		PixelDimensions = new Vector2(_w, _h);
+	}
+	
+	public Vector2 GetPixelWH()
+	{
+		return PixelDimensions;
+	}
+	
+	// Update is called once per frame
+	void  Update ()
+	{
+		if (currentposition == transform.position.x)
+		{
+			if (transform.position.x < 10000 && passed == false)
+			{
+				passed = true;
+				Debug.Log("position " + transform.position.x);
+			}
+		}
+		else
+		{
+			currentposition = transform.position.x;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Screenshot
+{
+	static public void CaptureScreenshot()
+	{
+		if(Application.isEditor == false)
+		{
+			
+		}
+	}
+
+}
