@@ -94,7 +94,7 @@ public class Intro : MonoBehaviour
         PlayerPrefs.SetInt("Cheat", 0);
         if (IS_FULL_VERSION)
             PlayerPrefs.SetInt("SEPurchased", 1);
-        Interface.Version = PlayerPrefs.GetInt("SEPurchased", 0) == 0 ? Interface.GameVersion.Premium : Interface.GameVersion.Deluxe;
+        Interface.Version = PlayerPrefs.GetInt("SEPurchased", 0) == 0 ? Interface.GameVersion.SEFREE : Interface.GameVersion.SE;
         Interface.HasAllBeachesUnlocked = PlayerPrefs.GetInt("BeachesUnlocked", 0) == 1;
         PlayerPrefs.SetInt("BigHead", 0);
         PlayerPrefs.SetInt("BigBoard", 0);

@@ -1,0 +1,93 @@
+// The start: what the Unity player does for this game. It registers the scenes, loads the first one (the splash,
+// Intro), runs frames and reads typed commands, one a line, until `quit`, the end of input or Application.Quit.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string folder = System.Environment.GetEnvironmentVariable("SURF_DATA") ?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "surf-game");
+		Directory.CreateDirectory(folder);
+		Start(Path.Combine(folder, "playerprefs.txt"));
+		Run(Console.In, Console.Out);
+		return 0;
+	}
+
+	/// <summary>A fresh player: its prefs file, the scenes registered, the first scene loaded and its first frame run.</summary>
+	public static void Start(string prefsFile)
+	{
+		EngineLoop.Reset();
+		PlayerPrefs.Path = prefsFile;
+		Scenes.Register();
+		Application.LoadLevel(Scenes.First);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>Reads the commands and runs them; returns at `quit`, the end of input or when the game quit.</summary>
+	public static void Run(TextReader input, TextWriter output)
+	{
+		string line;
+		while (!Application.hasQuit && (line = input.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0)
+				continue;
+			switch (w[0])
+			{
+				case "quit":
+					return;
+				case "wait":
+					Frames(Mathf.Max(1, Mathf.RoundToInt(Number(w[1]) / Time.FrameStep)));
+					break;
+				case "tap":
+					Input.BeginTouch(0, new Vector2(Number(w[1]), Number(w[2])));
+					Frames(1);
+					Input.EndTouch(0);
+					Frames(1);
+					break;
+				case "key":
+					Input.PressKey(KeyNames.Parse(line.Trim().Substring(4).Trim()));
+					Frames(1);
+					break;
+				case "screen":
+					PrintScreen(output);
+					break;
+				default:
+					output.WriteLine("unknown command: " + w[0]);
+					break;
+			}
+		}
+	}
+
+	/// <summary>Runs frames, stopping when the game quits.</summary>
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Application.hasQuit; i++)
+			EngineLoop.Frame();
+	}
+
+	static float Number(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Prints each visible text and picture with its name and screen rectangle.</summary>
+	public static void PrintScreen(TextWriter output)
+	{
+		output.WriteLine("screen " + Application.loadedLevelName + ":");
+		foreach (GUIElement e in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
+		{
+			if (!e.enabled)
+				continue;
+			Rect r = e.GetScreenRect();
+			string box = string.Format(CultureInfo.InvariantCulture, "[{0:0},{1:0} {2:0}x{3:0}]", r.x, r.y, r.width, r.height);
+			if (e is GUIText)
+				output.WriteLine("  text    " + e.name + " \"" + ((GUIText)e).text + "\" " + box);
+			else
+				output.WriteLine("  picture " + e.name + " " + box);
+		}
+	}
+}

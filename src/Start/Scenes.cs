@@ -1,0 +1,96 @@
+// The scenes that Unity loads from its scene files, built here in code: each builder creates the game objects,
+// tags and components that the scripts find and sets the inspector fields they read. Inspector fields left unset
+// are filled generically: art with a blank placeholder named after the field, a component with the scene's one.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public const string First = "scene_ipad-Intro";
+
+	static Type[] art = { typeof(Texture), typeof(Texture2D), typeof(Material), typeof(AudioClip), typeof(Font), typeof(Mesh) };
+
+	public static void Register()
+	{
+		Add("scene_ipad-Intro", Intro);
+		Add("scene_ipad-Frontend", Frontend);
+		Add("scene_ipad-LOADING", Loading);
+		Add("scene_game", Game);
+	}
+
+	static void Add(string name, Action build)
+	{
+		EngineLoop.RegisterScene(name, delegate
+		{
+			build();
+			FillInspectors();
+		});
+	}
+
+	/// <summary>The splash: the Intro picture with its loading text and Quit item, and the store's listeners.</summary>
+	static void Intro()
+	{
+		GameObject splash = Picture("Intro", 0.5f, 0.5f, new Rect(0f, 0f, 0f, 0f));
+		Intro intro = (Intro)splash.AddComponent(typeof(Intro));
+		intro.LoadingText = Text("LoadingText", 0.5f, 0.1f, "");
+		intro.Quit = Picture("Quit", 0.92f, 0.06f, new Rect(-64f, -24f, 128f, 48f)).guiTexture;
+		new GameObject("BSTListners").AddComponent(typeof(BSTListners));
+		new GameObject("ChartboostAdsManager").AddComponent(typeof(ChartboostAdsManager));
+	}
+
+	static void Frontend()
+	{
+	}
+
+	static void Loading()
+	{
+	}
+
+	static void Game()
+	{
+	}
+
+	/// <summary>A GUITexture at a point of the screen (0..1), sized by its pixel inset.</summary>
+	public static GameObject Picture(string name, float x, float y, Rect inset)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = new Vector3(x, y, 0f);
+		go.transform.localScale = Vector3.zero;
+		GUITexture t = (GUITexture)go.AddComponent(typeof(GUITexture));
+		t.pixelInset = inset;
+		t.texture = new Texture2D(Mathf.Max(1, (int)inset.width), Mathf.Max(1, (int)inset.height));
+		t.texture.name = name;
+		return go;
+	}
+
+	/// <summary>A GUIText at a point of the screen (0..1).</summary>
+	public static GUIText Text(string name, float x, float y, string text)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = new Vector3(x, y, 0f);
+		GUIText t = (GUIText)go.AddComponent(typeof(GUIText));
+		t.text = text;
+		t.anchor = TextAnchor.MiddleCenter;
+		return t;
+	}
+
+	static void FillInspectors()
+	{
+		foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+			for (Type t = b.GetType(); t.Assembly == typeof(Scenes).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if (f.GetValue(b) != null)
+						continue;
+					if (Array.IndexOf(art, f.FieldType) >= 0)
+					{
+						UnityEngine.Object placeholder = (UnityEngine.Object)Activator.CreateInstance(f.FieldType);
+						placeholder.name = f.Name;
+						f.SetValue(b, placeholder);
+					}
+					else if (typeof(Component).IsAssignableFrom(f.FieldType))
+						f.SetValue(b, UnityEngine.Object.FindObjectOfType(f.FieldType));
+				}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in of the Unity engine (not Unity's code): immediate-mode GUI styles keep the values set on them.
+namespace UnityEngine
+{
+	public class GUIStyleState
+	{
+		public Color textColor = new Color(0f, 0f, 0f, 1f);
+	}
+
+	public class GUIStyle
+	{
+		public Font font;
+		public GUIStyleState normal = new GUIStyleState();
+	}
+
+	public class GUILayout
+	{
+	}
+}
