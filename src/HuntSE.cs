@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MP;
 using System.Collections.Generic;
 
 public class HuntSE : ControllableGenericBase {

@@ -88,7 +88,7 @@ public class Calibration : MonoBehaviour
 		// Hold iPhone text
 		AssetMgr.SetBarActive(currentAsset, true);                      // Activate Asset
 		AssetMgr.SetBarPosition(currentAsset, 3f, -0.2f);               // Initial Position		
-        if( Mathfx.MachineVersion == MachineVersion.PHONE_4 )
+        if( Mathfx.MachineVersion == (int)MachineVersion.PHONE_4 )
     		AssetMgr.SetBarTargetPosition(currentAsset, -0.0f, -0.274f);// Final Position
         else
             AssetMgr.SetBarTargetPosition(currentAsset, -0.0f, -0.244f);// Final Position 4s

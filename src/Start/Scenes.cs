@@ -75,22 +75,33 @@ public static partial class Scenes
 		return t;
 	}
 
+	/// <summary>What Unity's scene files give the fields that the builders leave unset: an empty array, a new
+	/// serializable object, a blank placeholder for art; a component field gets the scene's one component of its type.</summary>
 	static void FillInspectors()
 	{
 		foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 			for (Type t = b.GetType(); t.Assembly == typeof(Scenes).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (f.GetValue(b) != null)
+					if (f.GetValue(b) != null || f.IsInitOnly)
 						continue;
-					if (Array.IndexOf(art, f.FieldType) >= 0)
+					Type type = f.FieldType;
+					if (type.IsArray)
+						f.SetValue(b, Array.CreateInstance(type.GetElementType(), 0));
+					else if (Array.IndexOf(art, type) >= 0)
 					{
-						UnityEngine.Object placeholder = (UnityEngine.Object)Activator.CreateInstance(f.FieldType);
+						UnityEngine.Object placeholder = (UnityEngine.Object)Activator.CreateInstance(type);
 						placeholder.name = f.Name;
 						f.SetValue(b, placeholder);
 					}
-					else if (typeof(Component).IsAssignableFrom(f.FieldType))
-						f.SetValue(b, UnityEngine.Object.FindObjectOfType(f.FieldType));
+					else if (typeof(Component).IsAssignableFrom(type))
+					{
+						UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(type);
+						if (found.Length == 1)
+							f.SetValue(b, found[0]);
+					}
+					else if (type.IsClass && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(b, Activator.CreateInstance(type));
 				}
 	}
 }

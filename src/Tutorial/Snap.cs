@@ -1,4 +1,3 @@
-using P31RestKit;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

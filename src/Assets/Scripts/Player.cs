@@ -18,6 +18,7 @@ public class Player : MonoBehaviour
 
 	public float landThreshold = 0.78f;
 	public float lieTimeThreshold = 1f;
+	public const float MAX_WAVE_ALIGN_DEPTH = 20f;
 
 	public float particleSpawnRate = 100;
 

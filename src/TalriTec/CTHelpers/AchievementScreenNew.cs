@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CTHelpers;
 
 public class AchievementScreenNew : ControllableMenu
 {

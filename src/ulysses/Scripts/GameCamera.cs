@@ -62,7 +62,6 @@ public class GameCamera : MonoBehaviour {
 	private Vector2 targetMaxTiltOffset;
 	private Vector2 targetTiltSpeed;
 	private Vector2 targetTiltSync;
-	private enum ShakeState{Inactive, FadeIn, Shaking, FadeOut};
 	private ShakeState shakeState = ShakeState.Inactive;
 	private float startShakeTime;
     public float debugFloat1;
@@ -76,7 +75,6 @@ public class GameCamera : MonoBehaviour {
 
 	private Vector3 offsetDirection = new Vector3(0f,0f,-1f);
 	
-	public enum CameraState{TrackPlayer, OnWave, InTube, Beach, Tutorial, FirstPerson, ThirdPerson, Floater};
 	private CameraState state;
 	private float offsetDistance = 4;
 	private float offsetDistanceDest = 4;
@@ -356,7 +354,7 @@ public class GameCamera : MonoBehaviour {
 			Vector3 oceanPosition = waveGenerator.CalculateOffset(cameraWorkingPosition);
 
 			// Update own position
-			if (wave.state >= Wave.WaveState.gerstnerWave)
+			if (wave.state >= WaveState.Breaking)
 			{
 				targetPosition = waveGenerator.CalculateGerstnerOffset(cameraWorkingPosition);
 			}

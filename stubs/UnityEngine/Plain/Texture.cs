@@ -102,6 +102,55 @@ namespace UnityEngine
 		{
 		}
 
+		// packs the textures into this one in rows from the bottom left, halving them until they fit in
+		// maximumAtlasSize; this one becomes the smallest power-of-two size that holds them. Returns each one's
+		// rectangle in UV space, as Unity does.
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
+		{
+			int scale = 1;
+			while (true)
+			{
+				Rect[] rects = new Rect[textures.Length];
+				int x = 0, y = 0, rowHeight = 0, width = 1, height = 1;
+				for (int i = 0; i < textures.Length; i++)
+				{
+					int w = Math.Max(1, textures[i].width / scale), h = Math.Max(1, textures[i].height / scale);
+					if (x > 0 && x + w > maximumAtlasSize)
+					{
+						x = 0;
+						y += rowHeight + padding;
+						rowHeight = 0;
+					}
+					rects[i] = new Rect(x, y, w, h);
+					x += w + padding;
+					rowHeight = Math.Max(rowHeight, h);
+					width = Math.Max(width, x - padding);
+					height = Math.Max(height, y + rowHeight);
+				}
+				if ((width > maximumAtlasSize || height > maximumAtlasSize) && scale < maximumAtlasSize)
+				{
+					scale *= 2;
+					continue;
+				}
+				texWidth = 1;
+				while (texWidth < width)
+					texWidth *= 2;
+				texHeight = 1;
+				while (texHeight < height)
+					texHeight *= 2;
+				pixels = null;
+				for (int i = 0; i < textures.Length; i++)
+				{
+					Rect r = rects[i];
+					for (int j = 0; j < (int)r.height; j++)
+						for (int k = 0; k < (int)r.width; k++)
+							SetPixel((int)r.x + k, (int)r.y + j, textures[i].GetPixel(k * scale, j * scale));
+					rects[i] = new Rect(r.x / texWidth, r.y / texHeight, r.width / texWidth, r.height / texHeight);
+				}
+				return rects;
+			}
+		}
+
 		// an 8-bit RGBA PNG of the pixels, rows from the top as PNG stores them
 		public byte[] EncodeToPNG()
 		{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pathfinding;
 using System.Runtime.InteropServices;
 
 public class Wave : MonoBehaviour {

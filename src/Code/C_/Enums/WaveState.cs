@@ -5,6 +5,7 @@ public enum WaveState
 {
 	/// <summary>Inactive.</summary>
 	Inactive,
+	Nothing = Inactive,
 
 	/// <summary>Approaching.</summary>
 	Approaching,

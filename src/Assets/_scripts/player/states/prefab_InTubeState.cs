@@ -39,7 +39,7 @@ public class InTubeState : PlayerState
 		
         lastWorkingPos = player.workingPosition;
 
-        if (wave.state != EWaveState.E_WS_DOWN)
+        if (wave.state != WaveState.Inactive)
         {
             if (wave.transform.position.z - player.workingPosition.z < Player.MAX_WAVE_ALIGN_DEPTH)
             {
@@ -80,7 +80,7 @@ public class InTubeState : PlayerState
         playerTransform.rotation = Quaternion.Slerp(playerTransform.rotation, newRot, board.slerpSpeed * Time.deltaTime * 0.5f);
         playerTransform.position = player.oceanPlane.position;
 
-        if (wave.state != EWaveState.E_WS_DOWN)
+        if (wave.state != WaveState.Inactive)
         {
             if (wave.transform.position.z - player.workingPosition.z < Player.MAX_WAVE_ALIGN_DEPTH)
             {

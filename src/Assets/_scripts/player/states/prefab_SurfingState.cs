@@ -72,7 +72,7 @@ public class SurfingState : PlayerState
         // Determine theoretical 'surfing' position on the wave and assisted control
         float waveRelZOffset = 0.0f;
         float waveRadiusAtPlayerX = wave.GetRadius(player.workingPosition.x);
-        if(wave.state != EWaveState.E_WS_DOWN)
+        if(wave.state != WaveState.Inactive)
         {
             if (wave.transform.position.z - player.workingPosition.z < Player.MAX_WAVE_ALIGN_DEPTH)
             {

@@ -368,7 +368,7 @@ public class Mave : ControllableGenericBase
 			EndText = Language.GetTextAsset(WinSpeech);			
 			// protection in case ftue was not given
 			GM.tutorialComplete = true;
-			if (Interface.Version == GameVersion.Indo) 
+			if (Interface.Version == Interface.GameVersion.Indo) 
 			{
 				UnlockLocal("SnapperRocks");					
 				PlayerPrefs.SetString("NextBeach", "Snapper Rocks");								

@@ -1,0 +1,5 @@
+// Text alignments of AssetControlMgr.SetAlignment.
+public static class WordAlignment
+{
+	public const int Right = 1;
+}
