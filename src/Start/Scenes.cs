@@ -39,18 +39,6 @@ public static partial class Scenes
 		new GameObject("ChartboostAdsManager").AddComponent(typeof(ChartboostAdsManager));
 	}
 
-	static void Frontend()
-	{
-	}
-
-	static void Loading()
-	{
-	}
-
-	static void Game()
-	{
-	}
-
 	/// <summary>A GUITexture at a point of the screen (0..1), sized by its pixel inset.</summary>
 	public static GameObject Picture(string name, float x, float y, Rect inset)
 	{
