@@ -74,15 +74,23 @@ public static class Program
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>Whether an element shows something on the screen: a text or a picture, inside the screen.</summary>
+	static bool Shows(GUIElement e, Rect r)
+	{
+		if (e is GUIText ? string.IsNullOrEmpty(((GUIText)e).text) : ((GUITexture)e).texture == null || r.width <= 0f || r.height <= 0f)
+			return false;
+		return r.xMax > 0f && r.yMax > 0f && r.x < Screen.width && r.y < Screen.height;
+	}
+
 	/// <summary>Prints each visible text and picture with its name and screen rectangle.</summary>
 	public static void PrintScreen(TextWriter output)
 	{
 		output.WriteLine("screen " + Application.loadedLevelName + ":");
 		foreach (GUIElement e in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
 		{
-			if (!e.enabled)
-				continue;
 			Rect r = e.GetScreenRect();
+			if (!e.enabled || !Shows(e, r))
+				continue;
 			string box = string.Format(CultureInfo.InvariantCulture, "[{0:0},{1:0} {2:0}x{3:0}]", r.x, r.y, r.width, r.height);
 			if (e is GUIText)
 				output.WriteLine("  text    " + e.name + " \"" + ((GUIText)e).text + "\" " + box);

@@ -1,9 +1,285 @@
-// The front end, scene_ipad-Frontend: FEMaster and its screens.
+// The front end, scene_ipad-Frontend: FEMaster and its screens (children of FEMaster, so that LoadGame's
+// SendMessageUpwards reaches it), AssetControlMgr with its bars, sliders, backgrounds and logo, the managers that
+// the screens find, the avatar, the globe and the store and ad listeners.
 using UnityEngine;
 
 public static partial class Scenes
 {
 	static void Frontend()
 	{
+		Resources.RegisterArt("Fonts", typeof(Font));
+		Resources.RegisterArt("ChineeseFontSmall", typeof(Font));
+		foreach (string folder in new string[] { "beachesipad", "riderfe", "surfboardsipad", "tricksipad", "clothing/femaleipad/bikini", "clothing/femaleipad/suits", "clothing/femaleipad/shorts", "clothing/maleipad/tops", "clothing/maleipad/suits", "clothing/maleipad/shorts" })
+			Resources.RegisterArt(folder, typeof(Texture2D));
+
+		Component(typeof(ResManager)).name = "ResManager";
+		Component(typeof(GamePadController));
+		Component(typeof(LocationManager));
+		((BoardManager)Component(typeof(BoardManager))).boards = new BoardInfo[] { Board("Longboard", 0), Board("Funboard", 300), Board("Fish", 0), Board("Shortboard", 600), Board("SemiGun", 900), Board("Gun", 1200) };
+		((GameSave)Component(typeof(GameSave))).characterManager = Avatar();
+		Clothes();
+		Component(typeof(BSTListners));
+		Component(typeof(ChartboostAdsManager));
+		Component(typeof(BurstlyEvents));
+		Component(typeof(AddsManager));
+		Component(typeof(SpriteManager));
+		AssetControls();
+
+		GameObject fe = new GameObject("FEMaster");
+		fe.tag = "FEMaster";
+		FEMaster master = (FEMaster)fe.AddComponent(typeof(FEMaster));
+		master.musicAudioSource = (AudioSource)fe.AddComponent(typeof(AudioSource));
+		master.effectsAudioSource = (AudioSource)new GameObject("Effects").AddComponent(typeof(AudioSource));
+		foreach (System.Type screen in new System.Type[] { typeof(MainMenu), typeof(Options), typeof(Audio), typeof(Controls), typeof(Calibration), typeof(LanguageSelect), typeof(Cheat), typeof(Quit), typeof(Upgrade), typeof(CareerOptions), typeof(CareerName), typeof(CareerAvatar), typeof(CareerAvatarFace), typeof(CareerDetails), typeof(CareerStoryATEAM), typeof(BeachSelect), typeof(BeachTips), typeof(ShoppingMain), typeof(ShoppingBoardsNew), typeof(ShoppingOutfitNew), typeof(Wax), typeof(LoadGame), typeof(AchievementScreenNew), typeof(TricksIconsScreen), typeof(Tricks), typeof(BeachScores), typeof(Results), typeof(AskUpload), typeof(Upload) })
+			Child(Component(screen).gameObject, fe);
+		Screens(fe);
+	}
+
+	/// <summary>The inspector fields of the screens that are not blank: the avatar, the polaroids, the prefabs
+	/// of texts, clothes and icons, the pictures of the two riders and the board to wax.</summary>
+	static void Screens(GameObject fe)
+	{
+		GameObject avatar = GameObject.Find("avatar");
+		GameObject text = EngineLoop.CreateAsset(TextPrefab);
+		MainMenu menu = (MainMenu)fe.GetComponentInChildren(typeof(MainMenu));
+		menu.p1 = Polaroid(out menu.p1go);
+		menu.p2 = Polaroid(out menu.p2go);
+		menu.p3 = Polaroid(out menu.p3go);
+		menu.p4 = Polaroid(out menu.p4go);
+		CareerAvatar riders = (CareerAvatar)fe.GetComponentInChildren(typeof(CareerAvatar));
+		riders.avatar = new GUITexture[] { Picture("Female", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture, Picture("Male", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture };
+		((CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace))).avatar = avatar;
+		CareerDetails details = (CareerDetails)fe.GetComponentInChildren(typeof(CareerDetails));
+		details.avatar = avatar;
+		details.PreFabTextControl = text;
+		((CareerName)fe.GetComponentInChildren(typeof(CareerName))).PreFabTextControl = text;
+		((CareerStoryATEAM)fe.GetComponentInChildren(typeof(CareerStoryATEAM))).PreFabTextControl = text;
+		((BeachTips)fe.GetComponentInChildren(typeof(BeachTips))).PreFabTextControl = text;
+		ShoppingBoardsNew boards = (ShoppingBoardsNew)fe.GetComponentInChildren(typeof(ShoppingBoardsNew));
+		boards.avatar = avatar;
+		boards.PreFab = EngineLoop.CreateAsset(ClothingPrefab);
+		ShoppingOutfitNew outfits = (ShoppingOutfitNew)fe.GetComponentInChildren(typeof(ShoppingOutfitNew));
+		outfits.avatar = avatar;
+		outfits.PreFab = boards.PreFab;
+		GameObject board = new GameObject("WaxBoard");
+		board.AddComponent(typeof(MeshRenderer));
+		((Wax)fe.GetComponentInChildren(typeof(Wax))).Board = board;
+		((AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew))).avatar = avatar;
+		TricksIconsScreen icons = (TricksIconsScreen)fe.GetComponentInChildren(typeof(TricksIconsScreen));
+		icons.avatar = avatar;
+		icons.PreFabTextControl = text;
+		icons.IconPreFab = EngineLoop.CreateAsset(IconPrefab);
+		((Tricks)fe.GetComponentInChildren(typeof(Tricks))).PreFabTextControl = text;
+		BeachScores scores = (BeachScores)fe.GetComponentInChildren(typeof(BeachScores));
+		scores.avatar = avatar;
+		scores.PreFabTextControl = text;
+		((Results)fe.GetComponentInChildren(typeof(Results))).PreFabTextControl = text;
+	}
+
+	static polaroid Polaroid(out GameObject go)
+	{
+		go = new GameObject("polaroid");
+		return (polaroid)go.AddComponent(typeof(polaroid));
+	}
+
+	/// <summary>A text with its shadow.</summary>
+	static GameObject TextPrefab()
+	{
+		GameObject go = new GameObject("TextControl");
+		TextControl control = (TextControl)go.AddComponent(typeof(TextControl));
+		control.Text = (GUIText)Child(Text("Text", 0f, 0f, "").gameObject, go).guiText;
+		control.Shadow = (GUIText)Child(Text("Shadow", 0f, 0f, "").gameObject, go).guiText;
+		return go;
+	}
+
+	/// <summary>A picture of the shop's row of clothes or boards, with its shadow.</summary>
+	static GameObject ClothingPrefab()
+	{
+		GameObject go = Picture("Item", 0f, 0f, new Rect(0f, 0f, 128f, 128f));
+		((ClothingItemCtl)go.AddComponent(typeof(ClothingItemCtl))).shadow = Child(Picture("shadow", 0f, 0f, new Rect(0f, 0f, 128f, 128f)), go).guiTexture;
+		return go;
+	}
+
+	/// <summary>A trick's icon.</summary>
+	static GameObject IconPrefab()
+	{
+		GameObject go = Picture("Icon", 0f, 0f, new Rect(0f, 0f, 64f, 64f));
+		go.AddComponent(typeof(Icons));
+		return go;
+	}
+
+	/// <summary>A surfboard of the shop; the third, the first ridden, comes with a new career.</summary>
+	static BoardInfo Board(string name, int cost)
+	{
+		BoardInfo board = new BoardInfo();
+		board.boardName = name;
+		board.cost = cost;
+		board.default_unlocked = true;
+		board.default_owned = board.unlocked = board.owned = cost == 0;
+		return board;
+	}
+
+	/// <summary>The rider shown in the front end: the female and male characters with their wardrobes, faces and
+	/// hair, and the model's parts that PlayerAnimation dresses.</summary>
+	static CharacterManager Avatar()
+	{
+		GameObject avatar = new GameObject("avatar");
+		avatar.AddComponent(typeof(Animation));
+		foreach (string part in new string[] { "Body", "Shorts", "Head", "Hair", "NULL_GlobalCtr/NULL_board/board/Board", "NULL_GlobalCtr/NULL_board/broken_board/broken_board1/Broken_board1", "NULL_GlobalCtr/NULL_board/broken_board/broken_board2/Broken_board2" })
+		{
+			Transform parent = avatar.transform;
+			foreach (string name in part.Split('/'))
+				parent = parent.Find(name) ?? Child(new GameObject(name), parent.gameObject).transform;
+			parent.gameObject.AddComponent(part.Contains("oard") ? typeof(MeshRenderer) : typeof(SkinnedMeshRenderer));
+			if (part.Contains("oard"))
+				parent.gameObject.AddComponent(typeof(MeshFilter));
+		}
+		CharacterManager manager = (CharacterManager)avatar.AddComponent(typeof(CharacterManager));
+		manager.characters = new Character[] { Character("Female", "woman"), Character("Male", "man") };
+		avatar.AddComponent(typeof(PlayerAnimation));
+		return manager;
+	}
+
+	static Character Character(string name, string texture)
+	{
+		Character c = (Character)new GameObject(name).AddComponent(typeof(Character));
+		c.bodyMesh = Art<Mesh>(texture + "_body");
+		c.shortsMesh = Art<Mesh>(texture + "_shorts");
+		c.suitItems = Clothing(texture + "_suit", 6);
+		c.shirtItems = Clothing(texture + "_shirt", 3);
+		c.shortsItems = Clothing(texture + "_shorts", 3);
+		c.faceMeshes = new Mesh[] { Art<Mesh>("face0"), Art<Mesh>("face1"), Art<Mesh>("face2") };
+		c.faceTextures = new string[] { texture + "_face0", texture + "_face1", texture + "_face2" };
+		c.hairMeshes = new Mesh[7];
+		for (int i = 0; i < c.hairMeshes.Length; i++)
+			c.hairMeshes[i] = Art<Mesh>("hair" + i);
+		c.hairColours = new Color[] { Color.black, Color.yellow, Color.red };
+		return c;
+	}
+
+	/// <summary>A wardrobe's items: the first one owned, each next one 100 mondos dearer.</summary>
+	static ClothingItem[] Clothing(string name, int count)
+	{
+		ClothingItem[] items = new ClothingItem[count];
+		for (int i = 0; i < count; i++)
+		{
+			items[i] = new ClothingItem();
+			items[i].texture = name + i;
+			items[i]._name = name + i;
+			items[i].cost = 100 * i;
+			items[i].unlocked = items[i].default_unlocked = true;
+			items[i].owned = items[i].default_owned = i == 0;
+		}
+		return items;
+	}
+
+	/// <summary>Clothing2d: the shop's pictures of the outfits (female bikinis and suits share the suit items) and
+	/// of the boards.</summary>
+	static void Clothes()
+	{
+		Clothing2d clothes = (Clothing2d)Component(typeof(Clothing2d));
+		clothes.FeMale_Bikini = ShopItems("bikini", 3, 0);
+		clothes.FeMale_Suits = ShopItems("suit", 3, 3);
+		clothes.FeMale_Shorts = ShopItems("shorts", 3, 0);
+		clothes.Male_Tops = ShopItems("top", 3, 0);
+		clothes.Male_Suits = ShopItems("suit", 3, 0);
+		clothes.Male_Shorts = ShopItems("shorts", 3, 0);
+		clothes.Boards = ShopItems("board", 6, 0);
+		clothes.ErrorTex = ShopItems("error", 1, 0)[0];
+	}
+
+	static ShopItem[] ShopItems(string name, int count, int firstRig)
+	{
+		ShopItem[] items = new ShopItem[count];
+		for (int i = 0; i < count; i++)
+		{
+			items[i] = new ShopItem();
+			items[i]._textureName = items[i]._name = name + i;
+			items[i]._animantionRigNumber = firstRig + i;
+		}
+		return items;
+	}
+
+	/// <summary>A game object of that name holding one component of that type.</summary>
+	static Component Component(System.Type type)
+	{
+		return new GameObject(type.Name).AddComponent(type);
+	}
+
+	/// <summary>AssetControlMgr: the bar prefab it makes its ten bars of, its big and small sliders, the four
+	/// backgrounds and the logo.</summary>
+	static void AssetControls()
+	{
+		AssetControlMgr mgr = (AssetControlMgr)Component(typeof(AssetControlMgr));
+		mgr.Prefab = EngineLoop.CreateAsset(BarPrefab);
+		mgr.PrefabSmall = mgr.Prefab;
+		mgr.SliderComponentBIG = new GameObject[] { Slider("Slider0"), Slider("Slider1"), Slider("Slider2") };
+		mgr.SliderComponentSMALL = new GameObject[] { Slider("SliderSmall0"), Slider("SliderSmall1"), Slider("SliderSmall2") };
+		mgr.Background0 = Background("Background0", typeof(BackgroundTap));
+		mgr.Background1 = Background("Background1", typeof(BackgroundMainMenu));
+		mgr.Background2 = Background("Background2", typeof(BackgroundTap));
+		mgr.Background3 = new GameObject("Background3");
+		mgr.Background0Script = (BackgroundTap)mgr.Background0.GetComponent(typeof(BackgroundTap));
+		mgr.Background1Script = (BackgroundMainMenu)mgr.Background1.GetComponent(typeof(BackgroundMainMenu));
+		mgr.Background2Script = (BackgroundTap)mgr.Background2.GetComponent(typeof(BackgroundTap));
+		mgr.LogoComponent = Picture("Logo", 0.5f, 0.5f, new Rect(0f, 0f, 0f, 0f));
+		mgr.LogoComponent.AddComponent(typeof(LogoControl));
+	}
+
+	/// <summary>A menu bar: its picture, shadow, icon, pad button and text, with its fonts.</summary>
+	static GameObject BarPrefab()
+	{
+		GameObject bar = new GameObject("Bar");
+		BarControl control = (BarControl)bar.AddComponent(typeof(BarControl));
+		control.navigation = Child(Picture("navigation", 0f, 0f, new Rect(0f, 0f, 256f, 50f)), bar).guiTexture;
+		control.navigationdrop = Child(Picture("navigationdrop", 0f, 0f, new Rect(0f, 0f, 256f, 50f)), bar).guiTexture;
+		control.icon = Child(Picture("icon", 0f, 0f, new Rect(0f, 0f, 16f, 16f)), bar).guiTexture;
+		control.controllerButton = Child(Picture("controllerButton", 0f, 0f, new Rect(0f, 0f, 64f, 64f)), bar).guiTexture;
+		control.bartext = (GUIText)Child(Text("bartext", 0.5f, 0.5f, "").gameObject, bar).guiText;
+		control.fonts = new Font[] { Art<Font>("ipadBMSPA___"), Art<Font>("cordiaud14"), Art<Font>("ipad cordiaub16"), Art<Font>("ipad cordiaub21") };
+		control.fontMaterial = new Material[] { control.fonts[0].material, control.fonts[1].material };
+		control.noConnFont = control.fonts[0];
+		control.style = new GUIStyle();
+		return bar;
+	}
+
+	/// <summary>A slider of the options screens, with its knob, text and bar.</summary>
+	static GameObject Slider(string name)
+	{
+		GameObject go = Picture(name, 0f, 0f, new Rect(0f, 0f, 256f, 40f));
+		SliderControl slider = (SliderControl)go.AddComponent(typeof(SliderControl));
+		slider.slider = go.guiTexture;
+		slider.knob = Child(Picture("knob", 0f, 0f, new Rect(0f, 0f, 40f, 40f)), go).guiTexture;
+		slider.slidertext = (GUIText)Child(Text("slidertext", 0.5f, 0.5f, "").gameObject, go).guiText;
+		Child(new GameObject("sbar"), go);
+		return go;
+	}
+
+	/// <summary>A scrolling background of eight sprites.</summary>
+	static GameObject Background(string name, System.Type type)
+	{
+		GameObject go = new GameObject(name);
+		GameObject[] sprites = new GameObject[8];
+		for (int i = 0; i < sprites.Length; i++)
+		{
+			sprites[i] = Child(new GameObject(name + "Sprite" + i), go);
+			sprites[i].AddComponent(typeof(DisplaySprite));
+		}
+		MonoBehaviour background = (MonoBehaviour)go.AddComponent(type);
+		type.GetField("Sprites").SetValue(background, sprites);
+		return go;
+	}
+
+	static GameObject Child(GameObject child, GameObject parent)
+	{
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static T Art<T>(string name) where T : Object, new()
+	{
+		T art = new T();
+		art.name = name;
+		return art;
 	}
 }

@@ -64,7 +64,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>What Unity's scene files give the fields that the builders leave unset: an empty array, a new
-	/// serializable object, a blank placeholder for art; a component field gets the scene's one component of its type.</summary>
+	/// serializable object, a blank placeholder for art, a blank picture or text, an empty game object; a component
+	/// field gets the scene's one component of its type.</summary>
 	static void FillInspectors()
 	{
 		foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
@@ -75,13 +76,19 @@ public static partial class Scenes
 						continue;
 					Type type = f.FieldType;
 					if (type.IsArray)
-						f.SetValue(b, Array.CreateInstance(type.GetElementType(), 0));
+						f.SetValue(b, Array.CreateInstance(type.GetElementType(), new int[type.GetArrayRank()]));
 					else if (Array.IndexOf(art, type) >= 0)
 					{
 						UnityEngine.Object placeholder = (UnityEngine.Object)Activator.CreateInstance(type);
 						placeholder.name = f.Name;
 						f.SetValue(b, placeholder);
 					}
+					else if (type == typeof(GUITexture))
+						f.SetValue(b, Picture(f.Name, 0f, 0f, new Rect(0f, 0f, 0f, 0f)).guiTexture);
+					else if (type == typeof(GUIText))
+						f.SetValue(b, Text(f.Name, 0.5f, 0.5f, ""));
+					else if (type == typeof(GameObject))
+						f.SetValue(b, new GameObject(f.Name));
 					else if (typeof(Component).IsAssignableFrom(type))
 					{
 						UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(type);
