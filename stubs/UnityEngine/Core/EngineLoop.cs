@@ -47,9 +47,16 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Forgets every object, scene, time and input: a fresh player.</summary>
+		/// <summary>Forgets every object (each of them compares equal to null, as after the player quit), scene, time
+		/// and input: a fresh player.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in scene)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components)
+					c.destroyed = true;
+			}
 			scene.Clear();
 			pending.Clear();
 			destroyQueue.Clear();

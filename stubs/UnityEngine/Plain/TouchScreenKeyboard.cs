@@ -1,5 +1,6 @@
-// Stand-in of the Unity engine (not Unity's code): the on-screen keyboard of a device that shows none: an opened
-// keyboard keeps the text it was opened with and is never done.
+// Stand-in of the Unity engine (not Unity's code): the on-screen keyboard. An opened keyboard keeps the text it was
+// opened with until the player types (Type, called by the start or a test): the typed text replaces it and the
+// keyboard is done, as when the player presses Done.
 namespace UnityEngine
 {
 	public enum TouchScreenKeyboardType
@@ -23,9 +24,22 @@ namespace UnityEngine
 			this.text = text ?? "";
 		}
 
+		static TouchScreenKeyboard opened;
+
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
 		{
-			return new TouchScreenKeyboard(text);
+			opened = new TouchScreenKeyboard(text);
+			return opened;
+		}
+
+		/// <summary>The player types this text on the last opened keyboard and presses Done; false if none is open.</summary>
+		public static bool Type(string text)
+		{
+			if (opened == null || opened.done)
+				return false;
+			opened.text = text;
+			opened.done = true;
+			return true;
 		}
 	}
 }
