@@ -18,6 +18,8 @@ public static partial class Scenes
 		((BoardManager)Component(typeof(BoardManager))).boards = new BoardInfo[] { Board("Longboard", 0), Board("Funboard", 300), Board("Fish", 0), Board("Shortboard", 600), Board("SemiGun", 900), Board("Gun", 1200) };
 		((GameSave)Component(typeof(GameSave))).characterManager = Avatar();
 		Clothes();
+		Component(typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
+		Globe();
 		Component(typeof(BSTListners));
 		Component(typeof(ChartboostAdsManager));
 		Component(typeof(BurstlyEvents));
@@ -40,12 +42,14 @@ public static partial class Scenes
 	static void Screens(GameObject fe)
 	{
 		GameObject avatar = GameObject.Find("avatar");
+		((BeachSelect)fe.GetComponentInChildren(typeof(BeachSelect))).Earth = GameObject.Find("Earth");
 		GameObject text = EngineLoop.CreateAsset(TextPrefab);
 		MainMenu menu = (MainMenu)fe.GetComponentInChildren(typeof(MainMenu));
 		menu.p1 = Polaroid(out menu.p1go);
 		menu.p2 = Polaroid(out menu.p2go);
 		menu.p3 = Polaroid(out menu.p3go);
 		menu.p4 = Polaroid(out menu.p4go);
+		((Calibration)fe.GetComponentInChildren(typeof(Calibration))).IPhone = new GameObject("IPhone");
 		CareerAvatar riders = (CareerAvatar)fe.GetComponentInChildren(typeof(CareerAvatar));
 		riders.avatar = new GUITexture[] { Picture("Female", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture, Picture("Male", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture };
 		((CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace))).avatar = avatar;
@@ -54,26 +58,57 @@ public static partial class Scenes
 		details.PreFabTextControl = text;
 		((CareerName)fe.GetComponentInChildren(typeof(CareerName))).PreFabTextControl = text;
 		((CareerStoryATEAM)fe.GetComponentInChildren(typeof(CareerStoryATEAM))).PreFabTextControl = text;
-		((BeachTips)fe.GetComponentInChildren(typeof(BeachTips))).PreFabTextControl = text;
+		BeachTips tips = (BeachTips)fe.GetComponentInChildren(typeof(BeachTips));
+		tips.PreFabTextControl = text;
+		tips.TextEmpty = new GameObject("TextEmpty");
 		ShoppingBoardsNew boards = (ShoppingBoardsNew)fe.GetComponentInChildren(typeof(ShoppingBoardsNew));
 		boards.avatar = avatar;
 		boards.PreFab = EngineLoop.CreateAsset(ClothingPrefab);
+		boards.TopObject = new GameObject("Boards");
 		ShoppingOutfitNew outfits = (ShoppingOutfitNew)fe.GetComponentInChildren(typeof(ShoppingOutfitNew));
 		outfits.avatar = avatar;
 		outfits.PreFab = boards.PreFab;
+		outfits.TopObject = new GameObject("Outfits");
 		GameObject board = new GameObject("WaxBoard");
 		board.AddComponent(typeof(MeshRenderer));
 		((Wax)fe.GetComponentInChildren(typeof(Wax))).Board = board;
-		((AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew))).avatar = avatar;
+		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));
+		achievements.avatar = avatar;
+		achievements.TopObject = new GameObject("Achievements");
 		TricksIconsScreen icons = (TricksIconsScreen)fe.GetComponentInChildren(typeof(TricksIconsScreen));
 		icons.avatar = avatar;
 		icons.PreFabTextControl = text;
 		icons.IconPreFab = EngineLoop.CreateAsset(IconPrefab);
-		((Tricks)fe.GetComponentInChildren(typeof(Tricks))).PreFabTextControl = text;
+		icons.TopObject = new GameObject("TrickIcons");
+		Tricks tricks = (Tricks)fe.GetComponentInChildren(typeof(Tricks));
+		tricks.PreFabTextControl = text;
+		tricks.Top = new GameObject("Trick");
 		BeachScores scores = (BeachScores)fe.GetComponentInChildren(typeof(BeachScores));
 		scores.avatar = avatar;
 		scores.PreFabTextControl = text;
+		scores.Top = new GameObject("Scores");
+		scores.ScoresLeft = Text("ScoresLeft", 0.3f, 0.5f, "").gameObject;
+		scores.ScoresRight = Text("ScoresRight", 0.7f, 0.5f, "").gameObject;
+		scores.ScoresLeftSmall = Text("ScoresLeftSmall", 0.3f, 0.5f, "").gameObject;
+		scores.ScoresRightSmall = Text("ScoresRightSmall", 0.7f, 0.5f, "").gameObject;
 		((Results)fe.GetComponentInChildren(typeof(Results))).PreFabTextControl = text;
+	}
+
+	/// <summary>The globe of Surf Spots: a sphere of radius 3 whose spots, one a beach, are made from a prefab,
+	/// with its clouds and the line to the chosen spot.</summary>
+	static void Globe()
+	{
+		GameObject globe = new GameObject("Earth");
+		globe.transform.localScale = new Vector3(6f, 6f, 6f);
+		Earth earth = (Earth)globe.AddComponent(typeof(Earth));
+		earth.EarthSpot = EngineLoop.CreateAsset(delegate
+		{
+			GameObject spot = new GameObject("EarthSpot");
+			spot.AddComponent(typeof(MeshRenderer));
+			return spot;
+		});
+		earth.Clouds = Child(new GameObject("Clouds"), globe);
+		earth.l1 = (LineRenderer)Child(new GameObject("Line"), globe).AddComponent(typeof(LineRenderer));
 	}
 
 	static polaroid Polaroid(out GameObject go)

@@ -64,7 +64,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>What Unity's scene files give the fields that the builders leave unset: an empty array, a new
-	/// serializable object, a blank placeholder for art, a blank picture or text, an empty game object; a component
+	/// serializable object, a blank placeholder for art, a blank picture or text; a component
 	/// field gets the scene's one component of its type.</summary>
 	static void FillInspectors()
 	{
@@ -87,8 +87,6 @@ public static partial class Scenes
 						f.SetValue(b, Picture(f.Name, 0f, 0f, new Rect(0f, 0f, 0f, 0f)).guiTexture);
 					else if (type == typeof(GUIText))
 						f.SetValue(b, Text(f.Name, 0.5f, 0.5f, ""));
-					else if (type == typeof(GameObject))
-						f.SetValue(b, new GameObject(f.Name));
 					else if (typeof(Component).IsAssignableFrom(type))
 					{
 						UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(type);
