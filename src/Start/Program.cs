@@ -48,6 +48,31 @@ public static class Program
 					Input.EndTouch(0);
 					Frames(1);
 					break;
+				case "down":
+					Input.BeginTouch(int.Parse(w[1]), new Vector2(Number(w[2]), Number(w[3])));
+					Frames(1);
+					break;
+				case "move":
+					Input.MoveTouch(int.Parse(w[1]), new Vector2(Number(w[2]), Number(w[3])));
+					Frames(1);
+					break;
+				case "up":
+					Input.EndTouch(int.Parse(w[1]));
+					Frames(1);
+					break;
+				case "type":
+					if (!TouchScreenKeyboard.Type(line.Trim().Substring(4).Trim()))
+						output.WriteLine("no keyboard open");
+					Frames(1);
+					break;
+				case "pad":
+					Input.SetJoystickNames(line.Trim().Substring(3).Trim());
+					Frames(1);
+					break;
+				case "button":
+					Input.PressKey(KeyNames.Parse("joystick button " + w[1]));
+					Frames(1);
+					break;
 				case "key":
 					Input.PressKey(KeyNames.Parse(line.Trim().Substring(4).Trim()));
 					Frames(1);
@@ -93,7 +118,7 @@ public static class Program
 				continue;
 			string box = string.Format(CultureInfo.InvariantCulture, "[{0:0},{1:0} {2:0}x{3:0}]", r.x, r.y, r.width, r.height);
 			if (e is GUIText)
-				output.WriteLine("  text    " + e.name + " \"" + ((GUIText)e).text + "\" " + box);
+				output.WriteLine("  text    " + e.name + " \"" + ((GUIText)e).text.Replace("\n", "\\n") + "\" " + box);
 			else
 				output.WriteLine("  picture " + e.name + " " + box);
 		}

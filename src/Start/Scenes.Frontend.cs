@@ -56,11 +56,22 @@ public static partial class Scenes
 		CareerDetails details = (CareerDetails)fe.GetComponentInChildren(typeof(CareerDetails));
 		details.avatar = avatar;
 		details.PreFabTextControl = text;
+		details.CareerText = new string[] { "", "Rookie", "Surf Trip" };
 		((CareerName)fe.GetComponentInChildren(typeof(CareerName))).PreFabTextControl = text;
-		((CareerStoryATEAM)fe.GetComponentInChildren(typeof(CareerStoryATEAM))).PreFabTextControl = text;
+		CareerStoryATEAM story = (CareerStoryATEAM)fe.GetComponentInChildren(typeof(CareerStoryATEAM));
+		story.PreFabTextControl = text;
+		story.Story = (TextAsset)Resources.Load("strings/CareerStory");
 		BeachTips tips = (BeachTips)fe.GetComponentInChildren(typeof(BeachTips));
 		tips.PreFabTextControl = text;
 		tips.TextEmpty = new GameObject("TextEmpty");
+		tips.descriptionText = new GUIText[4];
+		tips.descriptionTextSmall = new GUIText[4];
+		for (int i = 0; i < 4; i++)
+		{
+			tips.descriptionText[i] = (GUIText)Child(Text("Page" + i, 0.5f + i, 0.5f, "").gameObject, tips.TextEmpty).guiText;
+			tips.descriptionTextSmall[i] = (GUIText)Child(Text("PageSmall" + i, 0.5f + i, 0.5f, "").gameObject, tips.TextEmpty).guiText;
+			tips.descriptionTextSmall[i].enabled = false;
+		}
 		ShoppingBoardsNew boards = (ShoppingBoardsNew)fe.GetComponentInChildren(typeof(ShoppingBoardsNew));
 		boards.avatar = avatar;
 		boards.PreFab = EngineLoop.CreateAsset(ClothingPrefab);

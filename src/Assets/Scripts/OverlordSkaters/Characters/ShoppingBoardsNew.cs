@@ -816,6 +816,8 @@ public class ShoppingBoardsNew : ControllableMenu
 		FBeforeUpdate();
 		base.FUpdate();
 		SelectedBarIndex = 0;
+		if (GamePadController.Instance.CurrentDevice == null)
+			return;
 		BarControl barControl = AssetMgr.BarComponent[0].GetComponent(typeof(BarControl)) as BarControl;
 		barControl.SetControllerButton(GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_B), Side.Left);
 		barControl = AssetMgr.BarComponent[9].GetComponent(typeof(BarControl)) as BarControl;
