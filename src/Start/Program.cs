@@ -65,6 +65,10 @@ public static class Program
 						output.WriteLine("no keyboard open");
 					Frames(1);
 					break;
+				case "tilt":
+					Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), Number(w[3]));
+					Frames(1);
+					break;
 				case "pad":
 					Input.SetJoystickNames(line.Trim().Substring(3).Trim());
 					Frames(1);
@@ -99,9 +103,12 @@ public static class Program
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>Whether an element shows something on the screen: a text or a picture, inside the screen.</summary>
+	/// <summary>Whether an element shows something on the screen: a text or a picture, inside the screen (shadows
+	/// are left out).</summary>
 	static bool Shows(GUIElement e, Rect r)
 	{
+		if (e.name.EndsWith("drop") || e.name == "Shadow")
+			return false;
 		if (e is GUIText ? string.IsNullOrEmpty(((GUIText)e).text) : ((GUITexture)e).texture == null || r.width <= 0f || r.height <= 0f)
 			return false;
 		return r.xMax > 0f && r.yMax > 0f && r.x < Screen.width && r.y < Screen.height;

@@ -9,7 +9,7 @@ public static partial class Scenes
 	{
 		Resources.RegisterArt("Fonts", typeof(Font));
 		Resources.RegisterArt("ChineeseFontSmall", typeof(Font));
-		foreach (string folder in new string[] { "beachesipad", "riderfe", "surfboardsipad", "tricksipad", "clothing/femaleipad/bikini", "clothing/femaleipad/suits", "clothing/femaleipad/shorts", "clothing/maleipad/tops", "clothing/maleipad/suits", "clothing/maleipad/shorts" })
+		foreach (string folder in new string[] { "GamePad/Moga", "GamePad/Samsung", "GamePad/Shield", "beachesipad", "riderfe", "surfboardsipad", "tricksipad", "clothing/femaleipad/bikini", "clothing/femaleipad/suits", "clothing/femaleipad/shorts", "clothing/maleipad/tops", "clothing/maleipad/suits", "clothing/maleipad/shorts" })
 			Resources.RegisterArt(folder, typeof(Texture2D));
 
 		Component(typeof(ResManager)).name = "ResManager";
@@ -25,6 +25,7 @@ public static partial class Scenes
 		Component(typeof(BurstlyEvents));
 		Component(typeof(AddsManager));
 		Component(typeof(SpriteManager));
+		Component(typeof(TrickData));
 		AssetControls();
 
 		GameObject fe = new GameObject("FEMaster");
@@ -50,6 +51,13 @@ public static partial class Scenes
 		menu.p3 = Polaroid(out menu.p3go);
 		menu.p4 = Polaroid(out menu.p4go);
 		((Calibration)fe.GetComponentInChildren(typeof(Calibration))).IPhone = new GameObject("IPhone");
+		LanguageSelect language = (LanguageSelect)fe.GetComponentInChildren(typeof(LanguageSelect));
+		language.Flags = new Texture[8];
+		for (int i = 0; i < language.Flags.Length; i++)
+		{
+			language.Flags[i] = new Texture2D(128, 64);
+			language.Flags[i].name = ((Language.Languages)i).ToString();
+		}
 		CareerAvatar riders = (CareerAvatar)fe.GetComponentInChildren(typeof(CareerAvatar));
 		riders.avatar = new GUITexture[] { Picture("Female", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture, Picture("Male", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture };
 		((CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace))).avatar = avatar;
@@ -94,6 +102,9 @@ public static partial class Scenes
 		Tricks tricks = (Tricks)fe.GetComponentInChildren(typeof(Tricks));
 		tricks.PreFabTextControl = text;
 		tricks.Top = new GameObject("Trick");
+		tricks.JoyImages = new Texture[9];
+		for (int i = 0; i < tricks.JoyImages.Length; i++)
+			tricks.JoyImages[i] = Art<Texture2D>("stick" + i);
 		BeachScores scores = (BeachScores)fe.GetComponentInChildren(typeof(BeachScores));
 		scores.avatar = avatar;
 		scores.PreFabTextControl = text;
@@ -103,6 +114,8 @@ public static partial class Scenes
 		scores.ScoresLeftSmall = Text("ScoresLeftSmall", 0.3f, 0.5f, "").gameObject;
 		scores.ScoresRightSmall = Text("ScoresRightSmall", 0.7f, 0.5f, "").gameObject;
 		((Results)fe.GetComponentInChildren(typeof(Results))).PreFabTextControl = text;
+		Upload upload = (Upload)fe.GetComponentInChildren(typeof(Upload));
+		upload.uploadAudioSource = (AudioSource)upload.gameObject.AddComponent(typeof(AudioSource));
 	}
 
 	/// <summary>The globe of Surf Spots: a sphere of radius 3 whose spots, one a beach, are made from a prefab,
@@ -282,6 +295,7 @@ public static partial class Scenes
 		control.icon = Child(Picture("icon", 0f, 0f, new Rect(0f, 0f, 16f, 16f)), bar).guiTexture;
 		control.controllerButton = Child(Picture("controllerButton", 0f, 0f, new Rect(0f, 0f, 64f, 64f)), bar).guiTexture;
 		control.bartext = (GUIText)Child(Text("bartext", 0.5f, 0.5f, "").gameObject, bar).guiText;
+		control.bartext.gameObject.AddComponent(typeof(ChineseFontSwap));
 		control.fonts = new Font[] { Art<Font>("ipadBMSPA___"), Art<Font>("cordiaud14"), Art<Font>("ipad cordiaub16"), Art<Font>("ipad cordiaub21") };
 		control.fontMaterial = new Material[] { control.fonts[0].material, control.fonts[1].material };
 		control.noConnFont = control.fonts[0];
@@ -292,9 +306,9 @@ public static partial class Scenes
 	/// <summary>A slider of the options screens, with its knob, text and bar.</summary>
 	static GameObject Slider(string name)
 	{
-		GameObject go = Picture(name, 0f, 0f, new Rect(0f, 0f, 256f, 40f));
+		GameObject go = new GameObject(name);
 		SliderControl slider = (SliderControl)go.AddComponent(typeof(SliderControl));
-		slider.slider = go.guiTexture;
+		slider.slider = Child(Picture("slider", 0f, 0f, new Rect(0f, 0f, 256f, 40f)), go).guiTexture;
 		slider.knob = Child(Picture("knob", 0f, 0f, new Rect(0f, 0f, 40f, 40f)), go).guiTexture;
 		slider.slidertext = (GUIText)Child(Text("slidertext", 0.5f, 0.5f, "").gameObject, go).guiText;
 		Child(new GameObject("sbar"), go);

@@ -52,7 +52,7 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>A GUIText at a point of the screen (0..1).</summary>
+	/// <summary>A GUIText at a point of the screen (0..1), in the game's medium font.</summary>
 	public static GUIText Text(string name, float x, float y, string text)
 	{
 		GameObject go = new GameObject(name);
@@ -60,6 +60,8 @@ public static partial class Scenes
 		GUIText t = (GUIText)go.AddComponent(typeof(GUIText));
 		t.text = text;
 		t.anchor = TextAnchor.MiddleCenter;
+		t.font = new Font();
+		t.font.name = "ipad cordiaub16";
 		return t;
 	}
 
