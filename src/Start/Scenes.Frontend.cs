@@ -43,7 +43,9 @@ public static partial class Scenes
 	static void Screens(GameObject fe)
 	{
 		GameObject avatar = GameObject.Find("avatar");
-		((BeachSelect)fe.GetComponentInChildren(typeof(BeachSelect))).Earth = GameObject.Find("Earth");
+		BeachSelect globe = (BeachSelect)fe.GetComponentInChildren(typeof(BeachSelect));
+		globe.Earth = GameObject.Find("Earth");
+		globe.Multiplier = 1500f;
 		GameObject text = EngineLoop.CreateAsset(TextPrefab);
 		MainMenu menu = (MainMenu)fe.GetComponentInChildren(typeof(MainMenu));
 		menu.p1 = Polaroid(out menu.p1go);
@@ -90,7 +92,10 @@ public static partial class Scenes
 		outfits.TopObject = new GameObject("Outfits");
 		GameObject board = new GameObject("WaxBoard");
 		board.AddComponent(typeof(MeshRenderer));
-		((Wax)fe.GetComponentInChildren(typeof(Wax))).Board = board;
+		Wax wax = (Wax)fe.GetComponentInChildren(typeof(Wax));
+		wax.Board = board;
+		wax.Timer = Text("Timer", 0.5f, 0.5f, "");
+		wax.Timer.enabled = false;
 		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));
 		achievements.avatar = avatar;
 		achievements.TopObject = new GameObject("Achievements");

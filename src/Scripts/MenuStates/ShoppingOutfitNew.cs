@@ -977,6 +977,8 @@ public class ShoppingOutfitNew : ControllableMenu
         base.FUpdate();
 
         SelectedBarIndex = 0;
+        if (GamePadController.Instance.CurrentDevice == null)
+            return;
 
         BarControl barControl = AssetMgr.BarComponent[0].GetComponent(typeof(BarControl)) as BarControl;
         barControl.SetControllerButton(GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_B), Side.Left);
