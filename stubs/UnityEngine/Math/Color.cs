@@ -1,6 +1,4 @@
 // Stand-in of the Unity engine (not Unity's code): an RGBA colour with float channels, normally 0..1.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Color
@@ -78,11 +76,6 @@ namespace UnityEngine
 		public static Color operator *(Color a, float b)
 		{
 			return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

@@ -39,11 +39,6 @@ namespace UnityEngine
 			return (float)Math.Pow(f, p);
 		}
 
-		public static float Log(float f)
-		{
-			return (float)Math.Log(f);
-		}
-
 		public static float Log(float f, float p)
 		{
 			return (float)Math.Log(f, p);
@@ -52,11 +47,6 @@ namespace UnityEngine
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);
-		}
-
-		public static int Abs(int value)
-		{
-			return Math.Abs(value);
 		}
 
 		public static float Min(float a, float b)

@@ -1,6 +1,5 @@
 // Stand-in of the Unity engine (not Unity's code): a rotation as a unit quaternion (x, y, z vector part, w scalar part).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -264,11 +263,6 @@ namespace UnityEngine
 				point.x + rotation.w * tx + (rotation.y * tz - rotation.z * ty),
 				point.y + rotation.w * ty + (rotation.z * tx - rotation.x * tz),
 				point.z + rotation.w * tz + (rotation.x * ty - rotation.y * tx));
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

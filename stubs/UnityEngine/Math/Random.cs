@@ -1,6 +1,4 @@
 // Stand-in of the Unity engine (not Unity's code): the shared pseudo-random number generator.
-using System;
-
 namespace UnityEngine
 {
 	public static class Random

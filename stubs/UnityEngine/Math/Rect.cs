@@ -1,6 +1,4 @@
 // Stand-in of the Unity engine (not Unity's code): a 2D rectangle given by its corner (x, y) and its size.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Rect
@@ -66,17 +64,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		// Only x and y of the point are looked at.
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(left:{0:F2}, top:{1:F2}, width:{2:F2}, height:{3:F2})", m_XMin, m_YMin, m_Width, m_Height);
 		}
 	}
 }

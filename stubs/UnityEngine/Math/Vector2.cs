@@ -6,11 +6,6 @@ namespace UnityEngine
 {
 	public struct Vector2
 	{
-		// Below this length a vector is treated as zero when normalising.
-		const float NormalizeEpsilon = 1E-05f;
-		// == treats two vectors as equal when the square of their distance is below this.
-		const float EqualSqrEpsilon = 9.99999944E-11f;
-
 		public float x;
 		public float y;
 
@@ -35,31 +30,6 @@ namespace UnityEngine
 			get { return (float)Math.Sqrt(x * x + y * y); }
 		}
 
-		public float sqrMagnitude
-		{
-			get { return x * x + y * y; }
-		}
-
-		public Vector2 normalized
-		{
-			get
-			{
-				Vector2 v = this;
-				v.Normalize();
-				return v;
-			}
-		}
-
-		// Makes this a unit vector, or zero if it is (nearly) zero.
-		public void Normalize()
-		{
-			float length = magnitude;
-			if (length > NormalizeEpsilon)
-				this = this / length;
-			else
-				this = zero;
-		}
-
 		public static float Dot(Vector2 lhs, Vector2 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y;
@@ -80,17 +50,7 @@ namespace UnityEngine
 			return new Vector2(a.x - b.x, a.y - b.y);
 		}
 
-		public static Vector2 operator -(Vector2 a)
-		{
-			return new Vector2(-a.x, -a.y);
-		}
-
 		public static Vector2 operator *(Vector2 a, float d)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator *(float d, Vector2 a)
 		{
 			return new Vector2(a.x * d, a.y * d);
 		}
@@ -98,16 +58,6 @@ namespace UnityEngine
 		public static Vector2 operator /(Vector2 a, float d)
 		{
 			return new Vector2(a.x / d, a.y / d);
-		}
-
-		public static bool operator ==(Vector2 lhs, Vector2 rhs)
-		{
-			return (lhs - rhs).sqrMagnitude < EqualSqrEpsilon;
-		}
-
-		public static bool operator !=(Vector2 lhs, Vector2 rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		// Drops z.
@@ -120,19 +70,6 @@ namespace UnityEngine
 		public static implicit operator Vector3(Vector2 v)
 		{
 			return new Vector3(v.x, v.y, 0f);
-		}
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Vector2))
-				return false;
-			Vector2 v = (Vector2)other;
-			return x.Equals(v.x) && y.Equals(v.y);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2);
 		}
 
 		public override string ToString()

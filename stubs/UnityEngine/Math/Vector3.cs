@@ -22,13 +22,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
-		}
-
 		public static Vector3 zero
 		{
 			get { return new Vector3(0f, 0f, 0f); }
@@ -125,15 +118,14 @@ namespace UnityEngine
 		// Angle between the two directions in degrees, 0..180 (0 if either is zero).
 		public static float Angle(Vector3 from, Vector3 to)
 		{
-			double lengths = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-			if (lengths < 1E-15)
+			if ((double)from.sqrMagnitude * to.sqrMagnitude < 1E-30)
 				return 0f;
-			double cos = Dot(from, to) / lengths;
-			if (cos > 1.0)
-				cos = 1.0;
-			else if (cos < -1.0)
-				cos = -1.0;
-			return (float)(Math.Acos(cos) * (180.0 / Math.PI));
+			// atan2(|a x b|, a.b) stays accurate for angles near 0 and 180, where acos of the dot product does not.
+			double cx = (double)from.y * to.z - (double)from.z * to.y;
+			double cy = (double)from.z * to.x - (double)from.x * to.z;
+			double cz = (double)from.x * to.y - (double)from.y * to.x;
+			double dot = (double)from.x * to.x + (double)from.y * to.y + (double)from.z * to.z;
+			return (float)(Math.Atan2(Math.Sqrt(cx * cx + cy * cy + cz * cz), dot) * (180.0 / Math.PI));
 		}
 
 		// Turns the direction of current towards target by at most maxRadiansDelta radians, and moves
