@@ -977,7 +977,7 @@ public class ShoppingOutfitNew : ControllableMenu
         base.FUpdate();
 
         SelectedBarIndex = 0;
-        if (GamePadController.Instance.CurrentDevice == null)
+        if (ControllerType != ControllerType.GamePad)
             return;
 
         BarControl barControl = AssetMgr.BarComponent[0].GetComponent(typeof(BarControl)) as BarControl;

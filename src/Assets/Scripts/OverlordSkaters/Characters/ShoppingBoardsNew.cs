@@ -816,7 +816,7 @@ public class ShoppingBoardsNew : ControllableMenu
 		FBeforeUpdate();
 		base.FUpdate();
 		SelectedBarIndex = 0;
-		if (GamePadController.Instance.CurrentDevice == null)
+		if (ControllerType != ControllerType.GamePad)
 			return;
 		BarControl barControl = AssetMgr.BarComponent[0].GetComponent(typeof(BarControl)) as BarControl;
 		barControl.SetControllerButton(GamePadController.Instance.CurrentDevice.GetButtonTexture(GamePadButton.Button_B), Side.Left);
