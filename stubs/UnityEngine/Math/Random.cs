@@ -6,6 +6,18 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random generator = new System.Random();
+		static int seedValue;
+
+		// Setting the seed starts the sequence again from it, as Unity's does.
+		public static int seed
+		{
+			get { return seedValue; }
+			set
+			{
+				seedValue = value;
+				generator = new System.Random(value);
+			}
+		}
 
 		// A float from 0 to 1, both ends included.
 		public static float value
