@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine (not Unity's code): a camera draws nothing, but projects between the world and the
-// screen as a pinhole camera placed by its transform, with its vertical field of view over the whole screen.
+// screen as a pinhole camera placed by its transform, with its vertical field of view over the whole screen, or, when
+// orthographic, with orthographicSize world units from the screen's middle to its top.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -8,6 +9,7 @@ namespace UnityEngine
 
 		public float fieldOfView = 60f;
 		public float orthographicSize = 5f;
+		public bool orthographic;
 
 		public static Camera main
 		{
@@ -47,6 +49,11 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = ToView(position);
+			if (orthographic)
+			{
+				float k = Screen.height * 0.5f / orthographicSize;
+				return new Vector3(Screen.width * 0.5f + v.x * k, Screen.height * 0.5f + v.y * k, v.z);
+			}
 			float t = TanHalf;
 			float nx = v.x / (v.z * t * Aspect);
 			float ny = v.y / (v.z * t);
@@ -55,6 +62,11 @@ namespace UnityEngine
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
+			if (orthographic)
+			{
+				float k = orthographicSize / (Screen.height * 0.5f);
+				return FromView(new Vector3((position.x - Screen.width * 0.5f) * k, (position.y - Screen.height * 0.5f) * k, position.z));
+			}
 			float t = TanHalf;
 			float nx = position.x / Screen.width * 2f - 1f;
 			float ny = position.y / Screen.height * 2f - 1f;
