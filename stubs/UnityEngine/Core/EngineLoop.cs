@@ -50,6 +50,13 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene, time and input: a fresh player.</summary>
 		public static void Reset()
 		{
+			// the last player's objects are gone: what the scripts' statics kept of them reads as destroyed
+			foreach (GameObject go in scene)
+			{
+				foreach (Component c in go.components)
+					c.destroyed = true;
+				go.destroyed = true;
+			}
 			scene.Clear();
 			pending.Clear();
 			destroyQueue.Clear();
