@@ -7,6 +7,9 @@ using UnityEngine;
 
 public static class Program
 {
+	// a pad's buttons as Input reports them on Android, by joystick button number
+	static string[] padButtons = { "a", "b", "", "x", "y", "", "l1", "r1", "", "", "", "start" };
+
 	public static int Main(string[] args)
 	{
 		string folder = System.Environment.GetEnvironmentVariable("SURF_DATA") ?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "surf-game");
@@ -48,6 +51,39 @@ public static class Program
 					Input.EndTouch(0);
 					Frames(1);
 					break;
+				case "down":
+					Input.BeginTouch(int.Parse(w[1]), new Vector2(Number(w[2]), Number(w[3])));
+					Frames(1);
+					break;
+				case "move":
+					Input.MoveTouch(int.Parse(w[1]), new Vector2(Number(w[2]), Number(w[3])));
+					Frames(1);
+					break;
+				case "up":
+					Input.EndTouch(int.Parse(w[1]));
+					Frames(1);
+					break;
+				case "tilt":
+					Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), Number(w[3]));
+					break;
+				case "pad":
+					Input.SetJoystickNames(line.Trim().Substring(3).Trim());
+					break;
+				case "button":
+					int button = Array.IndexOf(padButtons, w[1].ToLowerInvariant());
+					if (button < 0)
+						output.WriteLine("unknown button: " + w[1]);
+					else
+						Input.PressKey(KeyCode.JoystickButton0 + button);
+					Frames(1);
+					break;
+				case "stick":
+					string[] axes = w[1] == "left" ? new string[] { "Horizontal", "Vertical", "Joy1 Axis 1", "Joy1 Axis 2" } : new string[] { "Horizontal2", "Vertical2", "Joy1 Axis 3", "Joy1 Axis 4" };
+					Input.SetAxis(axes[0], Number(w[2]));
+					Input.SetAxis(axes[1], Number(w[3]));
+					Input.SetAxis(axes[2], Number(w[2]));
+					Input.SetAxis(axes[3], -Number(w[3]));
+					break;
 				case "key":
 					Input.PressKey(KeyNames.Parse(line.Trim().Substring(4).Trim()));
 					Frames(1);
@@ -80,14 +116,43 @@ public static class Program
 		output.WriteLine("screen " + Application.loadedLevelName + ":");
 		foreach (GUIElement e in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
 		{
-			if (!e.enabled)
+			if (!e.enabled || (e is GUITexture && ((GUITexture)e).texture == null))
 				continue;
-			Rect r = e.GetScreenRect();
-			string box = string.Format(CultureInfo.InvariantCulture, "[{0:0},{1:0} {2:0}x{3:0}]", r.x, r.y, r.width, r.height);
+			string box = Box(e.GetScreenRect());
 			if (e is GUIText)
 				output.WriteLine("  text    " + e.name + " \"" + ((GUIText)e).text + "\" " + box);
 			else
 				output.WriteLine("  picture " + e.name + " " + box);
 		}
+		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
+			if (t.text != "" && (t.renderer == null || t.renderer.enabled))
+				output.WriteLine("  text    " + t.name + " \"" + t.text + "\" " + Box(Seen(t.transform, t.text.Length * 8f, 16f)));
+		foreach (SpriteManager m in UnityEngine.Object.FindObjectsOfType(typeof(SpriteManager)))
+			foreach (Sprite s in m.sprites)
+				if (!s.hidden && Shown(s.client))
+					output.WriteLine("  sprite  " + s.client.name + " " + Box(Seen(s.client.transform, s.width, s.height)));
+	}
+
+	static string Box(Rect r)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "[{0:0},{1:0} {2:0}x{3:0}]", r.x, r.y, r.width, r.height);
+	}
+
+	static bool Shown(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+			if (!t.gameObject.active)
+				return false;
+		return true;
+	}
+
+	/// <summary>A 3D text's or sprite's box on the screen, through the camera above it (the HUD's), else the main camera.</summary>
+	static Rect Seen(Transform t, float width, float height)
+	{
+		Camera camera = null;
+		for (Transform p = t; p != null && camera == null; p = p.parent)
+			camera = p.camera;
+		Vector3 at = (camera ?? Camera.main).WorldToScreenPoint(t.position);
+		return new Rect(at.x - width * 0.5f, at.y - height * 0.5f, width, height);
 	}
 }
