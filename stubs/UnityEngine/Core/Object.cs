@@ -98,12 +98,20 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			NotNull(original);
 			return Clone.Copy(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
+			NotNull(original);
 			return Clone.Copy(original, position, rotation);
+		}
+
+		static void NotNull(Object original)
+		{
+			if (IsNull(original))
+				throw new ArgumentException("The Object you want to instantiate is null.");
 		}
 
 		public static Object FindObjectOfType(Type type)
