@@ -121,7 +121,7 @@ public static partial class Scenes
 		b.beachMiddle = beach.transform.Find("BeachMiddle").gameObject;
 		b.beachRight = beach.transform.Find("BeachRight").gameObject;
 		b.cheerAudioSource = Sound("Cheer", beach);
-		Tagged("Boat", "Boat", typeof(MeshRenderer), typeof(Boat)).transform.position = new Vector3(6f, 0f, 125f);
+		Tagged("Boat", "Boat", typeof(MeshRenderer), typeof(Boat)).transform.position = new Vector3(0f, 0f, 4f);
 	}
 
 	/// <summary>The HUD, in the UI camera's pixels from the screen's middle: timer, score, energy, sticks, balance,
