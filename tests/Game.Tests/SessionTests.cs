@@ -105,6 +105,9 @@ public class SessionTests
 		Assert.True(gm.ui.score.score > score + 100f);
 		Assert.True(gm.achievements.CheckTrick("Aerial"));
 		Assert.Equal(1, SurfingStats.tricks);
+		string effects = Screen();
+		Assert.Contains("sprite  AchieveIcon", effects);
+		Assert.Contains("sprite  ScoreDigit", effects);
 		Play.Run("up 0\nup 2\nwait 2");
 		string screen = Screen();
 		Assert.Contains("text    ScoreValue \"" + (int)gm.ui.score.score + "\"", screen);
