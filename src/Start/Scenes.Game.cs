@@ -40,6 +40,7 @@ public static partial class Scenes
 	{
 		GameAssets();
 		new GameObject("GamePadController", typeof(GamePadController));
+		// both outlive their scene: an earlier one stays (GamePadController destroys a second one itself)
 		if (!GameObject.Find("ResManager"))
 			new GameObject("ResManager", typeof(ResManager));
 		GameObject sprites = Tagged("SpriteManager", "SpriteManager", typeof(SpriteManager));
@@ -213,7 +214,7 @@ public static partial class Scenes
 		hud.tutorial = (Tutorial)tutorial.GetComponent(typeof(Tutorial));
 	}
 
-	/// <summary>The pause button and menu: Resume, Tricks, Retry and Quit bars, the yes/no panels and the trick list.</summary>
+	/// <summary>The pause button and menu: Resume, Maneuvers, Retry and Quit bars, the yes/no panels and the trick list.</summary>
 	static void Pause()
 	{
 		GameObject go = Child("PauseMenu", GameObject.FindWithTag("UI"));
@@ -315,7 +316,7 @@ public static partial class Scenes
 	/// <summary>The prefabs a session loads (the beaches' environments, the boards) and the folders of its art.</summary>
 	static void GameAssets()
 	{
-		foreach (string folder in new string[] { "rider", "pro surfers", "pro surfers ipad", "tricksipad", "GamePad/Moga", "GamePad/Shield", "GamePad/Samsung" })
+		foreach (string folder in new string[] { "rider", "GamePad/Moga", "GamePad/Shield", "GamePad/Samsung" })
 			Resources.RegisterArt(folder, typeof(Texture2D));
 		Resources.RegisterArt("Fonts", typeof(Font));
 		for (int i = 0; i < beaches.Length; i++)
