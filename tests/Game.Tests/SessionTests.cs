@@ -6,10 +6,11 @@ using Xunit;
 public class SessionTests
 {
 	/// <summary>The splash and front end, then the beach chosen as FEMaster.LoadGame does, and the session loaded.</summary>
-	static GameManager Session(string beach, string pad)
+	static GameManager Session(string beach, string pad, bool tilt = false)
 	{
 		Play.Start();
 		Play.Run("wait 3");
+		PlayerPrefs.SetInt("ControllerMode", tilt ? 1 : 0);
 		if (pad != null)
 			Play.Run("pad " + pad);
 		UnityEngine.Random.seed = 1;
@@ -72,9 +73,9 @@ public class SessionTests
 	}
 
 	[Fact]
-	public void APadTakesTheSurferFromTheShoreOntoAWave()
+	public void APadAndTiltTakeTheSurferFromTheShoreOntoAWave()
 	{
-		GameManager gm = Session("BurleighHeads", "Moga Pro HID");
+		GameManager gm = Session("BurleighHeads", "Moga Pro HID", true);
 		Assert.True(Until(() => gm.player.GetState() == EPlayerState.E_PS_PADDLE, 3f));
 		Play.Run("button y");
 		Assert.True(gm.player.workingPosition.z > 140f);
@@ -86,7 +87,7 @@ public class SessionTests
 		Assert.True(Until(() => gm.player.GetState() == EPlayerState.E_PS_STANDING, 10f));
 		Assert.True(Until(() => gm.player.GetState() == EPlayerState.E_PS_SURFING, 3f));
 		float x = gm.player.workingPosition.x;
-		Play.Run("stick left 1 0\nwait 1");
+		Play.Run("stick left 0 0\ntilt 0 -0.6 -0.8\nwait 1");
 		Assert.Equal(EPlayerState.E_PS_SURFING, gm.player.GetState());
 		Assert.True(gm.player.workingPosition.x > x + 5f);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
