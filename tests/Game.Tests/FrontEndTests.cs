@@ -28,7 +28,7 @@ public class FrontEndTests
 		Assert.Contains("Choose Your Surf", Play.Run(Back + SurfSpots + "screen"));
 		Assert.Contains("Options Menu", Play.Run(Back + Options + "screen"));
 		Assert.Contains("\"Upgrade\" [752,683", Play.Run(Back + Upgrade + "screen"));
-		Assert.Contains("Quit?", Play.Run(Back + "pad NVIDIA Corporation NVIDIA Controller v01.01\nbutton 1\nwait 2\nscreen"));
+		Assert.Contains("Quit?", Play.Run(Back + "pad NVIDIA Corporation NVIDIA Controller v01.01\nbutton b\nwait 2\nscreen"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -37,8 +37,8 @@ public class FrontEndTests
 	{
 		FrontEnd();
 		Assert.Contains("Burleigh Heads", Play.Run(SurfSpots + "screen"));
-		Play.Run("tap 870 77\nwait 2\ntap 283 384\nwait 2");
-		Assert.Equal("scene_ipad-LOADING", Application.loadedLevelName);
+		Play.Run("tap 870 77\nwait 2\ntap 283 384\nwait 3");
+		Assert.Equal("scene_game", Application.loadedLevelName);
 		Assert.Equal(2, PlayerPrefs.GetInt("Load"));
 		Assert.Equal(2, PlayerPrefs.GetInt("GameType"));
 		Assert.Equal("BurleighHeads", PlayerPrefs.GetString("location"));
@@ -70,13 +70,15 @@ public class FrontEndTests
 		Assert.Contains("Gold Coast", Play.Run(Next + "screen"));
 		Assert.Contains("Surf Shop", Play.Run("tap 900 207\nwait 2\nscreen"));
 		Assert.Contains("FINISHED!", Play.Run(Next + "tap 512 384\ntap 512 384\nwait 12\nscreen"));
-		Play.Run("tap 978 38\nwait 2");
+		Play.Run("tap 978 38\nwait 0.5");
 		Assert.Equal("scene_ipad-LOADING", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("GameType", -1));
 		Assert.Equal("Kelly", PlayerPrefs.GetString("PlayerName"));
 		Assert.Equal(0, PlayerPrefs.GetInt("currentCharacter", -1));
 		Assert.Equal(0, PlayerPrefs.GetInt("goofy", -1));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+		Play.Run("wait 2");
+		Assert.Equal("scene_game", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -120,7 +122,7 @@ public class FrontEndTests
 		Assert.Equal(1, PlayerPrefs.GetInt("ControllerMode"));
 		Play.Run("tilt 0 -1 0\ntap 850 230\nwait 2\ntap 850 77\nwait 2");
 		Assert.Equal(-1f, PlayerPrefs.GetFloat("ControllerCalibrationY"));
-		Play.Run(Back + Back + "pad NVIDIA Corporation NVIDIA Controller v01.01\nbutton 1\nwait 2\ntap 700 530\nwait 1");
+		Play.Run(Back + Back + "pad NVIDIA Corporation NVIDIA Controller v01.01\nbutton b\nwait 2\ntap 700 530\nwait 1");
 		Assert.True(Application.hasQuit);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
@@ -174,8 +176,8 @@ public class FrontEndTests
 			Play.Run("wait 1");
 			Assert.Equal(1, PlayerPrefs.GetInt("SEPurchased"));
 			log.GetStringBuilder().Clear();
-			Play.Run(SurfSpots + "tap 870 77\nwait 2\ntap 283 384\nwait 2");
-			Assert.Equal("scene_ipad-LOADING", Application.loadedLevelName);
+			Play.Run(SurfSpots + "tap 870 77\nwait 2\ntap 283 384\nwait 3");
+			Assert.Equal("scene_game", Application.loadedLevelName);
 			Assert.DoesNotContain("showInterstitial", log.ToString());
 		}
 		finally

@@ -98,12 +98,20 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			NotNull(original);
 			return Clone.Copy(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
+			NotNull(original);
 			return Clone.Copy(original, position, rotation);
+		}
+
+		static void NotNull(Object original)
+		{
+			if (IsNull(original))
+				throw new ArgumentException("The Object you want to instantiate is null.");
 		}
 
 		public static Object FindObjectOfType(Type type)
@@ -125,7 +133,10 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c))
 						found.Add(c);
 			}
-			return found.ToArray();
+			// an array of the type asked for, as Unity's, so that the callers may cast it
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 	}
 }
