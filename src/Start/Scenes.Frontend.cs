@@ -15,7 +15,7 @@ public static partial class Scenes
 		Component(typeof(ResManager)).name = "ResManager";
 		Component(typeof(GamePadController));
 		Component(typeof(LocationManager));
-		((BoardManager)Component(typeof(BoardManager))).boards = new BoardInfo[] { Board("Longboard", 0), Board("Funboard", 300), Board("Fish", 0), Board("Shortboard", 600), Board("SemiGun", 900), Board("Gun", 1200) };
+		((BoardManager)Component(typeof(BoardManager))).boards = BoardInfos();
 		((GameSave)Component(typeof(GameSave))).characterManager = Avatar();
 		Clothes();
 		Component(typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
@@ -172,17 +172,6 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>A surfboard of the shop; the third, the first ridden, comes with a new career.</summary>
-	static BoardInfo Board(string name, int cost)
-	{
-		BoardInfo board = new BoardInfo();
-		board.boardName = name;
-		board.cost = cost;
-		board.default_unlocked = true;
-		board.default_owned = board.unlocked = board.owned = cost == 0;
-		return board;
-	}
-
 	/// <summary>The rider shown in the front end: the female and male characters with their wardrobes, faces and
 	/// hair, and the model's parts that PlayerAnimation dresses.</summary>
 	static CharacterManager Avatar()
@@ -199,42 +188,9 @@ public static partial class Scenes
 				parent.gameObject.AddComponent(typeof(MeshFilter));
 		}
 		CharacterManager manager = (CharacterManager)avatar.AddComponent(typeof(CharacterManager));
-		manager.characters = new Character[] { Character("Female", "woman"), Character("Male", "man") };
+		manager.characters = Riders();
 		avatar.AddComponent(typeof(PlayerAnimation));
 		return manager;
-	}
-
-	static Character Character(string name, string texture)
-	{
-		Character c = (Character)new GameObject(name).AddComponent(typeof(Character));
-		c.bodyMesh = Art<Mesh>(texture + "_body");
-		c.shortsMesh = Art<Mesh>(texture + "_shorts");
-		c.suitItems = Clothing(texture + "_suit", 6);
-		c.shirtItems = Clothing(texture + "_shirt", 3);
-		c.shortsItems = Clothing(texture + "_shorts", 3);
-		c.faceMeshes = new Mesh[] { Art<Mesh>("face0"), Art<Mesh>("face1"), Art<Mesh>("face2") };
-		c.faceTextures = new string[] { texture + "_face0", texture + "_face1", texture + "_face2" };
-		c.hairMeshes = new Mesh[7];
-		for (int i = 0; i < c.hairMeshes.Length; i++)
-			c.hairMeshes[i] = Art<Mesh>("hair" + i);
-		c.hairColours = new Color[] { Color.black, Color.yellow, Color.red };
-		return c;
-	}
-
-	/// <summary>A wardrobe's items: the first one owned, each next one 100 mondos dearer.</summary>
-	static ClothingItem[] Clothing(string name, int count)
-	{
-		ClothingItem[] items = new ClothingItem[count];
-		for (int i = 0; i < count; i++)
-		{
-			items[i] = new ClothingItem();
-			items[i].texture = name + i;
-			items[i]._name = name + i;
-			items[i].cost = 100 * i;
-			items[i].unlocked = items[i].default_unlocked = true;
-			items[i].owned = items[i].default_owned = i == 0;
-		}
-		return items;
 	}
 
 	/// <summary>Clothing2d: the shop's pictures of the outfits (female bikinis and suits share the suit items) and

@@ -17,13 +17,6 @@ public static partial class Scenes
 		"Cloudbreak Cloudbreak Cloudbreak boat 6 9", "SnapperRocks Snap Snap shore 4 7"
 	};
 
-	// the boards in the shop's order: name, top speed, turning, paddling, grip, cost
-	public static string[] Boards =
-	{
-		"Longboard 4 3 8 6 0", "Fish 5 6 6 5 500", "Funboard 5 5 5 5 0", "Shortboard 6 7 4 5 1000", "SemiGun 7 5 5 6 2000",
-		"Gun 8 4 5 7 3000"
-	};
-
 	// the sprite sheet's pictures that the HUD and the trick list ask for
 	static string sheet = "0 1 2 3 4 5 6 7 8 9 snap_back floater aerial air_reverse 360 floater_360 backside_air_reverse great_roll alleyoop " +
 		"tuberiding noseriding floater_nose_riding superman kerrupt backside_alley_oop backflip kickflip rodeoflip carving_360 cutback " +
@@ -366,56 +359,6 @@ public static partial class Scenes
 		b.broken2Mesh = new Mesh();
 		b.boardTexture = new Texture2D(8, 8);
 		return go;
-	}
-
-	/// <summary>The shop's boards, as BoardManager keeps them: all but the gun are there from the start.</summary>
-	public static BoardInfo[] BoardInfos()
-	{
-		return Array.ConvertAll(Boards, line =>
-		{
-			string[] b = line.Split(' ');
-			BoardInfo info = new BoardInfo();
-			info.boardName = b[0];
-			info.cost = int.Parse(b[5]);
-			info.default_owned = info.owned = info.cost == 0;
-			info.default_unlocked = info.unlocked = true;
-			return info;
-		});
-	}
-
-	/// <summary>The two riders, woman and man, with their outfits, faces, hair and hair colours.</summary>
-	public static Character[] Riders()
-	{
-		return Array.ConvertAll(new string[] { "woman", "man" }, sex => EngineLoop.CreateAsset(() =>
-		{
-			Character c = (Character)new GameObject(sex, typeof(Character)).GetComponent(typeof(Character));
-			c.bodyMesh = new Mesh();
-			c.shortsMesh = new Mesh();
-			c.suitItems = Outfits(sex + "_suit", 4);
-			c.shirtItems = Outfits(sex + "_shirt", 4);
-			c.shortsItems = Outfits(sex + "_shorts", 4);
-			c.faceMeshes = new Mesh[] { new Mesh(), new Mesh(), new Mesh() };
-			c.faceTextures = new string[] { sex + "_face1", sex + "_face2", sex + "_face3" };
-			c.hairMeshes = new Mesh[7];
-			for (int i = 0; i < c.hairMeshes.Length; i++)
-				c.hairMeshes[i] = new Mesh();
-			c.hairColours = new Color[] { new Color(0.2f, 0.1f, 0f), new Color(0.9f, 0.8f, 0.4f), Color.black };
-			return c;
-		}));
-	}
-
-	static ClothingItem[] Outfits(string name, int count)
-	{
-		ClothingItem[] items = new ClothingItem[count];
-		for (int i = 0; i < count; i++)
-		{
-			items[i] = new ClothingItem();
-			items[i].texture = items[i]._name = name + (i + 1);
-			items[i].cost = 250 * i;
-			items[i].owned = items[i].default_owned = i == 0;
-			items[i].unlocked = items[i].default_unlocked = true;
-		}
-		return items;
 	}
 
 	/// <summary>The HUD's sprite sheet list: a 64-pixel cell for each picture, in rows of 16.</summary>

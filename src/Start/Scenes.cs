@@ -39,6 +39,67 @@ public static partial class Scenes
 		new GameObject("ChartboostAdsManager").AddComponent(typeof(ChartboostAdsManager));
 	}
 
+	// the boards in the shop's order: name, top speed, turning, paddling, grip, cost
+	static string[] Boards =
+	{
+		"Longboard 4 3 8 6 0", "Funboard 5 6 6 5 300", "Fish 5 5 5 5 0", "Shortboard 6 7 4 5 600", "SemiGun 7 5 5 6 900",
+		"Gun 8 4 5 7 1200"
+	};
+
+	/// <summary>The shop's boards, as BoardManager keeps them in both scenes: the free ones owned.</summary>
+	static BoardInfo[] BoardInfos()
+	{
+		return Array.ConvertAll(Boards, line =>
+		{
+			string[] b = line.Split(' ');
+			BoardInfo info = new BoardInfo();
+			info.boardName = b[0];
+			info.cost = int.Parse(b[5]);
+			info.default_owned = info.owned = info.cost == 0;
+			info.default_unlocked = info.unlocked = true;
+			return info;
+		});
+	}
+
+	/// <summary>The riders of both scenes, woman and man, with their wardrobes, faces, hair and hair colours.</summary>
+	static Character[] Riders()
+	{
+		return new Character[] { Rider("Female", "woman"), Rider("Male", "man") };
+	}
+
+	static Character Rider(string name, string texture)
+	{
+		Character c = (Character)new GameObject(name).AddComponent(typeof(Character));
+		c.bodyMesh = Art<Mesh>(texture + "_body");
+		c.shortsMesh = Art<Mesh>(texture + "_shorts");
+		c.suitItems = Clothing(texture + "_suit", 6);
+		c.shirtItems = Clothing(texture + "_shirt", 3);
+		c.shortsItems = Clothing(texture + "_shorts", 3);
+		c.faceMeshes = new Mesh[] { Art<Mesh>("face0"), Art<Mesh>("face1"), Art<Mesh>("face2") };
+		c.faceTextures = new string[] { texture + "_face0", texture + "_face1", texture + "_face2" };
+		c.hairMeshes = new Mesh[7];
+		for (int i = 0; i < c.hairMeshes.Length; i++)
+			c.hairMeshes[i] = Art<Mesh>("hair" + i);
+		c.hairColours = new Color[] { Color.black, Color.yellow, Color.red };
+		return c;
+	}
+
+	/// <summary>A wardrobe's items: the first one owned, each next one 100 mondos dearer.</summary>
+	static ClothingItem[] Clothing(string name, int count)
+	{
+		ClothingItem[] items = new ClothingItem[count];
+		for (int i = 0; i < count; i++)
+		{
+			items[i] = new ClothingItem();
+			items[i].texture = name + i;
+			items[i]._name = name + i;
+			items[i].cost = 100 * i;
+			items[i].unlocked = items[i].default_unlocked = true;
+			items[i].owned = items[i].default_owned = i == 0;
+		}
+		return items;
+	}
+
 	/// <summary>A GUITexture at a point of the screen (0..1), sized by its pixel inset.</summary>
 	public static GameObject Picture(string name, float x, float y, Rect inset)
 	{
