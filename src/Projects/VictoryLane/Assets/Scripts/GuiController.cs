@@ -173,12 +173,19 @@ public class GuiController : MonoBehaviour
 	
 	public void SetScale(string _name, float _scaleX, float _scaleY, bool KeepAspect)
 	{
-		Registered[_name].SetScale(_scaleX, _scaleY, KeepAspect);
+		// the tutorials' Flash pulses an element until it has gone, and may wake after it went
+		if (Registered.ContainsKey(_name))
+		{
+			Registered[_name].SetScale(_scaleX, _scaleY, KeepAspect);
+		}
 	}
 	
 	public void SetTargetScale(string _name, float _scaleX, float _scaleY)
 	{
-		Registered[_name].SetTargetScale(_scaleX, _scaleY, false);
+		if (Registered.ContainsKey(_name))
+		{
+			Registered[_name].SetTargetScale(_scaleX, _scaleY, false);
+		}
 	}
 	
 	public void SetRotation(string _name, float _rot)
