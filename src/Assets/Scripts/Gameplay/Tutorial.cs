@@ -518,6 +518,7 @@ public class Tutorial : MonoBehaviour
 		UIScript.ActivateUI(true);
 
         tutorialComplete = true;
+        gamemanager.tutorialComplete = true;
        	SkipPressed = true;
 
         currentObjective = 0;
