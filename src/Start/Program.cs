@@ -1,8 +1,10 @@
 // The start: what the Unity player does for this game. It registers the scenes, loads the first one (the splash,
 // Intro), runs frames and reads typed commands, one a line, until `quit`, the end of input or Application.Quit.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -127,14 +129,14 @@ public static class Program
 		return r.xMax > 0f && r.yMax > 0f && r.x < Screen.width && r.y < Screen.height;
 	}
 
-	/// <summary>Prints each visible text and picture with its name and screen rectangle.</summary>
+	/// <summary>Prints each visible text, picture, sprite and GuiController element with its name and screen rectangle.</summary>
 	public static void PrintScreen(TextWriter output)
 	{
 		output.WriteLine("screen " + Application.loadedLevelName + ":");
 		foreach (GUIElement e in UnityEngine.Object.FindObjectsOfType(typeof(GUIElement)))
 		{
 			Rect r = e.GetScreenRect();
-			if (!e.enabled || !Shows(e, r) || (e is GUITexture && ((GUITexture)e).texture == null))
+			if (!e.enabled || !Shows(e, r) || (e is GUITexture && ((GUITexture)e).texture == null) || InGui(e.gameObject))
 				continue;
 			string box = Box(r);
 			if (e is GUIText)
@@ -147,8 +149,36 @@ public static class Program
 				output.WriteLine("  text    " + t.name + " \"" + t.text + "\" " + Box(Seen(t.transform, t.text.Length * 8f, 16f)));
 		foreach (SpriteManager m in UnityEngine.Object.FindObjectsOfType(typeof(SpriteManager)))
 			foreach (Sprite s in m.sprites)
-				if (!s.hidden && Shown(s.client))
+				if (!s.hidden && Shown(s.client) && !InGui(s.client))
 					output.WriteLine("  sprite  " + s.client.name + " " + Box(Seen(s.client.transform, s.width, s.height)));
+		foreach (GuiController c in UnityEngine.Object.FindObjectsOfType(typeof(GuiController)))
+			foreach (KeyValuePair<string, GuiObject> e in (Dictionary<string, GuiObject>)registered.GetValue(c))
+				PrintElement(output, e.Key, e.Value, c.camera);
+	}
+
+	static FieldInfo registered = typeof(GuiController).GetField("Registered", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	/// <summary>Whether a text, picture or sprite is part of a GuiController's element (printed by its element's name).</summary>
+	static bool InGui(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+			if (t.GetComponent(typeof(GuiObject)) != null)
+				return true;
+		return false;
+	}
+
+	/// <summary>A GuiController's element, by the name its controller knows it by: its text, where it shows, and its
+	/// picture's box (seen through the controller's camera), where that shows.</summary>
+	static void PrintElement(TextWriter output, string name, GuiObject e, Camera camera)
+	{
+		Rect text = e.Text.GetScreenRect();
+		bool hasText = e.Text.enabled && Shows(e.Text, text);
+		Vector2 size = e.Image.GetPixelWH();
+		Vector3 scale = e.Image.transform.localScale;
+		Rect picture = Seen(e.Image.transform, Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), camera);
+		bool hasPicture = e.Image.IsActive && picture.xMax > 0f && picture.yMax > 0f && picture.x < Screen.width && picture.y < Screen.height;
+		if (hasText || hasPicture)
+			output.WriteLine("  gui     " + name + (hasText ? " \"" + e.Text.text.Replace("\n", "\\n") + "\"" : "") + " " + Box(hasPicture ? picture : text));
 	}
 
 	static string Box(Rect r)
@@ -164,10 +194,10 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>A 3D text's or sprite's box on the screen, through the camera above it (the HUD's), else the main camera.</summary>
-	static Rect Seen(Transform t, float width, float height)
+	/// <summary>A 3D text's or sprite's box on the screen, through the camera given, else the camera above it (the HUD's),
+	/// else the main camera.</summary>
+	static Rect Seen(Transform t, float width, float height, Camera camera = null)
 	{
-		Camera camera = null;
 		for (Transform p = t; p != null && camera == null; p = p.parent)
 			camera = p.camera;
 		Vector3 at = (camera ?? Camera.main).WorldToScreenPoint(t.position);

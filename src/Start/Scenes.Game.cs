@@ -1,7 +1,6 @@
 // The loading scene, scene_ipad-LOADING, and the surf session, scene_game, with the prefabs that a session loads:
 // the beaches' environments, the boards and the riders.
 using System;
-using System.Text;
 using UnityEngine;
 
 public static partial class Scenes
@@ -48,6 +47,7 @@ public static partial class Scenes
 		Hud();
 		Pause();
 		Tagged("InputManager", "InputManager", typeof(InputManager), typeof(InputController));
+		Resources.Register("tutorialbundles/Tutorial", EngineLoop.CreateAsset(() => ClassicTutorial((UI)GameObject.FindWithTag("UI").GetComponent(typeof(UI)))));
 	}
 
 	static void Surfer()
@@ -123,7 +123,7 @@ public static partial class Scenes
 	static void Hud()
 	{
 		GameObject ui = Tagged("UI", "UI", typeof(Camera), typeof(SheetPListParser), typeof(UI));
-		((SheetPListParser)ui.GetComponent(typeof(SheetPListParser))).Plist = new TextAsset(SheetPlist());
+		((SheetPListParser)ui.GetComponent(typeof(SheetPListParser))).Plist = new TextAsset(Plist(new string[] { "64 64 " + sheet }));
 		UI hud = (UI)ui.GetComponent(typeof(UI));
 		hud.UICAM = ui.camera;
 		hud.UICAM.orthographic = true;
@@ -309,13 +309,14 @@ public static partial class Scenes
 	/// <summary>The prefabs a session loads (the beaches' environments, the boards) and the folders of its art.</summary>
 	static void GameAssets()
 	{
-		foreach (string folder in new string[] { "rider", "GamePad/Moga", "GamePad/Shield", "GamePad/Samsung" })
+		foreach (string folder in new string[] { "rider", "GamePad/Moga", "GamePad/Shield", "GamePad/Samsung", "pro surfers", "pro surfers ipad" })
 			Resources.RegisterArt(folder, typeof(Texture2D));
 		Resources.RegisterArt("Fonts", typeof(Font));
 		for (int i = 0; i < beaches.Length; i++)
 			Resources.Register("EnvironmentsIPad/" + beaches[i].Split(' ')[0], EngineLoop.CreateAsset(() => BeachPrefab(beaches[i].Split(' '), i)));
 		foreach (string board in Boards)
 			Resources.Register("Boards/" + board.Split(' ')[0], EngineLoop.CreateAsset(() => BoardPrefab(board.Split(' '))));
+		Tutorials();
 	}
 
 	/// <summary>A beach's environment: its waves, colours, start, energy level and tutorial, with scenery and a local.</summary>
@@ -359,16 +360,6 @@ public static partial class Scenes
 		b.broken2Mesh = new Mesh();
 		b.boardTexture = new Texture2D(8, 8);
 		return go;
-	}
-
-	/// <summary>The HUD's sprite sheet list: a 64-pixel cell for each picture, in rows of 16.</summary>
-	static string SheetPlist()
-	{
-		StringBuilder plist = new StringBuilder();
-		string[] names = sheet.Split(' ');
-		for (int i = 0; i < names.Length; i++)
-			plist.AppendFormat("<key>{0}.png</key>\n<key>frame</key>\n<string>{{{{{1}, {2}}}, {{64, 64}}}}</string>\n", names[i], i % 16 * 64, i / 16 * 64);
-		return plist.ToString();
 	}
 
 	static GameObject Tagged(string name, string tag, params Type[] components)

@@ -61,7 +61,8 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>The riders of both scenes, woman and man, with their wardrobes, faces, hair and hair colours.</summary>
+	/// <summary>The riders of both scenes, woman and man, with their wardrobes (as many items as the beach tutorials
+	/// unlock: the man's sixth shirt, fourth shorts), faces, hair and hair colours.</summary>
 	static Character[] Riders()
 	{
 		return new Character[] { Rider("Female", "woman"), Rider("Male", "man") };
@@ -73,8 +74,8 @@ public static partial class Scenes
 		c.bodyMesh = Art<Mesh>(texture + "_body");
 		c.shortsMesh = Art<Mesh>(texture + "_shorts");
 		c.suitItems = Clothing(texture + "_suit", 6);
-		c.shirtItems = Clothing(texture + "_shirt", 3);
-		c.shortsItems = Clothing(texture + "_shorts", 3);
+		c.shirtItems = Clothing(texture + "_shirt", 6);
+		c.shortsItems = Clothing(texture + "_shorts", 4);
 		c.faceMeshes = new Mesh[] { Art<Mesh>("face0"), Art<Mesh>("face1"), Art<Mesh>("face2") };
 		c.faceTextures = new string[] { texture + "_face0", texture + "_face1", texture + "_face2" };
 		c.hairMeshes = new Mesh[7];
