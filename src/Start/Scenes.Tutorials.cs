@@ -109,7 +109,7 @@ public static partial class Scenes
 		t.locationManager = (LocationManager)gm.GetComponent(typeof(LocationManager));
 		t.achievements = (Achievements)gm.GetComponent(typeof(Achievements));
 		t.characterManager = (CharacterManager)UnityEngine.Object.FindObjectOfType(typeof(CharacterManager));
-		t.Chappy = Under(Picture("Chappy", 0.5f, 0.3f, new Rect(-400f, -200f, 256f, 512f)), go);
+		t.Chappy = Under(Picture("Chappy", 0.5f, 0.45f, new Rect(-220f, -100f, 120f, 200f)), go);
 		t.objectiveTexture = Under(Picture("objectiveTexture", 0.5f, 0.75f, new Rect(0f, 0f, 0f, 0f)), go);
 		t.page = Child("Page", go).transform;
 		t.objectiveText = Under(Text("objectiveText", 0.5f, 0.45f, "").gameObject, t.page.gameObject);

@@ -79,6 +79,7 @@ public class FrontEndTests
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 		Play.Run("wait 2");
 		Assert.Equal("scene_game", Application.loadedLevelName);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
 	[Fact]
