@@ -22,4 +22,23 @@ public static class Play
 		Program.Run(new StringReader(commands), output);
 		return output.ToString();
 	}
+
+	/// <summary>The splash and front end, then a beach chosen as FEMaster.LoadGame does (GameType 0 career, 1 timed),
+	/// with a pad connected and tilt control if asked, and the session loaded through LOADING.</summary>
+	public static GameManager Session(string beach, int gameType, string pad, bool tilt)
+	{
+		Start();
+		Run("wait 3");
+		PlayerPrefs.SetInt("ControllerMode", tilt ? 1 : 0);
+		if (pad != null)
+			Run("pad " + pad);
+		UnityEngine.Random.seed = 1;
+		PlayerPrefs.SetString("location", beach);
+		PlayerPrefs.SetInt("GameType", gameType);
+		PlayerPrefs.SetInt("Load", 2);
+		Application.LoadLevel("scene_ipad-LOADING");
+		Run("wait 1");
+		Assert.Equal("scene_game", Application.loadedLevelName);
+		return (GameManager)GameObject.FindWithTag("GameManager").GetComponent(typeof(GameManager));
+	}
 }

@@ -5,22 +5,9 @@ using Xunit;
 /// <summary>Surf sessions, jobs 9 to 12: the front end's choice loads LOADING, which loads the session.</summary>
 public class SessionTests
 {
-	/// <summary>The splash and front end, then the beach chosen as FEMaster.LoadGame does, and the session loaded.</summary>
 	static GameManager Session(string beach, string pad, bool tilt = false)
 	{
-		Play.Start();
-		Play.Run("wait 3");
-		PlayerPrefs.SetInt("ControllerMode", tilt ? 1 : 0);
-		if (pad != null)
-			Play.Run("pad " + pad);
-		UnityEngine.Random.seed = 1;
-		PlayerPrefs.SetString("location", beach);
-		PlayerPrefs.SetInt("GameType", 1);
-		PlayerPrefs.SetInt("Load", 2);
-		Application.LoadLevel("scene_ipad-LOADING");
-		Play.Run("wait 1");
-		Assert.Equal("scene_game", Application.loadedLevelName);
-		return (GameManager)GameObject.FindWithTag("GameManager").GetComponent(typeof(GameManager));
+		return Play.Session(beach, 1, pad, tilt);
 	}
 
 	/// <summary>Runs tenths of a second until the condition holds, at most for the seconds given.</summary>

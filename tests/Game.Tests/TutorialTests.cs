@@ -11,20 +11,9 @@ public class TutorialTests
 	const string Next = "tap 950 77\nwait 2\n", Skip = "tap 860 700\nwait 2\n";
 	const string Cheat = "key escape\nwait 1\ntap 830 120\nwait 0.5\ntap 690 320\nwait 0.5\ntap 830 583\nwait 1\n";
 
-	/// <summary>The beach chosen in career mode as FEMaster.LoadGame does, and the session loaded.</summary>
 	static GameManager Career(string beach, string pad = null)
 	{
-		Play.Start();
-		Play.Run("wait 3");
-		if (pad != null)
-			Play.Run("pad " + pad);
-		PlayerPrefs.SetString("location", beach);
-		PlayerPrefs.SetInt("GameType", 0);
-		PlayerPrefs.SetInt("Load", 2);
-		Application.LoadLevel("scene_ipad-LOADING");
-		Play.Run("wait 1");
-		Assert.Equal("scene_game", Application.loadedLevelName);
-		return (GameManager)GameObject.FindWithTag("GameManager").GetComponent(typeof(GameManager));
+		return Play.Session(beach, 0, pad, false);
 	}
 
 	/// <summary>Runs frames until the tutorial has put up its end page (GameManager then leaves the session at once)
