@@ -12,7 +12,7 @@ namespace UnityEngine
 		static List<GameObject> scene = new List<GameObject>();
 		static List<Component> pending = new List<Component>();
 		static List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
-		static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		static Dictionary<string, Type> types = new Dictionary<string, Type>();
 		static List<string> levelNames = new List<string>();
 		static Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -103,7 +103,7 @@ namespace UnityEngine
 
 		internal static MethodInfo Message(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			(Type, string) key = (type, name);
 			MethodInfo m;
 			if (messages.TryGetValue(key, out m))
 				return m;
