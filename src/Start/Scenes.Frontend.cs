@@ -45,6 +45,10 @@ public static partial class Scenes
 		GameObject avatar = GameObject.Find("avatar");
 		BeachSelect globe = (BeachSelect)fe.GetComponentInChildren(typeof(BeachSelect));
 		globe.Earth = GameObject.Find("Earth");
+		// the scene's camera, for the screens that look at the globe and the riders (the wax board has its own)
+		Camera camera = GameObject.Find("Camera").camera;
+		globe.WorldCam = camera;
+		((Earth)globe.Earth.GetComponent(typeof(Earth))).Cam = camera;
 		globe.Multiplier = 1500f;
 		GameObject text = EngineLoop.CreateAsset(TextPrefab);
 		MainMenu menu = (MainMenu)fe.GetComponentInChildren(typeof(MainMenu));
@@ -61,6 +65,7 @@ public static partial class Scenes
 			language.Flags[i].name = ((Language.Languages)i).ToString();
 		}
 		CareerAvatar riders = (CareerAvatar)fe.GetComponentInChildren(typeof(CareerAvatar));
+		riders.WorldCam = camera;
 		riders.avatar = new GUITexture[] { Picture("Female", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture, Picture("Male", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture };
 		((CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace))).avatar = avatar;
 		CareerDetails details = (CareerDetails)fe.GetComponentInChildren(typeof(CareerDetails));
@@ -94,6 +99,18 @@ public static partial class Scenes
 		board.AddComponent(typeof(MeshRenderer));
 		Wax wax = (Wax)fe.GetComponentInChildren(typeof(Wax));
 		wax.Board = board;
+		// the board's collider on the layer that MaskBoard names: its deck, 1 x 3 across its model's x axis, textured
+		board.layer = 8;
+		wax.MaskBoard.value = 1 << board.layer;
+		Mesh deck = new Mesh();
+		deck.vertices = new Vector3[] { new Vector3(0f, -1.5f, -0.5f), new Vector3(0f, 1.5f, -0.5f), new Vector3(0f, 1.5f, 0.5f), new Vector3(0f, -1.5f, 0.5f) };
+		deck.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(1f, 1f), new Vector2(0f, 1f) };
+		deck.triangles = new int[] { 0, 1, 2, 0, 2, 3 };
+		((MeshCollider)board.AddComponent(typeof(MeshCollider))).sharedMesh = deck;
+		// Wax casts its rays through the lower left 480 x 320 pixels of its camera's screen, the phone's: its own
+		// camera stands where the ray of that part's middle meets the board's middle, 5 units on
+		wax.WorldCam = (Camera)new GameObject("WaxCamera").AddComponent(typeof(Camera));
+		wax.WorldCam.transform.position = new Vector3(0f, 0f, -1f) - wax.WorldCam.ScreenPointToRay(new Vector3(240f, 160f, 0f)).direction * 5f;
 		wax.Timer = Text("Timer", 0.5f, 0.5f, "");
 		wax.Timer.enabled = false;
 		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));

@@ -96,21 +96,36 @@ public class FrontEndTests
 	[Fact]
 	public void ABoardIsBoughtWithEnoughMondosAndStaysBought()
 	{
+		const string Left = "down 0 600 400\nmove 0 450 400\nmove 0 300 400\nup 0\nwait 2\n", Right = "down 0 300 400\nmove 0 450 400\nmove 0 600 400\nup 0\nwait 2\n";
 		string prefs = Play.Start();
-		Play.Run("wait 3\n" + Shop + "tap 600 538\nwait 2");
-		Assert.Contains("\"Fish\"", Play.Run("screen"));
+		PlayerPrefs.SetInt("mondoPoints", 300);
+		Play.Run("wait 3\n" + Shop + "tap 600 538\nwait 2\n" + Right);
+		Assert.Contains("\"Funboard\"", Play.Run("screen"));
 		Play.Run("tap 618 300\nwait 1\ntap 1000 74\nwait 2");
-		Assert.Equal(1, PlayerPrefs.GetInt("Fishowned"));
-		string dear = Play.Run("down 0 600 400\nmove 0 450 400\nmove 0 300 400\nup 0\nwait 2\nscreen");
+		Assert.Equal(1, PlayerPrefs.GetInt("Funboardowned"));
+		Assert.Equal(0, PlayerPrefs.GetInt("mondoPoints"));
+		string dear = Play.Run(Left + Left + "screen");
 		Assert.Contains("\"Shortboard\"", dear);
 		Assert.Contains("Mondos : 600", dear);
 		Assert.DoesNotContain("Are You Sure?", Play.Run("tap 618 300\nwait 1\nscreen"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Shortboardowned"));
 		Program.Start(prefs);
-		Play.Run("wait 3\n" + Shop + "tap 600 538\nwait 2");
+		Play.Run("wait 3\n" + Shop + "tap 600 538\nwait 2\n" + Right);
 		Assert.Contains("My Ride", Play.Run("screen"));
 		Assert.Contains("Outfits", Play.Run(Back + "tap 600 400\nwait 2\nscreen"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void RubbingTheBoardWaxesItAndTheWaxIsKept()
+	{
+		FrontEnd();
+		Play.Run(Shop + Next + "tap 512 384\ntap 512 384\nwait 1");
+		string rubbed = Play.Run("down 0 500 380\nmove 0 540 390\nmove 0 500 370\nmove 0 540 390\nmove 0 500 370\nup 0\nscreen");
+		Assert.DoesNotContain("BarPercent \"0%\"", rubbed);
+		Assert.Contains("BarPercent \"", rubbed);
+		Play.Run("wait 12\ntap 978 38\nwait 0.5");
+		Assert.InRange(PlayerPrefs.GetFloat("BoardWaxed"), 0.005f, 1f);
 	}
 
 	[Fact]

@@ -124,9 +124,12 @@ public class SessionTests
 		Play.Run("tap 130 60\nwait 0.5\ntap 130 60\nwait 0.5");
 		Assert.Contains("text    Quit \"Quit\"", Screen());
 
+		float clock = gm.ui.timer.currentTime;
 		Play.Run("tap 830 120\nwait 0.5");
 		Assert.Contains("text    Question \"Quit?\"", Screen());
 		Play.Run("tap 690 320\nwait 0.5");
+		Assert.Equal(clock, gm.ui.timer.currentTime);
+		Assert.False(gm.achievements.CheckTrick("Floater"));
 		Play.Run("tap 830 270\nwait 0.5");
 		Assert.Contains("text    Question \"Retry?\"", Screen());
 		Play.Run("tap 387 320\nwait 0.5");

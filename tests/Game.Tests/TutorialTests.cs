@@ -6,10 +6,8 @@ using Xunit;
 /// turn with Next and go with Skip; winning unlocks the next beach.</summary>
 public class TutorialTests
 {
-	// Next and Skip, as the tutorials place them; the pause menu's Quit and No (the debug build's cheat: every trick
-	// done) and Resume
+	// Next and Skip, as the tutorials place them
 	const string Next = "tap 950 77\nwait 2\n", Skip = "tap 860 700\nwait 2\n";
-	const string Cheat = "key escape\nwait 1\ntap 830 120\nwait 0.5\ntap 690 320\nwait 0.5\ntap 830 583\nwait 1\n";
 
 	static GameManager Career(string beach, string pad = null)
 	{
@@ -43,7 +41,8 @@ public class TutorialTests
 		Assert.DoesNotContain("gui ", Play.Run(Next + "screen"));
 
 		gm.ui.score.score = 2000f;
-		Play.Run(Cheat);
+		Achievements.CHEATIT();
+		gm.ui.timer.currentTime = 10f;
 		string win = EndPage(gm);
 		Assert.Contains("Olé! You scored 2000 and earned 99 mondo points.\nTamarindo in Costa Rica is open now.", win);
 		Assert.Contains("Next Beach", win);
@@ -52,6 +51,25 @@ public class TutorialTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Tamarindounlocked"));
 		Assert.Equal("Tamarindo", PlayerPrefs.GetString("NextBeach"));
 		Assert.Equal(99, PlayerPrefs.GetInt("mondoPoints"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AtUluwatuTheClockRunsAgainAfterTheCoachsPagesAndTheSessionLeavesAtZero()
+	{
+		GameManager gm = Career("Uluwatu");
+		Play.Run(Next + Next + Next + "wait 3");
+		Assert.True(gm.ui.timer.StopTime);
+		gm.achievements.UnlockAchievement("Tube Riding");
+		Play.Run("wait 7");
+		Assert.False(gm.ui.timer.StopTime);
+		Assert.Contains("gui     Speech \"Nice barrel!", Play.Run("screen"));
+		float clock = gm.ui.timer.currentTime;
+		Play.Run(Skip + "wait 1");
+		Assert.True(gm.ui.timer.currentTime < clock - 0.5f);
+		gm.ui.timer.currentTime = 0f;
+		Play.Run("wait 2");
+		Assert.Equal("scene_ipad-Frontend", Application.loadedLevelName);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 

@@ -62,6 +62,7 @@ public class GameCamera : MonoBehaviour {
 	private Vector2 targetMaxTiltOffset;
 	private Vector2 targetTiltSpeed;
 	private Vector2 targetTiltSync;
+	private enum ShakeState{Inactive, FadeIn, Shaking, FadeOut};
 	private ShakeState shakeState = ShakeState.Inactive;
 	private float startShakeTime;
     public float debugFloat1;

@@ -78,17 +78,12 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild
 		{
-			get { return true; }
+			get { return false; }
 		}
 
 		public static void Log(object message)
 		{
 			System.Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			System.Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)

@@ -29,6 +29,7 @@ namespace UnityEngine
 		Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		public string methodName;
 		public Coroutine handle = new Coroutine();
+		public bool running;
 		float resumeAt;
 		Coroutine waitFor;
 		int steppedFrame = -1;
@@ -75,6 +76,7 @@ namespace UnityEngine
 				bool more;
 				try
 				{
+					running = true;
 					more = top.MoveNext();
 				}
 				catch (System.Exception e)
@@ -82,6 +84,10 @@ namespace UnityEngine
 					EngineLoop.Report(e);
 					Stop();
 					return;
+				}
+				finally
+				{
+					running = false;
 				}
 				if (handle.done)
 					return;

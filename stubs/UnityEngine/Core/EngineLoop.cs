@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		/// <summary>Exceptions thrown by the scripts' messages, logged and counted as Unity does.</summary>
 		public static int ExceptionCount;
-		public static Exception LastException;
 
 		/// <summary>The scene builders, in build order (their index is Application.loadedLevel).</summary>
 		public static void RegisterScene(string name, Action builder)
@@ -66,7 +65,6 @@ namespace UnityEngine
 			loading = false;
 			asset = false;
 			ExceptionCount = 0;
-			LastException = null;
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();
@@ -137,7 +135,6 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			ExceptionCount++;
-			LastException = e;
 			Debug.LogError(e.ToString());
 		}
 

@@ -5,12 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
@@ -55,11 +49,6 @@ namespace UnityEngine
 		{
 			get { return objectTag; }
 			set { objectTag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return objectTag == tag;
 		}
 
 		public bool active
@@ -163,70 +152,13 @@ namespace UnityEngine
 				child.gameObject.Collect(type, found, includeInactive);
 		}
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
 		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			for (Transform t = transform; t != null; t = t.parent)
-				received |= t.gameObject.Deliver(methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+				received |= t.gameObject.Deliver(methodName, null);
+			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		bool Broadcast(string methodName, object value)
-		{
-			if (!activeSelf)
-				return false;
-			bool received = Deliver(methodName, value);
-			foreach (Transform child in transform.children.ToArray())
-				received |= child.gameObject.Broadcast(methodName, value);
-			return received;
 		}
 
 		internal bool Deliver(string methodName, object value)

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
 		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
@@ -28,7 +27,6 @@ namespace UnityEngine
 		static List<Touch> current = new List<Touch>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static string[] joysticks = new string[0];
 		static float lastTapTime = -10f;
@@ -36,14 +34,12 @@ namespace UnityEngine
 		static int lastTapCount;
 
 		public static Vector3 acceleration { get; set; }
-		public static bool multiTouchEnabled = true;
 
 		internal static void Reset()
 		{
 			current.Clear();
 			down.Clear();
 			held.Clear();
-			up.Clear();
 			axes.Clear();
 			joysticks = new string[0];
 			lastTapTime = -10f;
@@ -113,11 +109,6 @@ namespace UnityEngine
 			return GetKey(KeyNames.Parse(name));
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return up.Contains(key);
-		}
-
 		public static float GetAxis(string axisName)
 		{
 			float v;
@@ -173,7 +164,6 @@ namespace UnityEngine
 				return;
 			Touch t = current[i];
 			t.deltaPosition = position - t.position;
-			t.deltaTime = Time.FrameStep;
 			t.position = position;
 			if (t.phase != TouchPhase.Began)
 				t.phase = TouchPhase.Moved;
@@ -213,8 +203,6 @@ namespace UnityEngine
 				t.deltaPosition = Vector2.zero;
 				current[i] = t;
 			}
-			up.Clear();
-			up.UnionWith(down);
 			held.ExceptWith(down);
 			down.Clear();
 		}

@@ -95,11 +95,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 		}
 
-		public static bool HasKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
 		public static void DeleteKey(string key)
 		{
 			values.Remove(key);

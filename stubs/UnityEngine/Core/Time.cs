@@ -17,23 +17,16 @@ namespace UnityEngine
 			get { return inFixed ? fixedDeltaTime : frameDelta; }
 		}
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-
-		public static float timeSinceLevelLoad
-		{
-			get { return time - levelLoadTime; }
-		}
 
 		internal static void Reset()
 		{
 			time = 0f;
 			frameDelta = 0f;
 			inFixed = false;
-			fixedTime = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			realtimeSinceStartup = 0f;
@@ -62,7 +55,6 @@ namespace UnityEngine
 			if (!inFixed)
 				return false;
 			fixedAccumulator -= fixedDeltaTime;
-			fixedTime += fixedDeltaTime;
 			return true;
 		}
 	}

@@ -10,8 +10,6 @@ public class SliderControl : MonoBehaviour
 	public GUITexture knob;
 	public GUIText slidertext;
 
-	public Color textColour = Color.white;
-
 	public SliderState state = SliderState.Inactive;
 
 	float StartPositionX;
@@ -200,7 +198,7 @@ public class SliderControl : MonoBehaviour
 		slider.color = colour;
 		knob.color = colour;
 
-		colour = textColour;
+		colour = Color.white;
 		colour.a = opacity;
 		slidertext.material.color = colour;
 	}
