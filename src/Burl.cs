@@ -420,15 +420,10 @@ public class Burl : ControllableGenericBase {
 		{
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
-			GM.tutorialComplete = true;
 			
 			// unlock beach!
 			UnlockLocal("Hossegor");
 			PlayerPrefs.SetString("NextBeach", "Hossegor");
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 		
 		// unlock skins!
@@ -471,6 +466,7 @@ public class Burl : ControllableGenericBase {
 		{
 			yield return true;	
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		while(!GC.PositionAtTarget("Speech",0.01f))

@@ -406,15 +406,10 @@ public class Cloudbreak : ControllableGenericBase {
 		{
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
-			GM.tutorialComplete = true;
 			
 			// unlock beach!
 			UnlockLocal("SnapperRocks");
 			PlayerPrefs.SetString("NextBeach", "Snapper Rocks");
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 		
 		
@@ -453,6 +448,7 @@ public class Cloudbreak : ControllableGenericBase {
 		{
 			yield return true;	
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		while(!GC.PositionAtTarget("Speech",0.01f))

@@ -409,15 +409,10 @@ public class HuntSE : ControllableGenericBase {
 			Win= true;
 			EndText=Language.GetTextAsset(WinSpeech);
 			
-			GM.tutorialComplete = true;
 			
 			UnlockLocal( "PuertoEscondido" );
 			PlayerPrefs.SetString("NextBeach", "Puerto Escondido");
 			
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 			
         CalcScore(Win);
@@ -453,6 +448,7 @@ public class HuntSE : ControllableGenericBase {
 		{
 			yield return true;
 		}				
+		GM.tutorialComplete = true;
 
 		this.FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech",0.01f))

@@ -397,7 +397,6 @@ public class Isla : ControllableGenericBase {
 			Win= true;
 			EndText=Language.GetTextAsset(WinSpeech);
 			
-			GM.tutorialComplete = true;
 		
             if (Interface.Version == Interface.GameVersion.SE || Interface.Version == Interface.GameVersion.SEFREE)
 			{
@@ -410,10 +409,6 @@ public class Isla : ControllableGenericBase {
 				PlayerPrefs.SetString("NextBeach", "Burleigh Heads");
 			}
 			boardManager.UnlockBoard("Shortboard");
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 			
         CalcScore(Win);
@@ -450,6 +445,7 @@ public class Isla : ControllableGenericBase {
 		{
 			yield return true;
 		}				
+		GM.tutorialComplete = true;
 
 		this.FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech",0.01f))

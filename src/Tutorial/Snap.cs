@@ -326,13 +326,9 @@ public class Snap : ControllableGenericBase
 		if(achievements.CheckAchievementsDone())
 		{	
 			Win = true;
-			GM.tutorialComplete = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			PlayerPrefs.SetString("NextBeach","All");
 		}
-		else{ 
-			GM.tutorialComplete = true;
-			}
 
 		CalcScore(Win);
 		string Score = string.Format("{0:0}",(int)ui.score.score);
@@ -360,6 +356,7 @@ public class Snap : ControllableGenericBase
 		{
 			yield return true;
 		}//loop
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 		while(!GC.PositionAtTarget("Speech", 0.01F))
 		{

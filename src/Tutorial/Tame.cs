@@ -330,16 +330,11 @@ public class Tame : ControllableGenericBase
 		{	
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
-			GM.tutorialComplete = true;
 			UnlockLocal("Teahupoo");
 			PlayerPrefs.SetString("NextBeach","Teahupoo");
         	Character CurrentCharacter = ui.characterManager.characters[1];
         	CurrentCharacter.UnlockShirt(4);
 		}
-		else
-		{
-			GM.tutorialComplete = true;
-			}	
 		CalcScore(Win);
 		string Score = string.Format("{0:0}",(int)ui.score.score);
 		string Mondo = string.Format("{0:0}",NewMondoPoints);
@@ -367,6 +362,7 @@ public class Tame : ControllableGenericBase
 		{
 			yield return true;
 		}//loop
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 		while(!GC.PositionAtTarget("Speech", 0.01F))
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,16 +15,20 @@ public class TutorialTests
 		return Play.Session(beach, 0, pad, false);
 	}
 
-	/// <summary>Runs frames until the tutorial has put up its end page (GameManager then leaves the session at once)
-	/// and answers that page's texts.</summary>
+	/// <summary>Runs frames until the tutorial has put up its end page and its buttons have come in, and answers that
+	/// page's texts; the session goes on until that page's Next.</summary>
 	static string EndPage(GameManager gm)
 	{
-		for (int i = 0; i < 3000 && !gm.tutorialComplete; i++)
-			Program.Frames(1);
-		Assert.True(gm.tutorialComplete);
 		string texts = "";
-		foreach (GuiObject o in UnityEngine.Object.FindObjectsOfType(typeof(GuiObject)))
-			texts += o.Text.text + "\n";
+		for (int i = 0; i < 3000 && !texts.Contains("Next Beach") && !texts.Contains("Main Menu"); i++)
+		{
+			Program.Frames(1);
+			texts = "";
+			foreach (GuiObject o in UnityEngine.Object.FindObjectsOfType(typeof(GuiObject)))
+				texts += o.Text.text + "\n";
+		}
+		Play.Run("wait 2");
+		Assert.False(gm.tutorialComplete);
 		return texts;
 	}
 
@@ -46,7 +51,8 @@ public class TutorialTests
 		string win = EndPage(gm);
 		Assert.Contains("Olé! You scored 2000 and earned 99 mondo points.\nTamarindo in Costa Rica is open now.", win);
 		Assert.Contains("Next Beach", win);
-		Play.Run("wait 2");
+		Assert.Contains("gui     Speech \"Olé!", Play.Run("screen"));
+		Play.Run(Next);
 		Assert.Equal("scene_ipad-Frontend", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("Tamarindounlocked"));
 		Assert.Equal("Tamarindo", PlayerPrefs.GetString("NextBeach"));
@@ -68,7 +74,40 @@ public class TutorialTests
 		Play.Run(Skip + "wait 1");
 		Assert.True(gm.ui.timer.currentTime < clock - 0.5f);
 		gm.ui.timer.currentTime = 0f;
-		Play.Run("wait 2");
+		EndPage(gm);
+		Play.Run(Next);
+		Assert.Equal("scene_ipad-Frontend", Application.loadedLevelName);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AtBurleighHeadsThePagesLeadToTheSurfUntilAnAerialThenToTheLastPages()
+	{
+		GameManager gm = Career("BurleighHeads");
+		Play.Run(string.Concat(Enumerable.Repeat(Next, 11)));
+		Assert.DoesNotContain("gui ", Play.Run("screen"));
+		Assert.Equal(1f, Time.timeScale);
+		gm.achievements.UnlockAchievement("Aerial");
+		Assert.Contains("gui     Speech \"Great Aerial!", Play.Run("wait 3\nscreen"));
+		float clock = gm.ui.timer.currentTime;
+		Play.Run(Next);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(gm.ui.timer.currentTime < clock - 0.5f);
+	}
+
+	[Fact]
+	public void TheOlderTutorialShowsItsPageThenItsEndPageUntilNext()
+	{
+		const string OlderNext = "tap 960 24\nwait 2\n";
+		GameManager gm = Career("FernandoDeNoronha");
+		Assert.Contains("Welcome to Fernando de Noronha", Play.Run(OlderNext + "screen"));
+		Play.Run(OlderNext);
+		Assert.Equal(1f, Time.timeScale);
+		gm.ui.timer.currentTime = 0f;
+		string end = Play.Run("wait 2\nscreen");
+		Assert.Contains("Time is up! You scored 0", end);
+		Assert.Contains("nextButtonText \"Main Menu\"", end);
+		Play.Run(OlderNext);
 		Assert.Equal("scene_ipad-Frontend", Application.loadedLevelName);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
@@ -97,7 +136,7 @@ public class TutorialTests
 		string lose = EndPage(gm);
 		Assert.Contains("You scored 1000 and earned 25 mondo points.\nThe goals of this beach are not all done yet.", lose);
 		Assert.Contains("Main Menu", lose);
-		Play.Run("wait 2");
+		Play.Run(Next);
 		Assert.Equal("scene_ipad-Frontend", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("PuertoEscondidounlocked"));
 		Assert.Equal("", PlayerPrefs.GetString("NextBeach"));

@@ -355,7 +355,6 @@ public class Pipe : ControllableGenericBase
 		{
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);	
-			GM.tutorialComplete = true;			
             switch(Interface.Version)
             {
 			    case Interface.GameVersion.DALRADEX:
@@ -374,10 +373,6 @@ public class Pipe : ControllableGenericBase
 				    break;
             }
         }
-		else
-		{
-			GM.tutorialComplete = true;
-		}
 		
 		CalcScore(Win);
 		string Score = string.Format("{0:0}", (int) ui.score.score);
@@ -402,6 +397,7 @@ public class Pipe : ControllableGenericBase
 		{
 			yield return true;	
 		}
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech",0.01f))
 		{

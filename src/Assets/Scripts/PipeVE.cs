@@ -355,7 +355,6 @@ public class PipeVE : ControllableGenericBase
 		{
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);	
-			GM.tutorialComplete = true;			
 			if (Interface.Version == Interface.GameVersion.DALRADEX)
 			{
 				UnlockLocal("Mavericks");
@@ -365,10 +364,6 @@ public class PipeVE : ControllableGenericBase
 			{
 				PlayerPrefs.SetString("NextBeach","Any");
 			}
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 		
 		CalcScore(Win);
@@ -394,6 +389,7 @@ public class PipeVE : ControllableGenericBase
 		{
 			yield return true;	
 		}
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech",0.01f))
 		{

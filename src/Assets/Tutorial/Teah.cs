@@ -411,7 +411,6 @@ public class Teah : ControllableGenericBase {
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			
-			GM.tutorialComplete = true;
 			UnlockLocal("RibeiraIlhas");
 			
 			PlayerPrefs.SetString("NextBeach", "Ribeira Ilhas");
@@ -421,10 +420,6 @@ public class Teah : ControllableGenericBase {
 			Character CurrentCharacter = ui.characterManager.characters[1];
 			CurrentCharacter.UnlockShirt(5);
 
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 
 
@@ -457,6 +452,7 @@ public class Teah : ControllableGenericBase {
 		NextRiderPage(Language.GetTextAsset(WinSpeech2));
 		
 		while (!NextTapped) { yield return true; }
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		

@@ -409,15 +409,10 @@ public class Tres : ControllableGenericBase {
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			
-			GM.tutorialComplete = true;
 			UnlockLocal("FernandoDeNoronha");
 			
 			PlayerPrefs.SetString("NextBeach", "Fernando De Noronha");
 			
-		}
-		else
-		{
-			GM.tutorialComplete = true;
 		}
 		
 		
@@ -442,6 +437,7 @@ public class Tres : ControllableGenericBase {
 		if (Win) { GC.SetText("Next", Language.Translate("Next Beach")); } else { GC.SetText("Next", Language.Translate("Main Menu")); }
 		
 		while (!NextTapped) { yield return true; }
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		

@@ -1563,13 +1563,10 @@ public class Uluw : ControllableGenericBase
         {
 			Win = true;
             EndText = Language.GetTextAsset(WinSpeech);
-            GM.tutorialComplete = true;
             
             
 			UnlockLocal("HuntingtonBeach");
 			PlayerPrefs.SetString("NextBeach", "Huntington Beach");
-        }else{           
-            GM.tutorialComplete = true;
         }
         
         CalcScore(Win);
@@ -1604,6 +1601,7 @@ public class Uluw : ControllableGenericBase
         {
             yield return true;
         }
+        GM.tutorialComplete = true;
         FadeRiderPage();
         while(!GC.PositionAtTarget("Speech",0.01f))
         {

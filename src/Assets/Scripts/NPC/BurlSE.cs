@@ -991,6 +991,7 @@ public class BurlSE : ControllableGenericBase
 		ui.timer.StopTime = true;
 		Messenger<string>.AddListener("TrickDone", TrickDone);
 		AerialDone = false;
+		EndMain();
 		while (!AerialDone) yield return true;
 		Messenger<string>.RemoveListener("TrickDone", TrickDone);
 		
@@ -1079,14 +1080,11 @@ public class BurlSE : ControllableGenericBase
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			UnlockLocal("Uluwatu");
-			GM.tutorialComplete = true;
 			
 			// for sorting out the winning scene
 			PlayerPrefs.SetString("NextBeach", "Uluwatu, Bali");
 			
 		}
-		else
-			GM.tutorialComplete = true;
 		
 		// unlock super hero
 		Character CurrentCharacter = ui.characterManager.characters[1];
@@ -1116,6 +1114,7 @@ public class BurlSE : ControllableGenericBase
 			GC.SetText("Next", Language.Translate("Main Menu"));
 
 		while (!NextTapped)	yield return true;
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech", 0.01f)) yield return true;
 		StopRiderPage();

@@ -1599,14 +1599,11 @@ public class Puer : ControllableGenericBase
 		if (achievements.CheckAchievementsDone())
 		{
 			Win = true;
-			GM.tutorialComplete = true;//for restart
 			EndText = Language.GetTextAsset(WinSpeech);
 			//unlock Jeffreys Bay
 			UnlockLocal("JBay");//Unlocked as the famed wave of JBay
 			PlayerPrefs.SetString("NextBeach","Jeffreys Bay");
 			
-		}else{//loose
-			GM.tutorialComplete = true;//for restart
 		}
 		
 		CalcScore(Win);//calc score and display, get mondo points to write to end tutorial dialog
@@ -1635,6 +1632,7 @@ public class Puer : ControllableGenericBase
 		{
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		

@@ -393,13 +393,10 @@ public class PuerSE : ControllableGenericBase {
 		
 		if (achievements.CheckAchievementsDone()) {
 			Win = true;
-			GM.tutorialComplete = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			
 			UnlockLocal("JBay");
 			PlayerPrefs.SetString("NextBeach", "Jeffreys Bay");
-		} else {
-			GM.tutorialComplete = true;
 		}
 		
 		CalcScore(Win);
@@ -431,6 +428,7 @@ public class PuerSE : ControllableGenericBase {
 		while (!NextTapped) {
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech", 0.01f)) {

@@ -379,12 +379,9 @@ public class Ribe : ControllableGenericBase {
 		
 		if (achievements.CheckAchievementsDone()) {
 			Win = true;
-			GM.tutorialComplete = true;
 			EndText = Language.GetTextAsset(WinSpeech);
 			UnlockLocal("PipelineMasters");
 			PlayerPrefs.SetString("NextBeach", "Pipeline Masters");
-		} else {
-			GM.tutorialComplete = true;
 		}
 		
 		CalcScore(Win);
@@ -416,6 +413,7 @@ public class Ribe : ControllableGenericBase {
 		while (!NextTapped) {
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage();
 		while (!GC.PositionAtTarget("Speech", 0.01f)) {

@@ -676,7 +676,6 @@ public class JBay : ControllableGenericBase
         if (achievements.CheckAchievementsDone() == true)
         {
             Win = true;
-            GM.tutorialComplete = true;
             
             if (Interface.Version == Interface.GameVersion.VERIZON)
             {
@@ -696,10 +695,6 @@ public class JBay : ControllableGenericBase
                 UnlockLocal("FernandoDeNoronha");
                 PlayerPrefs.SetString("NextBeach", "Fernando De Noronha");
             }
-        }
-        else
-        {
-            GM.tutorialComplete = true;
         }
 
         CalcScore(Win);
@@ -734,6 +729,7 @@ public class JBay : ControllableGenericBase
         {
             yield return true;
         }
+        GM.tutorialComplete = true;
         FadeRiderPage();
         while (GC.PositionAtTarget("Speech", 0.01f) == false)
         {

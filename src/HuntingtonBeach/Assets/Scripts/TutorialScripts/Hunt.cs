@@ -1127,11 +1127,8 @@ public class Hunt : ControllableGenericBase {
 		if (achievements.CheckAchievementsDone()) {
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);
-			GM.tutorialComplete = true;
 			UnlockLocal("PuertoEscondido");
 			PlayerPrefs.SetString("NextBeach", "Puerto Escondido");
-		} else {
-			GM.tutorialComplete = true;
 		}
 		// calculate mondopoints earned
 		CalcScore(Win);
@@ -1157,6 +1154,7 @@ public class Hunt : ControllableGenericBase {
 		while (!NextTapped) {
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		
 		FadeRiderPage ();
 		while (!GC.PositionAtTarget ("Speech", 0.01f)) {

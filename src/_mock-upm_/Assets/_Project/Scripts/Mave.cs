@@ -367,7 +367,6 @@ public class Mave : ControllableGenericBase
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);			
 			// protection in case ftue was not given
-			GM.tutorialComplete = true;
 			if (Interface.Version == Interface.GameVersion.Indo) 
 			{
 				UnlockLocal("SnapperRocks");					
@@ -376,8 +375,6 @@ public class Mave : ControllableGenericBase
 				UnlockLocal("Cloudbreak");					
 				PlayerPrefs.SetString("NextBeach", "Cloud Break");						
 			}			
-		} else {
-			GM.tutorialComplete = true;			
 		}
 		
 		CalcScore(Win);
@@ -405,6 +402,7 @@ public class Mave : ControllableGenericBase
 		{
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 
 		while (!GC.PositionAtTarget("Speech", 0.01f))

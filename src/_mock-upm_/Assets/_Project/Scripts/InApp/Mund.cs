@@ -367,11 +367,8 @@ public class Mund : ControllableGenericBase
 			Win = true;
 			EndText = Language.GetTextAsset(WinSpeech);			
 			// protection in case ftue was not given
-			GM.tutorialComplete = true;
 			UnlockLocal("Tamarindo");					
 			PlayerPrefs.SetString("NextBeach", "Tamarindo");										
-		} else {
-			GM.tutorialComplete = true;			
 		}
 		
 		CalcScore(Win);
@@ -399,6 +396,7 @@ public class Mund : ControllableGenericBase
 		{
 			yield return true;
 		}
+		GM.tutorialComplete = true;
 		FadeRiderPage();
 
 		while (!GC.PositionAtTarget("Speech", 0.01f))
