@@ -312,6 +312,7 @@ public static partial class Scenes
 		foreach (string folder in new string[] { "rider", "GamePad/Moga", "GamePad/Shield", "GamePad/Samsung", "pro surfers", "pro surfers ipad" })
 			Resources.RegisterArt(folder, typeof(Texture2D));
 		Resources.RegisterArt("Fonts", typeof(Font));
+		Resources.RegisterArt("ChineeseFont", typeof(Font));
 		for (int i = 0; i < beaches.Length; i++)
 			Resources.Register("EnvironmentsIPad/" + beaches[i].Split(' ')[0], EngineLoop.CreateAsset(() => BeachPrefab(beaches[i].Split(' '), i)));
 		foreach (string board in Boards)

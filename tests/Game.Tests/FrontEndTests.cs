@@ -206,6 +206,29 @@ public class FrontEndTests
 	}
 
 	[Fact]
+	public void TheChosenLanguagesTextAssetsShowOnTheBeachTipsAndTheCoachsPages()
+	{
+		try
+		{
+			FrontEnd();
+			Play.Run(Options + "tap 150 392\nwait 2\n" + string.Concat(System.Linq.Enumerable.Repeat("tap 512 384\nwait 1\n", 6)) + Back + Back);
+			Assert.Equal(Language.Languages.Chinese, Language.Local);
+			Play.Run(SurfTrip + "tap 600 400\nwait 2\ntype Kelly\nwait 1\n" + Next + "tap 240 384\nwait 2\ntap 900 384\nwait 2\n" + Next + "tap 900 230\nwait 2\n" + Next + "wait 5\n" + Next);
+			string tips = Play.Run(Next + "screen");
+			Assert.Contains("昆士蘭的黃金海岸", tips);
+			Assert.DoesNotContain("ERROR", tips);
+			Play.Run("tap 900 207\nwait 2\n" + Next + "tap 512 384\ntap 512 384\nwait 12\ntap 978 38\nwait 3");
+			string coach = Play.Run("screen");
+			Assert.Contains("gui     Speech \"嘿，你好！歡迎來到伯利角！", coach);
+			Assert.DoesNotContain("ERROR", coach);
+		}
+		finally
+		{
+			Language.Local = Language.Languages.English;
+		}
+	}
+
+	[Fact]
 	public void ChosenLanguageTranslatesTheTextsAndChineseHasItsFont()
 	{
 		try
