@@ -67,7 +67,14 @@ public static partial class Scenes
 		CareerAvatar riders = (CareerAvatar)fe.GetComponentInChildren(typeof(CareerAvatar));
 		riders.WorldCam = camera;
 		riders.avatar = new GUITexture[] { Picture("Female", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture, Picture("Male", 0.5f, 0.5f, new Rect(0f, -128f, 128f, 256f)).guiTexture };
-		((CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace))).avatar = avatar;
+		CareerAvatarFace face = (CareerAvatarFace)fe.GetComponentInChildren(typeof(CareerAvatarFace));
+		face.avatar = avatar;
+		// the arrows left and right of the rider's face in the screen's middle, the strip under the bars, hidden
+		// until the screen comes on
+		face.leftArrow = Picture("leftArrow", 0.38f, 0.54f, new Rect(-32f, -32f, 64f, 64f)).guiTexture;
+		face.rightArrow = Picture("rightArrow", 0.62f, 0.54f, new Rect(-32f, -32f, 64f, 64f)).guiTexture;
+		face.menuBar = Picture("menuBar", 0f, 0f, new Rect(0f, -90f, 1024f, 150f)).guiTexture;
+		face.leftArrow.enabled = face.rightArrow.enabled = face.menuBar.enabled = false;
 		CareerDetails details = (CareerDetails)fe.GetComponentInChildren(typeof(CareerDetails));
 		details.avatar = avatar;
 		details.PreFabTextControl = text;
@@ -91,6 +98,11 @@ public static partial class Scenes
 		boards.avatar = avatar;
 		boards.PreFab = EngineLoop.CreateAsset(ClothingPrefab);
 		boards.TopObject = new GameObject("Boards");
+		// the board ridden at the screen's left (Kick sets its x), the arrows either side of the item in view (at 0.6)
+		boards.CurBoard = Picture("CurBoard", 0.5f, 0.5f, new Rect(0f, -192f, 115f, 384f)).guiTexture;
+		boards.CurBoard.enabled = false;
+		boards.ArrowL = Picture("ArrowL", 0.6f, 0.5f, new Rect(-122f, -32f, 64f, 64f)).guiTexture;
+		boards.ArrowR = Picture("ArrowR", 0.6f, 0.5f, new Rect(58f, -32f, 64f, 64f)).guiTexture;
 		ShoppingOutfitNew outfits = (ShoppingOutfitNew)fe.GetComponentInChildren(typeof(ShoppingOutfitNew));
 		outfits.avatar = avatar;
 		outfits.PreFab = boards.PreFab;
@@ -112,18 +124,37 @@ public static partial class Scenes
 		wax.WorldCam = (Camera)new GameObject("WaxCamera").AddComponent(typeof(Camera));
 		wax.WorldCam.transform.position = new Vector3(0f, 0f, -1f) - wax.WorldCam.ScreenPointToRay(new Vector3(240f, 160f, 0f)).direction * 5f;
 		wax.Timer = Text("Timer", 0.5f, 0.5f, "");
+		// the wax stick left of the board: Wax tests a double tap within 0.2 of its position's origin (Wax.cs:170)
+		wax.WaxStick = Picture("WaxStick", 0.15f, 0.19f, new Rect(-40f, 0f, 80f, 160f)).guiTexture;
 		wax.Timer.enabled = false;
 		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));
 		achievements.avatar = avatar;
 		achievements.TopObject = new GameObject("Achievements");
+		// the labels and their values between the rider and the bars at the right, sliding with TopObject
+		achievements.LeftText = Child(Text("LeftText", 0.44f, 0.5f, "").gameObject, achievements.TopObject).guiText;
+		achievements.RightText = Child(Text("RightText", 0.6f, 0.5f, "").gameObject, achievements.TopObject).guiText;
+		achievements.LeftTextSmall = Child(Text("LeftTextSmall", 0.44f, 0.5f, "").gameObject, achievements.TopObject).guiText;
+		achievements.RightTextSmall = Child(Text("RightTextSmall", 0.6f, 0.5f, "").gameObject, achievements.TopObject).guiText;
 		TricksIconsScreen icons = (TricksIconsScreen)fe.GetComponentInChildren(typeof(TricksIconsScreen));
 		icons.avatar = avatar;
 		icons.PreFabTextControl = text;
 		icons.IconPreFab = EngineLoop.CreateAsset(IconPrefab);
 		icons.TopObject = new GameObject("TrickIcons");
+		// the arrows at the height of the row of icons (InitAssets sets their x)
+		icons.ArrowL = Picture("ArrowL", 0f, 0f, new Rect(0f, 512f, 64f, 64f)).guiTexture;
+		icons.ArrowR = Picture("ArrowR", 0f, 0f, new Rect(0f, 512f, 64f, 64f)).guiTexture;
 		Tricks tricks = (Tricks)fe.GetComponentInChildren(typeof(Tricks));
 		tricks.PreFabTextControl = text;
 		tricks.Top = new GameObject("Trick");
+		// the card, moved by Top to the screen's middle: the trick's icon at the left, the two sticks (Kick sets their
+		// places) with the stick's direction over each, the text above
+		tricks.Icon = Child(Picture("Icon", 0f, 0f, new Rect(0f, -64f, 128f, 128f)), tricks.Top).guiTexture;
+		tricks.Left = Child(Picture("Left", 0f, 0f, new Rect(0f, 0f, 128f, 128f)), tricks.Top).guiTexture;
+		tricks.Right = Child(Picture("Right", 0f, 0f, new Rect(0f, 0f, 128f, 128f)), tricks.Top).guiTexture;
+		tricks.LeftJoy = Child(Picture("LeftJoy", 0f, 0f, new Rect(0f, 0f, 128f, 128f)), tricks.Top).guiTexture;
+		tricks.RightJoy = Child(Picture("RightJoy", 0f, 0f, new Rect(0f, 0f, 128f, 128f)), tricks.Top).guiTexture;
+		tricks.TrickText = Child(Text("TrickText", 0f, 0.25f, "").gameObject, tricks.Top).guiText;
+		tricks.TrickTextSmall = Child(Text("TrickTextSmall", 0f, 0.25f, "").gameObject, tricks.Top).guiText;
 		tricks.JoyImages = new Texture[9];
 		for (int i = 0; i < tricks.JoyImages.Length; i++)
 			tricks.JoyImages[i] = Art<Texture2D>("stick" + i);

@@ -192,15 +192,6 @@ public static partial class Scenes
 		effect.Star4 = Child("Star4", achieve, typeof(MeshRenderer));
 		effect.PauseTime = 1f;
 
-		// the turbo gauge and button of the touch version, beside the energy bar
-		TurboBar turbo = (TurboBar)Child("TurboBar", ui, typeof(TurboBar)).GetComponent(typeof(TurboBar));
-		turbo.barBackground = Under(Picture("TurboBack", 0.5f, 0.02f, new Rect(-100f, 0f, 200f, 12f)), turbo.gameObject).guiTexture;
-		turbo.barEnergy = Under(Picture("TurboEnergy", 0.5f, 0.02f, new Rect(-100f, 0f, 200f, 12f)), turbo.gameObject).guiTexture;
-		turbo.barText = Under(Text("TurboText", 0.5f, 0.05f, "").gameObject, turbo.gameObject).guiText;
-		TurboButton button = (TurboButton)Child("TurboButton", ui, typeof(TurboButton)).GetComponent(typeof(TurboButton));
-		button.buttonBackground = Under(Picture("TurboButton", 0.5f, 0.12f, new Rect(-40f, -20f, 80f, 40f)), button.gameObject).guiTexture;
-		button.buttonText = Under(Text("TurboButtonText", 0.5f, 0.12f, "").gameObject, button.gameObject).guiText;
-
 		// the old in-scene tutorial, kept for UI.tutorial; the beach tutorials are prefabs now
 		GameObject tutorial = Child("Tutorial", ui, typeof(Tutorial));
 		tutorial.active = false;
@@ -248,8 +239,10 @@ public static partial class Scenes
 	{
 		GameObject go = Child(text + "Bar", menu);
 		PauseMenuBar bar = (PauseMenuBar)go.AddComponent(typeof(PauseMenuBar));
-		bar.barTextureShadow = Under(Picture("dropShadow", 0f, 0f, new Rect(-196f, -36f, 400f, 64f)), go).guiTexture;
-		bar.barTexture = Under(Picture("bar", 0f, 0f, new Rect(-200f, -32f, 400f, 64f)), go).guiTexture;
+		// UI, PauseMenu and PauseMenuBar each widen a bar on a screen over 720 high, rightwards from its inset's left,
+		// and PauseMenuBar puts the pad's button near the widened bar's right end: 250 wide ends inside the screen
+		bar.barTextureShadow = Under(Picture("dropShadow", 0f, 0f, new Rect(-96f, -36f, 260f, 64f)), go).guiTexture;
+		bar.barTexture = Under(Picture("bar", 0f, 0f, new Rect(-100f, -32f, 250f, 64f)), go).guiTexture;
 		bar.barText = Label(text, 0f, 0f, text, go);
 		bar.controllerButtonTexture = Under(Picture("PadButton", 0f, 0f, new Rect(10000f, 10000f, 1f, 1f)), go).guiTexture;
 		return bar;

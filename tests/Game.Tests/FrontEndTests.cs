@@ -46,6 +46,21 @@ public class FrontEndTests
 	}
 
 	[Fact]
+	public void SwipesBringEachCareerBeachToTheFrontByItsOwnNameAndRideItLoadsIt()
+	{
+		FrontEnd();
+		PlayerPrefs.SetInt("PipelineMastersunlocked", 1);
+		string globe = Play.Run(SurfSpots + "screen"), seen = globe;
+		for (int i = 0; i < 120 && !globe.Contains("\"Pipeline Masters\""); i++)
+			seen += globe = Play.Run("down 0 500 400\nmove 0 510 400\nmove 0 520 400\nup 0\nwait 0.5\nscreen");
+		foreach (string beach in new[] { "Burleigh Heads", "Uluwatu", "Huntington Beach", "Puerto Escondido", "Jeffreys Bay", "Fernando De Noronha", "Isla Ensenada", "Hossegor", "Mundaka", "Tamarindo", "Teahupoo", "Ribeira Ilhas", "Pipeline Masters" })
+			Assert.Contains("\"" + beach + "\"", seen);
+		Play.Run("wait 2\ntap 870 77\nwait 2\ntap 283 384\nwait 3");
+		Assert.Equal("scene_game", Application.loadedLevelName);
+		Assert.Equal("PipelineMasters", PlayerPrefs.GetString("location"));
+	}
+
+	[Fact]
 	public void ALockedBeachIsRefused()
 	{
 		FrontEnd();
@@ -80,6 +95,16 @@ public class FrontEndTests
 		Play.Run("wait 2");
 		Assert.Equal("scene_game", Application.loadedLevelName);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheFaceScreensArrowsChangeTheFaceByTouch()
+	{
+		FrontEnd();
+		Play.Run(SurfTrip + "tap 600 400\nwait 2\ntype Kelly\nwait 1\n" + Next + "tap 240 384\nwait 2\ntap 900 384\nwait 2\n" + Next);
+		Assert.Contains("picture rightArrow", Play.Run("screen"));
+		Play.Run("tap 635 415\nwait 1\ntap 635 415\nwait 1\ntap 389 415\nwait 1\ntap 900 230\nwait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("currentFace"));
 	}
 
 	[Fact]
