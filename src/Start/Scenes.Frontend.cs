@@ -124,9 +124,9 @@ public static partial class Scenes
 		wax.WorldCam = (Camera)new GameObject("WaxCamera").AddComponent(typeof(Camera));
 		wax.WorldCam.transform.position = new Vector3(0f, 0f, -1f) - wax.WorldCam.ScreenPointToRay(new Vector3(240f, 160f, 0f)).direction * 5f;
 		wax.Timer = Text("Timer", 0.5f, 0.5f, "");
+		wax.Timer.enabled = false;
 		// the wax stick left of the board: Wax tests a double tap within 0.2 of its position's origin (Wax.cs:170)
 		wax.WaxStick = Picture("WaxStick", 0.15f, 0.19f, new Rect(-40f, 0f, 80f, 160f)).guiTexture;
-		wax.Timer.enabled = false;
 		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));
 		achievements.avatar = avatar;
 		achievements.TopObject = new GameObject("Achievements");
