@@ -146,7 +146,7 @@ public static class Program
 		}
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
 			if (t.text != "" && (t.renderer == null || t.renderer.enabled))
-				output.WriteLine("  text    " + t.name + " \"" + t.text + "\" " + Box(Seen(t.transform, t.text.Length * 8f, 16f)));
+				output.WriteLine("  text    " + t.name + " \"" + t.text.Replace("\n", "\\n") + "\" " + Box(Seen(t.transform, t.text.Length * 8f, 16f)));
 		foreach (SpriteManager m in UnityEngine.Object.FindObjectsOfType(typeof(SpriteManager)))
 			foreach (Sprite s in m.sprites)
 				if (!s.hidden && Shown(s.client) && !InGui(s.client))

@@ -127,6 +127,7 @@ public static partial class Scenes
 		wax.Timer.enabled = false;
 		// the wax stick left of the board: Wax tests a double tap within 0.2 of its position's origin (Wax.cs:170)
 		wax.WaxStick = Picture("WaxStick", 0.15f, 0.19f, new Rect(-40f, 0f, 80f, 160f)).guiTexture;
+		wax.waxAudioClips = new AudioClip[] { new AudioClip(), new AudioClip() };
 		AchievementScreenNew achievements = (AchievementScreenNew)fe.GetComponentInChildren(typeof(AchievementScreenNew));
 		achievements.avatar = avatar;
 		achievements.TopObject = new GameObject("Achievements");

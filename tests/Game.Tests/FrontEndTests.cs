@@ -146,11 +146,12 @@ public class FrontEndTests
 	{
 		FrontEnd();
 		Play.Run(Shop + Next + "tap 512 384\ntap 512 384\nwait 1");
-		string rubbed = Play.Run("down 0 500 380\nmove 0 540 390\nmove 0 500 370\nmove 0 540 390\nmove 0 500 370\nup 0\nscreen");
+		string rubbed = Play.Run("down 0 400 380\nmove 0 600 390\nmove 0 400 370\nmove 0 600 390\nmove 0 400 370\nup 0\nscreen");
 		Assert.DoesNotContain("BarPercent \"0%\"", rubbed);
 		Assert.Contains("BarPercent \"", rubbed);
 		Play.Run("wait 12\ntap 978 38\nwait 0.5");
 		Assert.InRange(PlayerPrefs.GetFloat("BoardWaxed"), 0.005f, 1f);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
 	[Fact]
