@@ -502,7 +502,7 @@ Debug.Log ("Next Tapped");
 		{
 		if(GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y))
 		{
-			EndMain();
+			GM.tutorialRetry = true;
 
 		}
 		}

@@ -483,7 +483,7 @@ if (Debug.isDebugBuild) {
 		{
 		if(GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y))
 		{
-			EndMain();
+			GM.tutorialRetry = true;
 		}
 		}
 	}

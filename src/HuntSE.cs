@@ -380,7 +380,7 @@ public class HuntSE : ControllableGenericBase {
 		{
 			if (this.GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
 			{	
-				EndMain();
+				GM.tutorialRetry = true;
 				
 				
 			}

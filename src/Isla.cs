@@ -368,7 +368,7 @@ public class Isla : ControllableGenericBase {
 		{
 			if (this.GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
 			{	
-				EndMain();
+				GM.tutorialRetry = true;
 				
 				
 			}

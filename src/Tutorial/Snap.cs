@@ -305,7 +305,7 @@ public class Snap : ControllableGenericBase
 		}//end if
 		if(GC.IsRegistered("Skip") && GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y))
 		{
-			EndMain();	
+			GM.tutorialRetry = true;	
 		}//end if 
 	}
 

@@ -308,7 +308,7 @@ public class Tame : ControllableGenericBase
 		if(GC.IsRegistered("Skip") && GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y))
 		{
 			GM.skipPressed = true;
-			EndMain();	
+			GM.tutorialRetry = true;	
 		}//end if 
 	}
 

@@ -145,6 +145,21 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void RetryOnTheLosePageBringsTheSameBeachBackWithItsCoach()
+	{
+		GameManager gm = Career("BurleighHeads");
+		Play.Run(Skip);
+		gm.ui.timer.currentTime = 0f;
+		Assert.Contains("Retry", EndPage(gm));
+		Play.Run(Skip + "wait 1");
+		Assert.Equal("scene_game", Application.loadedLevelName);
+		Assert.Equal("BurleighHeads", PlayerPrefs.GetString("location"));
+		Assert.Contains("G'day and welcome to Burleigh Heads!", Play.Run("screen"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Uluwatuunlocked"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
 	public void TheVersionChoosesTheBeachsTutorialSEOrTutorialVE()
 	{
 		try

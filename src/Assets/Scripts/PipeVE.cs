@@ -332,7 +332,7 @@ public class PipeVE : ControllableGenericBase
 		{
 			if (GC.CheckForTap("Skip", (int) ti.Position.x, (int) ti.Position.y))
 			{	
-				EndMain();
+				GM.tutorialRetry = true;
 			}
 		}
 	}

@@ -389,7 +389,7 @@ public class Teah : ControllableGenericBase {
 		{
 			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
 			{
-				EndMain();
+				GM.tutorialRetry = true;
 			}
 			
 		}

@@ -387,7 +387,7 @@ public class Tres : ControllableGenericBase {
 		{
 			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
 			{
-				EndMain();
+				GM.tutorialRetry = true;
 			}
 			
 		}

@@ -1536,7 +1536,7 @@ public class Uluw : ControllableGenericBase
         {
             if(GC.CheckForTap("Skip" , (int)ti.Position.x , (int)ti.Position.y ))
             {
-                EndMain();
+                GM.tutorialRetry = true;
             }
         }
     }

@@ -1060,7 +1060,7 @@ public class BurlSE : ControllableGenericBase
 		if (GC.IsRegistered("Skip"))
 		{	if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
 			{	if (Debug.isDebugBuild) Debug.Log ("Skip Tapped");
-				EndMain();}}
+				GM.tutorialRetry = true;}}
 	}
 	
 	IEnumerator	EndTutorial()

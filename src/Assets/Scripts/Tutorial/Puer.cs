@@ -1575,7 +1575,7 @@ public class Puer : ControllableGenericBase
 		if(GC.IsRegistered("Skip"))
 			if(GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y)) 
 			{
-				EndMain();
+				GM.tutorialRetry = true;
 			}	
 	}
 	

@@ -370,7 +370,7 @@ public class PuerSE : ControllableGenericBase {
 		
 		if (GC.IsRegistered("Skip")) {
 			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y)) {
-				EndMain();
+				GM.tutorialRetry = true;
 			}
 		}
 	}

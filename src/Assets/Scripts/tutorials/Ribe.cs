@@ -357,7 +357,7 @@ public class Ribe : ControllableGenericBase {
 		
 		if (GC.IsRegistered("Skip")) {
 			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y)) {
-				EndMain();
+				GM.tutorialRetry = true;
 			}
 		}
 	}

@@ -653,7 +653,7 @@ public class JBay : ControllableGenericBase
         {
             if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y))
             {
-                EndMain();
+                GM.tutorialRetry = true;
             }
         }
     }

@@ -1107,7 +1107,7 @@ public class Hunt : ControllableGenericBase {
 		}
 		if (GC.IsRegistered("Skip")) {
 			if (GC.CheckForTap("Skip", (int)ti.Position.x, (int)ti.Position.y)) {
-				EndMain ();
+				GM.tutorialRetry = true;
 			}
 		}
 	}

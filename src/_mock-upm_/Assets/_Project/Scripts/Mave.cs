@@ -346,7 +346,7 @@ public class Mave : ControllableGenericBase
 				Debug.Log ("Next Tapped");
 		}		
 		if ( GC.IsRegistered("Skip") && GC.CheckForTap( "Skip", ( int)ti.Position.x, ( int)ti.Position.y)) {
-			EndMain();
+			GM.tutorialRetry = true;
 		}	
 	}
 	
