@@ -5,15 +5,16 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// beach, its tutorial prefab in the SE and in the VE version, boat start, smallest and biggest wave
+	// beach, its tutorial prefab in the SE and in the VE version, boat start, smallest and biggest wave, and its energy
+	// level: at least the level that its goals' tricks ask for (AerialState, TrickState, FloaterTrickState)
 	static string[] beaches =
 	{
-		"BurleighHeads BurlSE Burl shore 4 6", "Uluwatu Uluw Uluw boat 5 8", "HuntingtonBeach HuntSE Hunt shore 3 5",
-		"PuertoEscondido PuerSE Puer shore 5 8", "JBay JBay JBay shore 4 7", "FernandoDeNoronha Tutorial Tutorial shore 4 6",
-		"IslaEnsenada Isla Isla boat 5 7", "Hossegor Tutorial Tutorial shore 4 7", "Mundaka Mund Mund shore 4 6",
-		"Tamarindo Tame Tame shore 3 6", "Teahupoo Teah Teah boat 6 9", "RibeiraIlhas Ribe Ribe shore 4 6",
-		"PipelineMasters Pipe PipeVE boat 6 9", "LowerTrestles Tres Tres shore 3 6", "Mavericks Mave Mave boat 7 10",
-		"Cloudbreak Cloudbreak Cloudbreak boat 6 9", "SnapperRocks Snap Snap shore 4 7"
+		"BurleighHeads BurlSE Burl shore 4 6 1", "Uluwatu Uluw Uluw boat 5 8 1", "HuntingtonBeach HuntSE Hunt shore 3 5 3",
+		"PuertoEscondido PuerSE Puer shore 5 8 1", "JBay JBay JBay shore 4 7 1", "FernandoDeNoronha Tutorial Tutorial shore 4 6 2",
+		"IslaEnsenada Isla Isla boat 5 7 2", "Hossegor Tutorial Tutorial shore 4 7 2", "Mundaka Mund Mund shore 4 6 2",
+		"Tamarindo Tame Tame shore 3 6 2", "Teahupoo Teah Teah boat 6 9 3", "RibeiraIlhas Ribe Ribe shore 4 6 3",
+		"PipelineMasters Pipe PipeVE boat 6 9 3", "LowerTrestles Tres Tres shore 3 6 3", "Mavericks Mave Mave boat 7 10 3",
+		"Cloudbreak Cloudbreak Cloudbreak boat 6 9 3", "SnapperRocks Snap Snap shore 4 7 3"
 	};
 
 	// the sprite sheet's pictures that the HUD and the trick list ask for
@@ -324,7 +325,7 @@ public static partial class Scenes
 		e.beachStart = beach[3] == "shore";
 		e.minHeight = float.Parse(beach[4]);
 		e.maxHeight = float.Parse(beach[5]);
-		e.DefaultEnergyLevel = e.DefaultEnergyLevel2 = 1 + order * 3 / beaches.Length;
+		e.DefaultEnergyLevel = e.DefaultEnergyLevel2 = float.Parse(beach[6]);
 		e.BeachStarName = beach[0];
 		e.defaultColour = Color.Lerp(new Color(0.1f, 0.4f, 0.6f), new Color(0f, 0.6f, 0.5f), order / (float)beaches.Length);
 		e.beachMaterialSolid = new Material();

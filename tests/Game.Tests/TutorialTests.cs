@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -157,6 +158,26 @@ public class TutorialTests
 		Assert.Contains("G'day and welcome to Burleigh Heads!", Play.Run("screen"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Uluwatuunlocked"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AtEachCareerBeachTheEnergyFillsToTheLevelThatItsGoalsTricksAskFor()
+	{
+		// the energy level that a trick asks for (AerialState, TrickState, FloaterTrickState); the others ask for 1
+		Dictionary<LocationTrick.TricksNum, float> level = new Dictionary<LocationTrick.TricksNum, float>();
+		foreach (LocationTrick.TricksNum trick in new[] { LocationTrick.TricksNum.AirReverse, LocationTrick.TricksNum.BacksideAirReverse, LocationTrick.TricksNum.Roll, LocationTrick.TricksNum.AlleyOop, LocationTrick.TricksNum.BacksideAlleyOop, LocationTrick.TricksNum.NoseRiding, LocationTrick.TricksNum.FloaterNoseRiding })
+			level[trick] = 2f;
+		foreach (LocationTrick.TricksNum trick in new[] { LocationTrick.TricksNum.Superman, LocationTrick.TricksNum.Backflip, LocationTrick.TricksNum.Kickflip, LocationTrick.TricksNum.RodeoFlip })
+			level[trick] = 3f;
+		string[] beaches = Career("BurleighHeads").GetComponent<LocationManager>().locations.Select(l => l.name).ToArray();
+		Assert.Equal(17, beaches.Length);
+		foreach (string beach in beaches)
+		{
+			GameManager gm = Career(beach);
+			gm.ui.energy.IncrementEnergy(3f);
+			foreach (LocationTrick goal in gm.GetComponent<LocationManager>().GetLocation(beach).LocationTricks)
+				Assert.True(gm.ui.energy.currentEnergy >= (level.ContainsKey(goal._trick) ? level[goal._trick] : 1f), beach + ": " + goal._trick);
+		}
 	}
 
 	[Fact]
