@@ -102,7 +102,7 @@ public class EndSurfingState : PlayerState {
 		player.velocity				+= acceleration * Time.deltaTime;
 		player.velocity.y			= 0.0f;
 		
-		float turnAmount			= Mathf.Abs(leftTurning);
+		float turnAmount			= Mathf.Abs(leftTurning - rightTurning);
 		float speedAdjust			= Mathf.Clamp01(1.0f - board.railToRail * turnAmount);
 		
 		player.velocity				*= 1.0f - board.friction * speedAdjust * Time.deltaTime;
