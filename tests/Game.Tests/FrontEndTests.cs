@@ -178,8 +178,11 @@ public class FrontEndTests
 		PlayerPrefs.SetInt("GameType", 1);
 		PlayerPrefs.SetInt("LastScore", 1234);
 		PlayerPrefs.SetInt("wipeouts", 7);
+		PlayerPrefs.SetFloat("largestWave", 3.5f);
 		Assert.Contains("Score 1234", Play.Run("wait 3\nscreen"));
-		Assert.Contains("\"7\"", Play.Run(Next + "screen"));
+		string results = Play.Run(Next + "screen");
+		Assert.Contains("\"7\"", results);
+		Assert.Contains("\"3.5\"", results);
 		Assert.Contains("results to Surf Trip Website?", Play.Run(Next + "screen"));
 		Assert.Contains("UPLOADING!", Play.Run("tap 330 224\nwait 2\nscreen"));
 		Assert.Contains("Surf Spots", Play.Run("wait 5\nscreen"));

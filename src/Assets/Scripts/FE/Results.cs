@@ -156,7 +156,7 @@ public class Results : MonoBehaviour {
 
         xpos = 270 - 100; //170;
         text = (TextControl)ScoreText[index].GetComponent(typeof(TextControl));
-        stdtext = TimeString(playerScore.largestWave);
+        stdtext = playerScore.largestWave.ToString("0.0");
         text.SetText(stdtext);
         text.SetPos(xpos, ypos);
         text.SetColor(new Color(0, 0, 0, 1));
@@ -176,7 +176,7 @@ public class Results : MonoBehaviour {
 
         xpos = 270 - 100; // 170;
         text = (TextControl)ScoreText[index].GetComponent(typeof(TextControl));
-        stdtext = TimeString(playerScore.largestTube);
+        stdtext = playerScore.largestTube.ToString("0.0");
         text.SetText(stdtext);
         text.SetPos(xpos, ypos);
         text.SetColor(new Color(0, 0, 0, 1));
