@@ -290,6 +290,7 @@ public class ShoppingBoards : MonoBehaviour {
 		if (femaster.Pinching())
 		{
 			float distance = femaster.GetPinchDistance();
+			if (lastdist == 0) lastdist = distance;
 			float delta = lastdist - distance;
 			lastdist = distance;
 			boardZPos += delta * 0.01f;
