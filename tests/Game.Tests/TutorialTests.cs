@@ -88,6 +88,7 @@ public class TutorialTests
 		Play.Run(string.Concat(Enumerable.Repeat(Next, 11)));
 		Assert.DoesNotContain("gui ", Play.Run("screen"));
 		Assert.Equal(1f, Time.timeScale);
+		Assert.True(gm.skipPressed);
 		gm.achievements.UnlockAchievement("Aerial");
 		Assert.Contains("gui     Speech \"Great Aerial!", Play.Run("wait 3\nscreen"));
 		float clock = gm.ui.timer.currentTime;

@@ -991,7 +991,12 @@ public class BurlSE : ControllableGenericBase
 		ui.timer.StopTime = true;
 		Messenger<string>.AddListener("TrickDone", TrickDone);
 		AerialDone = false;
-		EndMain();
+		GM.skipPressed = true;
+		RemoveAll();
+		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		timeManager.UnpauseTime(1.0f);
+		ui.ActivateUI(true);
 		while (!AerialDone) yield return true;
 		Messenger<string>.RemoveListener("TrickDone", TrickDone);
 		
