@@ -223,6 +223,8 @@ public class TimeManager : MonoBehaviour
 	{
 		if ( fadeIn <= 0.0f )
 		{
+			state = ETMState.E_TM_PAUSED;
+			currentSpeed = 0.0f;
 			Time.timeScale = 0.0f;
 			audioManager.PauseAll();
 		}
@@ -238,6 +240,8 @@ public class TimeManager : MonoBehaviour
 	{
 		if ( fadeOut <= 0.0f )
 		{
+			state = ETMState.E_TM_INACTIVE;
+			currentSpeed = 1.0f;
 			Time.timeScale = 1.0f;
 		}
 		else
