@@ -456,9 +456,9 @@ public class TricksMenu : MonoBehaviour
 		{
 			selectedGamePadTrick++;
 		
-			if(selectedGamePadTrick > GenIcons.Length-2)
+			if(selectedGamePadTrick > tricksdone-1)
 			{
-				selectedGamePadTrick = GenIcons.Length-2;
+				selectedGamePadTrick = Mathf.Max(tricksdone-1, 0);
 			}
 			else
 			{
