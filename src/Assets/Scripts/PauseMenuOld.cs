@@ -112,8 +112,8 @@ public class PauseMenuOld : MonoBehaviour {
 					Touch touch = Input.touches[i];
 					if (touch.fingerId == fingerDownId) {
 						fingerDownNotFound = false;
-						float x = touch.position.x/480.0f;
-						float y = touch.position.y/320.0f;
+						float x = touch.position.x/Screen.width;
+						float y = touch.position.y/Screen.height;
 
 						buttonTransform.position = new Vector3(x,y,0);
 					}
