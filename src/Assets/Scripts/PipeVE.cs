@@ -239,7 +239,10 @@ public class PipeVE : ControllableGenericBase
         }
         if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
         {
-            EndMain();
+            if (MainTutorialFinished)
+                GM.tutorialRetry = true;
+            else
+                EndMain();
         }
 
         UpdateButtonStates();
