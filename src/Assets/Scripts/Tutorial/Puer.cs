@@ -23,6 +23,7 @@ public class Puer : ControllableGenericBase
 	private bool InitDone;
 	private bool NextTapped;
 	private bool MainTutorialFinished;
+	private bool EndScreen;
 	private int MondoPoints;
 	private int NewMondoPoints;
 
@@ -1220,7 +1221,10 @@ public class Puer : ControllableGenericBase
         }
 		if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
         {
-            EndMain();
+            if (EndScreen)
+                GM.tutorialRetry = true;
+            else
+                EndMain();
         }
 
         UpdateButtonStates();
@@ -1613,6 +1617,7 @@ public class Puer : ControllableGenericBase
 		EndText = EndText.Replace("(SCORE)",Score);
 		EndText = EndText.Replace("(MONDO)",Mondo);
 		
+		EndScreen = true;
 		Messenger<TouchInformation>.AddListener("TouchTap",TouchTapEnd);
 		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
 		timeManager.PauseTime(1f);
