@@ -227,7 +227,7 @@ public class WaveGenerator : MonoBehaviour
 		wave.Initialise();
 		float fill = (wave.maxHeight - minHeight) / (maxHeight + maxHeight * bigWavePercentBonus - minHeight);
 		arrow.SetWaveQuality(fill);
-		Vector3 v = Vector3.Scale(beachNormal, wave.velocity);
+		Vector3 v = Vector3.Project(wave.velocity, beachNormal);
 		float d = waveApproachDistance / v.magnitude;
 		wavePeak = spawnPosition + wave.velocity * d;
 		arrow.targetPoint = wavePeak;

@@ -100,6 +100,12 @@ namespace UnityEngine
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
+		// The part of vector along onNormal.
+		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+		{
+			return onNormal * (Dot(vector, onNormal) / Dot(onNormal, onNormal));
+		}
+
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
