@@ -375,6 +375,18 @@ public class PuerSE : ControllableGenericBase {
 		}
 	}
 
+	private void GamePadListenerEnd(GamePadDevice device) {
+		if (device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]) {
+			NextTapped = true;
+		}
+		
+		if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
+			GM.tutorialRetry = true;
+		}
+		
+		UpdateButtonStates();
+	}
+
 	IEnumerator EndTutorial() {
 		
 		bool Win = false;
@@ -409,7 +421,7 @@ public class PuerSE : ControllableGenericBase {
 		EndText = EndText.Replace("(MONDO)", Mondo);
 		
 		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListenerEnd);
 			
 		timeManager.PauseTime(1);
 		
@@ -438,7 +450,7 @@ public class PuerSE : ControllableGenericBase {
 		StopRiderPage();
 		
 		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListenerEnd);
 		
 		timeManager.UnpauseTime(1);
 
