@@ -256,7 +256,11 @@ public class Ribe : ControllableGenericBase {
 		}
 		
 		if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			EndMain();
+			if (MainTutorialFinished) {
+				GM.tutorialRetry = true;
+			} else {
+				EndMain();
+			}
 		}
 		
 		UpdateButtonStates();
