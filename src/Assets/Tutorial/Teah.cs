@@ -276,7 +276,7 @@ public class Teah : ControllableGenericBase {
 		}
 
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]){
-			EndMain();
+			if (MainTutorialFinished) { GM.tutorialRetry = true; } else { EndMain(); }
 		}
 
 		UpdateButtonStates();
