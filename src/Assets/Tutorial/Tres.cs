@@ -274,7 +274,7 @@ public class Tres : ControllableGenericBase {
 		}
 		
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]){
-			EndMain();
+			if (MainTutorialFinished) { GM.tutorialRetry = true; } else { EndMain(); }
 		}
 		
 		UpdateButtonStates();
