@@ -293,9 +293,16 @@ public class Burl : ControllableGenericBase {
 		}
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
 		{
-			// end thing
-			StopCoroutine("MainTutorial");
-			EndMain();
+			if(MainTutorialFinished)
+			{
+				GM.tutorialRetry = true;
+			}
+			else
+			{
+				// end thing
+				StopCoroutine("MainTutorial");
+				EndMain();
+			}
 		}
 		UpdateButtonStates();
 	}
