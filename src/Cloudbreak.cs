@@ -280,7 +280,10 @@ public class Cloudbreak : ControllableGenericBase {
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
 		{
 			// end thing
-			EndMain();
+			if(MainTutorialFinished)
+				GM.tutorialRetry = true;
+			else
+				EndMain();
 		}
 		UpdateButtonStates();
 	}
