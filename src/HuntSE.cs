@@ -260,7 +260,10 @@ public class HuntSE : ControllableGenericBase {
         if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
         {
             // B
-            this.EndMain();
+            if (MainTutorialFinished)
+                GM.tutorialRetry = true;
+            else
+                this.EndMain();
         }
 
         UpdateButtonStates();
