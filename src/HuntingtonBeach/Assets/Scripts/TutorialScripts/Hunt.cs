@@ -828,8 +828,12 @@ public class Hunt : ControllableGenericBase {
 	{
 		if(device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A])
 			NextTapped = true;
-		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
-			EndMain ();
+		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
+			if (MainTutorialFinished)
+				GM.tutorialRetry = true;
+			else
+				EndMain ();
+		}
 		
 		UpdateButtonStates();
 	}
@@ -1055,7 +1059,12 @@ public class Hunt : ControllableGenericBase {
 		ui.timer.StopTime = true;
 		Messenger<string>.AddListener ("TrickDone", TrickDone);
 		AerialDone = false;
-		EndMain();
+		GM.skipPressed = true;
+		RemoveAll ();
+		Messenger<TouchInformation>.RemoveListener ("TouchTap", TouchTapMain);
+		Messenger<GamePadDevice>.RemoveListener ("GamePadListener", GamePadListener);
+		timeManager.UnpauseTime (1f);
+		ui.ActivateUI (true);
 		while (!AerialDone) { yield return true; }
 		Messenger<string>.RemoveListener ("TrickDone", TrickDone);
 		yield return new WaitForSeconds(1f);
