@@ -249,7 +249,10 @@ public class Isla : ControllableGenericBase {
         if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
         {
             // B
-            this.EndMain();
+            if (MainTutorialFinished)
+                GM.tutorialRetry = true;
+            else
+                this.EndMain();
         }
 
         UpdateButtonStates();
