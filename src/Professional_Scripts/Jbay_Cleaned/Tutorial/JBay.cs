@@ -427,7 +427,14 @@ public class JBay : ControllableGenericBase
 
         if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B])
         {
-            EndMain();
+            if (MainTutorialFinished)
+            {
+                GM.tutorialRetry = true;
+            }
+            else
+            {
+                EndMain();
+            }
         }
 
         UpdateButtonStates();
