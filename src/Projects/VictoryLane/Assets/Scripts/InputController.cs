@@ -89,7 +89,7 @@ public class InputController : MonoBehaviour
 					pos.x = touch.position.x;
 					pos.y = touch.position.y;
 					
-					if (touch.tapCount == 2)
+					if (touch.tapCount == 2 && touch.phase == TouchPhase.Began)
 					{
 						DoubleTouch(pos);
 					}
