@@ -1157,6 +1157,7 @@ public class Uluw : ControllableGenericBase
         {
             if(GC.CheckForTap("Skip" , (int)ti.Position.x , (int)ti.Position.y ))
             {
+                StopCoroutine("MainTutorial");
                 EndMain();
             }
         }
@@ -1171,6 +1172,16 @@ public class Uluw : ControllableGenericBase
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]){
 			StopCoroutine("MainTutorial");
 			EndMain();
+		}
+		UpdateButtonStates();
+	}
+
+	private void GamePadListenerEnd(GamePadDevice device){
+		if(device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]){
+			NextTapped = true;
+		}
+		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]){
+			GM.tutorialRetry = true;
 		}
 		UpdateButtonStates();
 	}
@@ -1497,7 +1508,6 @@ public class Uluw : ControllableGenericBase
 
     private void EndMain()
     {	
-        StopCoroutine("MainTutorial");
         StopRiderPage();
         NextTapped = true;
         ui.HuntingtonSpecialcase = false;	
@@ -1577,7 +1587,7 @@ public class Uluw : ControllableGenericBase
         EndText = EndText.Replace("(MONDO)", Mondo);
 
         Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListenerEnd);
         timeManager.PauseTime(1.0f);
 
         InitNext();
@@ -1610,7 +1620,7 @@ public class Uluw : ControllableGenericBase
         StopRiderPage();
         
        	Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListenerEnd);
         timeManager.UnpauseTime(1.0f);
 
         RemoveAll();
