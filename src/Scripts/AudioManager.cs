@@ -6,6 +6,7 @@ public class AudioManager : MonoBehaviour
 	public bool[] paused;
 	public float globalVolume = 1.0f;
 	public float globalPitch = 1.0f;
+	private float[] baseVolumes;
 	
 	// Use this for initialization
 	void Start ()
@@ -24,9 +25,11 @@ public class AudioManager : MonoBehaviour
 
 		audioComponents = GetComponentsInChildren(typeof(AudioSource));
 		paused = new bool[audioComponents.Length];
+		baseVolumes = new float[audioComponents.Length];
 
 		for (int i = 0; i < audioComponents.Length; ++i)
 		{
+			baseVolumes[i] = ((AudioSource)audioComponents[i]).volume;
 			((AudioSource)audioComponents[i]).volume *= globalVolume;
 			((AudioSource)audioComponents[i]).pitch *= globalPitch;
 			paused[i] = false;
@@ -35,8 +38,6 @@ public class AudioManager : MonoBehaviour
 	
 	public void SetVolume(float targetVolume)
 	{
-		float changeFactor = targetVolume / globalVolume;
-		
 		globalVolume = targetVolume;
 		
 		if (globalVolume < 0.1f)
@@ -46,7 +47,7 @@ public class AudioManager : MonoBehaviour
 		
 		for (int i = 0; i < audioComponents.Length; ++i)
 		{
-			((AudioSource)audioComponents[i]).volume *= changeFactor;
+			((AudioSource)audioComponents[i]).volume = baseVolumes[i] * targetVolume;
 		}
 	}
 	
