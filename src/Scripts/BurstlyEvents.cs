@@ -113,5 +113,7 @@ public class BurstlyEvents : MonoBehaviour
 		{
 			return;
 		}
+		
+		Messenger.Broadcast(eventType);
 	}
 }
