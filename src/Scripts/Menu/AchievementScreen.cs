@@ -141,7 +141,7 @@ public class AchievementScreen: MonoBehaviour
 		if (FEMasterScript.Pinching())
 		{   // Board's zoom
 			float dist		= FEMasterScript.GetPinchDistance();
-			float difference= lastdist - dist;
+			float difference= (lastdist == 0f) ? 0f : lastdist - dist;
 			lastdist 		= dist;
 			
 			boardZPos 		+= difference*0.01f;
