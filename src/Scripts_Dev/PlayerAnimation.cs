@@ -243,7 +243,7 @@ public class PlayerAnimation : MonoBehaviour {
 		SetGoofy(goofy);
 		
 		// big head
-		bigHead = false;
+		bigHead = PlayerPrefs.GetInt("BigHead", 0) != 0;
 		SetBigHead(bigHead);
 		
 	}
