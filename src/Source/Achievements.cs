@@ -144,14 +144,14 @@ public class Achievements : MonoBehaviour {
 		}
 	}
 	public static void ResetTricksDone() {
-		for (int i = 0; i < 18; ++i) {
+		for (int i = 0; i < NumTricks; ++i) {
 			PlayerPrefs.SetInt("TrickDone" + i, 0);
 		}	
 	}
 	
 	public static int NumTricksDone() {
 		int num = 0;
-		for (int i = 0; i < 18; ++i) {
+		for (int i = 0; i < NumTricks; ++i) {
 			if(PlayerPrefs.GetInt("TrickDone" + i, 0) != 0) {
 				++num;
 			}
@@ -160,7 +160,7 @@ public class Achievements : MonoBehaviour {
 	}
 	
 	public static void UnlockTricksDone() {
-		for (int i = 0; i < 18; ++i) {
+		for (int i = 0; i < NumTricks; ++i) {
 			PlayerPrefs.SetInt("TrickDone" + i, 1);
 		}		
 	}
