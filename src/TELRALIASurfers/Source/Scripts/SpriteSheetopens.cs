@@ -139,7 +139,7 @@ public class SheetPListParser : MonoBehaviour {
     {
         for (int i = 0; i < Images.Length; i++)
         {
-            if (string.Compare(Images[i]._name, _image) == 0)
+            if (Images[i] != null && string.Compare(Images[i]._name, _image) == 0)
             {
                 return Images[i]._rect;
             }
