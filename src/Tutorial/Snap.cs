@@ -216,7 +216,8 @@ public class Snap : ControllableGenericBase
 			NextTapped = true;
 		}
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			EndMain();
+			if(MainTutorialFinished) GM.tutorialRetry = true;
+			else EndMain();
 		}
 		UpdateButtonStates();
 	}
