@@ -312,6 +312,17 @@ public class Tame : ControllableGenericBase
 		}//end if 
 	}
 
+	private void GamePadListenerEnd(GamePadDevice device) {
+		if(device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]) {
+			NextTapped = true;
+		}
+		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
+			GM.skipPressed = true;
+			GM.tutorialRetry = true;
+		}
+		UpdateButtonStates();
+	}
+
 	private IEnumerator EndTutorial()
 	{
 		bool Win = false;
@@ -342,7 +353,7 @@ public class Tame : ControllableGenericBase
 		EndText = EndText.Replace("(MONDO)", Mondo);	
 		
 		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);		
-		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListenerEnd);
 		timeManager.PauseTime(1.0f);
 
 		InitNext();
@@ -371,7 +382,7 @@ public class Tame : ControllableGenericBase
 		StopRiderPage();
 		
 		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListenerEnd);
 		timeManager.UnpauseTime(1.0f);
 		RemoveAll();
 	}
