@@ -159,6 +159,17 @@ public class TutorialTests
 		Assert.Contains("G'day and welcome to Burleigh Heads!", Play.Run("screen"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Uluwatuunlocked"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+
+		// the pad's B is Skip on the coach's pages and Retry on the end page
+		gm = Career("Mundaka", "NVIDIA Corporation NVIDIA Controller v01.01");
+		Play.Run("button b\nwait 2");
+		Assert.True(gm.skipPressed);
+		gm.ui.timer.currentTime = 0f;
+		Assert.Contains("Retry", EndPage(gm));
+		Play.Run("button b\nwait 3");
+		Assert.Equal("scene_game", Application.loadedLevelName);
+		Assert.Contains("Welcome to Mundaka, Spain!", Play.Run("screen"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
 	[Fact]
