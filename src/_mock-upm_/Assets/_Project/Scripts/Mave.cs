@@ -246,7 +246,11 @@ public class Mave : ControllableGenericBase
 			NextTapped = true;
 		}		
 		if ( device.IsButtonDown( GamePadButton.Button_B) && !LastButtonState[ GamePadButton.Button_B]) {
-			EndMain();
+			if (MainTutorialFinished) {
+				GM.tutorialRetry = true;
+			} else {
+				EndMain();
+			}
 		}
 		UpdateButtonStates();
 	}
