@@ -98,12 +98,19 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void TheFaceScreensArrowsChangeTheFaceByTouch()
+	public void TheFaceScreensArrowsChangeTheFaceByTouchAndPad()
 	{
+		string face = SurfTrip + "tap 600 400\nwait 2\ntype Kelly\nwait 1\n" + Next + "tap 240 384\nwait 2\ntap 900 384\nwait 2\n" + Next;
 		FrontEnd();
-		Play.Run(SurfTrip + "tap 600 400\nwait 2\ntype Kelly\nwait 1\n" + Next + "tap 240 384\nwait 2\ntap 900 384\nwait 2\n" + Next);
+		Play.Run(face);
 		Assert.Contains("picture rightArrow", Play.Run("screen"));
 		Play.Run("tap 635 415\nwait 1\ntap 635 415\nwait 1\ntap 389 415\nwait 1\ntap 900 230\nwait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("currentFace"));
+
+		// the pad: the stick changes the face, A keeps it and goes on
+		FrontEnd();
+		Play.Run("pad NVIDIA Corporation NVIDIA Controller v01.01\n" + face + "stick left 1 0\nwait 0.1\nstick left 0 0\nwait 1");
+		Assert.Contains("Rookie", Play.Run("button a\nwait 2\nscreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("currentFace"));
 	}
 

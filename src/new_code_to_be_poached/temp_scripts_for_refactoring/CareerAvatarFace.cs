@@ -386,7 +386,7 @@ public class CareerAvatarFace : ControllableMenu
             UpdateSubTypeSelection();
             if (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_A) && LastButtonState[GamePadButton.Button_A] == false)
             {
-                BarToSelect = 0;
+                BarToSelect = 1;
                 femaster.SimulateTap();
             }
             if (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_B) && LastButtonState[GamePadButton.Button_B] == false)
@@ -443,7 +443,7 @@ public class CareerAvatarFace : ControllableMenu
         }
         if (oldIndex != SelectedBarIndex)
         {
-            BarToSelect = SelectedBarIndex;
+            BarToSelect = Bars[SelectedBarIndex];
             femaster.SimulateTap();
         }       
     }
