@@ -524,7 +524,7 @@ public class GameCamera : MonoBehaviour {
                 offsetZoomDistanceDest = -zoomDistance;
             }
 			offsetDistance = offsetDistanceDest;
-            offsetZoomDistance = zoomDistance;
+            offsetZoomDistance = offsetZoomDistanceDest;
         }
     }
 
