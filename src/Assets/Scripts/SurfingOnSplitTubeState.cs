@@ -90,7 +90,7 @@ public class SurfingOnTubeState : PlayerState {
 		player.velocity				+= acceleration * Time.deltaTime;
 		player.velocity.y			= 0.0f;
 		
-		float turnAmount = Mathf.Abs(leftTurning);
+		float turnAmount = Mathf.Abs(leftTurning - rightTurning);
 		
 		// maxSpeed
 		if (player.velocity.magnitude > board.maxSpeed) {
