@@ -364,6 +364,7 @@ else
 if (FEMasterScript.Pinching() == true)
 	{
 	float dist = FEMasterScript.GetPinchDistance();
+	if (lastdist == 0) lastdist = dist;
 	float change = lastdist - dist;
 
 	lastdist = dist;
