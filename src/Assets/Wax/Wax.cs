@@ -342,6 +342,7 @@ public class Wax : MonoBehaviour
 		if (FEMasterScript.Pinching())
 		{
 			float dist = FEMasterScript.GetPinchDistance();
+			if (lastdist == 0.0f) lastdist = dist;
 			float pinch = lastdist - dist;
 			lastdist = dist;
 			z += pinch * 0.01f;
