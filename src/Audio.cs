@@ -35,7 +35,7 @@ public class Audio : ControllableMenu
 		if (!FEMasterScript)
 		{
 			var v = GameObject.FindWithTag ("FEMaster");
-			FEMasterScript = (FEMaster)v.GetComponent(typeof(FEMaster)) as FEMaster;
+			FEMasterScript = (FEMaster)v.GetComponent(typeof(FEMaster));
 		}
 		
 		FInit();

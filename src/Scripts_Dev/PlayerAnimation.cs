@@ -207,7 +207,7 @@ public class PlayerAnimation : MonoBehaviour {
 	}
 	
 	public void SetHairColour(Color hairColour) {
-		Mesh mesh = (((SkinnedMeshRenderer)hair.GetComponent(typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer).sharedMesh;
+		Mesh mesh = ((SkinnedMeshRenderer)hair.GetComponent(typeof(SkinnedMeshRenderer))).sharedMesh;
 		
 		int count = mesh.vertices.Length;
 		Color[] colors = new Color[count];
@@ -220,22 +220,22 @@ public class PlayerAnimation : MonoBehaviour {
 	// set character appearance
 	public void SetCharacterData(CharacterData characterData) {
 		
-		(((SkinnedMeshRenderer)body.GetComponent(typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer).sharedMesh = characterData.bodyMesh;
+		((SkinnedMeshRenderer)body.GetComponent(typeof(SkinnedMeshRenderer))).sharedMesh = characterData.bodyMesh;
 		body.gameObject.renderer.material.mainTexture = characterData.bodyTexture;
 		
 		if(characterData.shortsMesh) {
 			shorts.gameObject.SetActiveRecursively(true);
-			(((SkinnedMeshRenderer)shorts.GetComponent(typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer).sharedMesh = characterData.shortsMesh;
+			((SkinnedMeshRenderer)shorts.GetComponent(typeof(SkinnedMeshRenderer))).sharedMesh = characterData.shortsMesh;
 			shorts.gameObject.renderer.material.mainTexture = characterData.shortsTexture;
 		} else {
 			shorts.gameObject.SetActiveRecursively(false);
 		}
 		
 		
-		(((SkinnedMeshRenderer)face.GetComponent(typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer).sharedMesh = characterData.faceMesh;
+		((SkinnedMeshRenderer)face.GetComponent(typeof(SkinnedMeshRenderer))).sharedMesh = characterData.faceMesh;
 		face.gameObject.renderer.material.mainTexture = characterData.faceTexture;
 		
-		(((SkinnedMeshRenderer)hair.GetComponent(typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer).sharedMesh = characterData.hairMesh;
+		((SkinnedMeshRenderer)hair.GetComponent(typeof(SkinnedMeshRenderer))).sharedMesh = characterData.hairMesh;
 		hair.gameObject.renderer.material.mainTexture = characterData.bodyTexture;
 		SetHairColour(characterData.hairColour);
 		
