@@ -8,7 +8,7 @@ public class AchievementScreenNew : ControllableMenu
     private const int ScoreCount = 16;
     public AssetControlMgr AssetMgr;
     public FEMaster femaster;
-    private GameObject[] ScoreText = new GameObject[16];
+    private GameObject[] ScoreText = new GameObject[ScoreCount];
     public GameObject avatar;
     public CharacterManager characterManager;
     public PlayerAnimation playerAnimation;

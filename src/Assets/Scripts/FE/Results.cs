@@ -9,7 +9,7 @@ public class Results : MonoBehaviour {
 
 	const int ScoreCount = 20;
 
-	GameObject[] ScoreText = new GameObject[20];
+	GameObject[] ScoreText = new GameObject[ScoreCount];
 
 	public PlayerScore playerScore;
 
