@@ -126,8 +126,7 @@ public class AchievementScreenNew : ControllableMenu
         }
         avatar.transform.localPosition = localPosition;
         ClothingFade = Mathf.Lerp(ClothingFade, ClothingFadeTarget, Time.deltaTime * 6f);
-        bool flag = FUpdate();
-        return flag || AssetMgr.IsBarAtTarget(0);
+        return FUpdate() || AssetMgr.IsBarAtTarget(0);
     }
 
     public void FadeOn(int mode)
@@ -158,32 +157,32 @@ public class AchievementScreenNew : ControllableMenu
             RightTextSmall.enabled = false;
         }
         DisplayMoney = PlayerPrefs.GetInt("mondoPoints", 0);
-        string text = PlayerPrefs.GetString("NextBeach", "Unknown");
+        string nextBeach = PlayerPrefs.GetString("NextBeach", "Unknown");
 
-        if (text.Equals(@"Uluwatu, Bali") && Interface.Version == Interface.GameVersion.SEFREE)
+        if (nextBeach.Equals(@"Uluwatu, Bali") && Interface.Version == Interface.GameVersion.SEFREE)
         {
-            text = "Upgrade to play more beaches!";
+            nextBeach = "Upgrade to play more beaches!";
         }
 
-        int num = PlayerPrefs.GetInt("TricksDone", 0);
-        int num2 = PlayerPrefs.GetInt("TubesDone", 0);
-        int num3 = PlayerPrefs.GetInt("waves", 0);
-        float num4 = PlayerPrefs.GetFloat("largestWave", 0f) * 2.28084f;
-        float num5 = PlayerPrefs.GetFloat("maxTubeTime", 0f);
-        int num6 = (int)(num5 / 60f);
-        float num7 = num5 % 60f * 100f;
-        string text2 = string.Format("{0:00}:{1:00:00}", num6, num7);
-        float num8 = PlayerPrefs.GetFloat("careertotalSurfTime", 0f);
-        num6 = (int)(num8 / 60f);
-        num7 = num8 % 60f * 100f;
-        string text3 = string.Format("{0:00}:{1:00:00}", num6, num7);
-        int num9 = PlayerPrefs.GetInt("careerwaves", 0);
-        float num10 = PlayerPrefs.GetFloat("careerlargestWave", 0f) * 2.28084f;
-        float num11 = PlayerPrefs.GetFloat("careermaxTubeTime", 0f);
-        num6 = (int)(num11 / 60f);
-        num7 = num11 % 60f * 100f;
-        string text4 = string.Format("{0:00}:{1:00:00}", num6, num7);
-        int num12 = PlayerPrefs.GetInt("TotalTubesDone", 0);
+        int tricksDone = PlayerPrefs.GetInt("TricksDone", 0);
+        int tubesDone = PlayerPrefs.GetInt("TubesDone", 0);
+        int waves = PlayerPrefs.GetInt("waves", 0);
+        float largestWave = PlayerPrefs.GetFloat("largestWave", 0f) * 2.28084f;
+        float maxTubeTime = PlayerPrefs.GetFloat("maxTubeTime", 0f);
+        int minutes = (int)(maxTubeTime / 60f);
+        float hundredths = maxTubeTime % 60f * 100f;
+        string tubeTime = string.Format("{0:00}:{1:00:00}", minutes, hundredths);
+        float careerTotalSurfTime = PlayerPrefs.GetFloat("careertotalSurfTime", 0f);
+        minutes = (int)(careerTotalSurfTime / 60f);
+        hundredths = careerTotalSurfTime % 60f * 100f;
+        string careerSurfTime = string.Format("{0:00}:{1:00:00}", minutes, hundredths);
+        int careerWaves = PlayerPrefs.GetInt("careerwaves", 0);
+        float careerLargestWave = PlayerPrefs.GetFloat("careerlargestWave", 0f) * 2.28084f;
+        float careerMaxTubeTime = PlayerPrefs.GetFloat("careermaxTubeTime", 0f);
+        minutes = (int)(careerMaxTubeTime / 60f);
+        hundredths = careerMaxTubeTime % 60f * 100f;
+        string careerTubeTime = string.Format("{0:00}:{1:00:00}", minutes, hundredths);
+        int totalTubes = PlayerPrefs.GetInt("TotalTubesDone", 0);
         if (Debug.isDebugBuild)
         {
             Debug.Log("MODE :" + mode);
@@ -192,22 +191,22 @@ public class AchievementScreenNew : ControllableMenu
         {
             case 1:
                 LeftText.text = Language.Translate("Total Surf time") + "\n" + Language.Translate("Waves Caught") + "\n" + Language.Translate("Tubes Caught") + " \n" + Language.Translate("Total Tube Time") + "\n" + Language.Translate("Biggest Wave") + "\n\n" + Language.Translate("Next Surf Spot");
-                RightText.text = ": " + text3 + "\n: " + num9 + "\n: " + num12 + "\n: " + text4 + "\n: " + string.Format("{0:f}", num10) + " feet\n\n: " + text;
+                RightText.text = ": " + careerSurfTime + "\n: " + careerWaves + "\n: " + totalTubes + "\n: " + careerTubeTime + "\n: " + string.Format("{0:f}", careerLargestWave) + " feet\n\n: " + nextBeach;
                 break;
             case 0:
                 LeftText.text = Language.Translate("Mondos") + "\n" + Language.Translate("Total Surf time") + "\n" + Language.Translate("Waves Caught") + "\n" + Language.Translate("Biggest Wave") + "\n" + Language.Translate("Tubes Caught") + "\n" + Language.Translate("Total Tube Time") + "\n\n" + Language.Translate("Next Surf Spot");
-                RightText.text = ": " + DisplayMoney + "\n: " + text3 + "\n: " + num9 + "\n: " + string.Format("{0:f}", num10) + " feet\n: " + num12 + "\n: " + text4 + "\n\n: " + text;
+                RightText.text = ": " + DisplayMoney + "\n: " + careerSurfTime + "\n: " + careerWaves + "\n: " + string.Format("{0:f}", careerLargestWave) + " feet\n: " + totalTubes + "\n: " + careerTubeTime + "\n\n: " + nextBeach;
                 break;
             default:
                 if (PlayerPrefs.GetInt("GameType", 1) == 0)
                 {
                     LeftText.text = Language.Translate("Mondos") + "\n" + Language.Translate("Waves Caught") + "\n" + Language.Translate("Biggest Wave") + "\n" + Language.Translate("Tubes Caught") + "\n" + Language.Translate("Longest Tube") + "\n" + Language.Translate("Tricks done");
-                    RightText.text = ": " + DisplayMoney + "\n: " + num3 + "\n: " + string.Format("{0:f}", num4) + " feet\n: " + num2 + "\n: " + text2 + "\n: " + num;
+                    RightText.text = ": " + DisplayMoney + "\n: " + waves + "\n: " + string.Format("{0:f}", largestWave) + " feet\n: " + tubesDone + "\n: " + tubeTime + "\n: " + tricksDone;
                 }
                 else
                 {
                     LeftText.text = Language.Translate("Waves Caught") + "\n" + Language.Translate("Biggest Wave") + "\n" + Language.Translate("Tubes Caught") + "\n" + Language.Translate("Longest Tube") + "\n" + Language.Translate("Tricks done");
-                    RightText.text = ": " + num3 + "\n: " + string.Format("{0:f}", num4) + " feet\n: " + num2 + "\n: " + text2 + "\n: " + num;
+                    RightText.text = ": " + waves + "\n: " + string.Format("{0:f}", largestWave) + " feet\n: " + tubesDone + "\n: " + tubeTime + "\n: " + tricksDone;
                 }
                 break;
         }
@@ -288,156 +287,156 @@ public class AchievementScreenNew : ControllableMenu
 
     private void InitAssets()
     {
-        int num = 0;
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, -2f, -0.4f);
-        AssetMgr.SetBarTargetPosition(num, -0.8f, -0.4f);
+        int index = 0;
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, -2f, -0.4f);
+        AssetMgr.SetBarTargetPosition(index, -0.8f, -0.4f);
         if (Mode == 2)
         {
-            AssetMgr.SetBarTargetPosition(num, -2.8f, -0.4f);
+            AssetMgr.SetBarTargetPosition(index, -2.8f, -0.4f);
         }
-        AssetMgr.SetFont(num, 1);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.white);
-        AssetMgr.SetMargin(num, 120f);
-        AssetMgr.SetBarText(num, Language.Translate("Back"));
-        AssetMgr.SetBarWidth(num, 256f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, 5f);
-        AssetMgr.SetBarColour(num, Color.black);
-        num++;
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, 2f, -0.4f);
-        AssetMgr.SetBarTargetPosition(num, 0.7f, -0.4f);
-        AssetMgr.SetFont(num, 1);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.black);
-        AssetMgr.SetMargin(num, 140f);
-        AssetMgr.SetBarText(num, Language.Translate("Next"));
-        AssetMgr.SetBarWidth(num, 256f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, -4f);
-        AssetMgr.SetBarColour(num, Color.white);
-        AssetMgr.SetChangeOnTap(num, true);
-        num++;
+        AssetMgr.SetFont(index, 1);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.white);
+        AssetMgr.SetMargin(index, 120f);
+        AssetMgr.SetBarText(index, Language.Translate("Back"));
+        AssetMgr.SetBarWidth(index, 256f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, 5f);
+        AssetMgr.SetBarColour(index, Color.black);
+        index++;
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, 2f, -0.4f);
+        AssetMgr.SetBarTargetPosition(index, 0.7f, -0.4f);
+        AssetMgr.SetFont(index, 1);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.black);
+        AssetMgr.SetMargin(index, 140f);
+        AssetMgr.SetBarText(index, Language.Translate("Next"));
+        AssetMgr.SetBarWidth(index, 256f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, -4f);
+        AssetMgr.SetBarColour(index, Color.white);
+        AssetMgr.SetChangeOnTap(index, true);
+        index++;
         if (Mode != 2)
         {
-            AssetMgr.SetBarActive(num, true);
-            AssetMgr.SetBarPosition(num, 2.15f, 0.15f);
-            AssetMgr.SetBarTargetPosition(num, 0.55f, 0.15f);
-            AssetMgr.SetFont(num, 2);
-            AssetMgr.SetRotation(num, Vector3.zero);
-            AssetMgr.SetGuiTexture(num, 1);
-            AssetMgr.SetColour(num, Color.black);
-            AssetMgr.SetMargin(num, 120f);
-            AssetMgr.SetBarText(num, Language.Translate("Maneuvers"));
-            AssetMgr.SetBarWidth(num, 156f);
-            AssetMgr.Start_Coroutine(num);
-            AssetMgr.SetTextOffset(num, -3f);
-            AssetMgr.SetBarColour(num, Color.white);
-            AssetMgr.SetBarHeight(num, 0.8f);
-            AssetMgr.SetZ(num, 0.2f);
-            AssetMgr.SetAlignment(num, 1);
-            num++;
-            AssetMgr.SetBarActive(num, true);
-            AssetMgr.SetBarPosition(num, 2.15f, 0f);
-            AssetMgr.SetBarTargetPosition(num, 0.6f, 0f);
-            AssetMgr.SetFont(num, 2);
-            AssetMgr.SetRotation(num, Vector3.zero);
-            AssetMgr.SetGuiTexture(num, 1);
-            AssetMgr.SetColour(num, Color.black);
-            AssetMgr.SetMargin(num, 120f);
-            AssetMgr.SetBarText(num, Language.Translate("Scores"));
-            AssetMgr.SetBarWidth(num, 156f);
-            AssetMgr.Start_Coroutine(num);
-            AssetMgr.SetTextOffset(num, -3f);
-            AssetMgr.SetBarColour(num, Color.white);
-            AssetMgr.SetBarHeight(num, 0.8f);
-            AssetMgr.SetZ(num, 0.2f);
-            AssetMgr.SetAlignment(num, 1);
-            num++;
+            AssetMgr.SetBarActive(index, true);
+            AssetMgr.SetBarPosition(index, 2.15f, 0.15f);
+            AssetMgr.SetBarTargetPosition(index, 0.55f, 0.15f);
+            AssetMgr.SetFont(index, 2);
+            AssetMgr.SetRotation(index, Vector3.zero);
+            AssetMgr.SetGuiTexture(index, 1);
+            AssetMgr.SetColour(index, Color.black);
+            AssetMgr.SetMargin(index, 120f);
+            AssetMgr.SetBarText(index, Language.Translate("Maneuvers"));
+            AssetMgr.SetBarWidth(index, 156f);
+            AssetMgr.Start_Coroutine(index);
+            AssetMgr.SetTextOffset(index, -3f);
+            AssetMgr.SetBarColour(index, Color.white);
+            AssetMgr.SetBarHeight(index, 0.8f);
+            AssetMgr.SetZ(index, 0.2f);
+            AssetMgr.SetAlignment(index, 1);
+            index++;
+            AssetMgr.SetBarActive(index, true);
+            AssetMgr.SetBarPosition(index, 2.15f, 0f);
+            AssetMgr.SetBarTargetPosition(index, 0.6f, 0f);
+            AssetMgr.SetFont(index, 2);
+            AssetMgr.SetRotation(index, Vector3.zero);
+            AssetMgr.SetGuiTexture(index, 1);
+            AssetMgr.SetColour(index, Color.black);
+            AssetMgr.SetMargin(index, 120f);
+            AssetMgr.SetBarText(index, Language.Translate("Scores"));
+            AssetMgr.SetBarWidth(index, 156f);
+            AssetMgr.Start_Coroutine(index);
+            AssetMgr.SetTextOffset(index, -3f);
+            AssetMgr.SetBarColour(index, Color.white);
+            AssetMgr.SetBarHeight(index, 0.8f);
+            AssetMgr.SetZ(index, 0.2f);
+            AssetMgr.SetAlignment(index, 1);
+            index++;
         }
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, 2f, 0.4f);
-        AssetMgr.SetBarTargetPosition(num, 0.6f, 0.4f);
-        AssetMgr.SetFont(num, 2);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.white);
-        AssetMgr.SetMargin(num, 120f);
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, 2f, 0.4f);
+        AssetMgr.SetBarTargetPosition(index, 0.6f, 0.4f);
+        AssetMgr.SetFont(index, 2);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.white);
+        AssetMgr.SetMargin(index, 120f);
         switch (Mode)
         {
             case 0:
-                AssetMgr.SetBarText(num, Language.Translate("Surf Trip"));
+                AssetMgr.SetBarText(index, Language.Translate("Surf Trip"));
                 break;
             case 1:
-                AssetMgr.SetBarText(num, Language.Translate("Career Results"));
+                AssetMgr.SetBarText(index, Language.Translate("Career Results"));
                 break;
             case 2:
-                AssetMgr.SetBarText(num, Language.Translate("Beach Results"));
+                AssetMgr.SetBarText(index, Language.Translate("Beach Results"));
                 break;
         }
-        AssetMgr.SetBarWidth(num, 256f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, -3.9f);
-        AssetMgr.SetBarColour(num, Color.black);
-        AssetMgr.SetZ(num, 0.3f);
-        num++;
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, 2f, 0.3f);
-        AssetMgr.SetBarTargetPosition(num, 2.7f, 0.3f);
-        AssetMgr.SetFont(num, 2);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.white);
-        AssetMgr.SetMargin(num, 120f);
-        AssetMgr.SetBarText(num, GS.GetPlayerName());
-        AssetMgr.SetBarWidth(num, 256f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, -4f);
-        AssetMgr.SetBarColour(num, new Color(0.16f, 0.345f, 0.435f));
-        AssetMgr.SetZ(num, 0.1f);
-        num++;
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, 2f, 0.305f);
+        AssetMgr.SetBarWidth(index, 256f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, -3.9f);
+        AssetMgr.SetBarColour(index, Color.black);
+        AssetMgr.SetZ(index, 0.3f);
+        index++;
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, 2f, 0.3f);
+        AssetMgr.SetBarTargetPosition(index, 2.7f, 0.3f);
+        AssetMgr.SetFont(index, 2);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.white);
+        AssetMgr.SetMargin(index, 120f);
+        AssetMgr.SetBarText(index, GS.GetPlayerName());
+        AssetMgr.SetBarWidth(index, 256f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, -4f);
+        AssetMgr.SetBarColour(index, new Color(0.16f, 0.345f, 0.435f));
+        AssetMgr.SetZ(index, 0.1f);
+        index++;
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, 2f, 0.305f);
         if (Mode == 2)
         {
-            AssetMgr.SetBarTargetPosition(num, 0.6f, 0.305f);
+            AssetMgr.SetBarTargetPosition(index, 0.6f, 0.305f);
         }
         else
         {
-            AssetMgr.SetBarTargetPosition(num, 2.6f, 0.305f);
+            AssetMgr.SetBarTargetPosition(index, 2.6f, 0.305f);
         }
-        AssetMgr.SetFont(num, 2);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.white);
-        AssetMgr.SetMargin(num, 120f);
-        AssetMgr.SetBarText(num, Language.Translate("Score") + " " + score);
-        AssetMgr.SetBarWidth(num, 256f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, -3f);
-        AssetMgr.SetBarColour(num, new Color(0.16f, 0.345f, 0.435f));
-        AssetMgr.SetZ(num, 0.1f);
-        num++;
-        AssetMgr.SetBarActive(num, true);
-        AssetMgr.SetBarPosition(num, 2f, 0.4f);
-        AssetMgr.SetBarTargetPosition(num, 2.1f, 0.393f);
-        AssetMgr.SetFont(num, 2);
-        AssetMgr.SetRotation(num, Vector3.zero);
-        AssetMgr.SetGuiTexture(num, 1);
-        AssetMgr.SetColour(num, Color.black);
-        AssetMgr.SetMargin(num, 120f);
-        AssetMgr.SetBarText(num, GS.GetPlayerName());
-        AssetMgr.SetBarWidth(num, 320f);
-        AssetMgr.Start_Coroutine(num);
-        AssetMgr.SetTextOffset(num, -7f);
-        AssetMgr.SetBarColour(num, new Color(0.16f, 0.345f, 0.435f));
-        AssetMgr.SetZ(num, 0f);
-        AssetMgr.SetAlignment(num, 1);
-        num++;
+        AssetMgr.SetFont(index, 2);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.white);
+        AssetMgr.SetMargin(index, 120f);
+        AssetMgr.SetBarText(index, Language.Translate("Score") + " " + score);
+        AssetMgr.SetBarWidth(index, 256f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, -3f);
+        AssetMgr.SetBarColour(index, new Color(0.16f, 0.345f, 0.435f));
+        AssetMgr.SetZ(index, 0.1f);
+        index++;
+        AssetMgr.SetBarActive(index, true);
+        AssetMgr.SetBarPosition(index, 2f, 0.4f);
+        AssetMgr.SetBarTargetPosition(index, 2.1f, 0.393f);
+        AssetMgr.SetFont(index, 2);
+        AssetMgr.SetRotation(index, Vector3.zero);
+        AssetMgr.SetGuiTexture(index, 1);
+        AssetMgr.SetColour(index, Color.black);
+        AssetMgr.SetMargin(index, 120f);
+        AssetMgr.SetBarText(index, GS.GetPlayerName());
+        AssetMgr.SetBarWidth(index, 320f);
+        AssetMgr.Start_Coroutine(index);
+        AssetMgr.SetTextOffset(index, -7f);
+        AssetMgr.SetBarColour(index, new Color(0.16f, 0.345f, 0.435f));
+        AssetMgr.SetZ(index, 0f);
+        AssetMgr.SetAlignment(index, 1);
+        index++;
         AssetMgr.SetLogoActive(true);
         AssetMgr.SetLogoSize(100f, 80f);
         AssetMgr.SetLogoPosition(-1f, 0.35f);
@@ -457,9 +456,9 @@ public class AchievementScreenNew : ControllableMenu
     private void initText(string[] stext)
     {
         NumStrings = stext.Length;
-        int num = 0;
+        int index = 0;
         int x = 2000;
-        int num2 = (int)Mathfx.ScreenY(60f);
+        int y = (int)Mathfx.ScreenY(60f);
         int spacing = -14;
         if (Mathfx.MachineVersion == 1)
         {
@@ -467,30 +466,28 @@ public class AchievementScreenNew : ControllableMenu
         }
         for (int i = 0; i < NumStrings; i++)
         {
-            TextControl textControl = (TextControl)ScoreText[num].GetComponent(typeof(TextControl));
-            ScoreText[num].SetActiveRecursively(true);
-            string text = stext[i];
-            textControl.SetText(text);
-            textControl.SetPos(x, num2);
+            TextControl textControl = (TextControl)ScoreText[index].GetComponent(typeof(TextControl));
+            ScoreText[index].SetActiveRecursively(true);
+            textControl.SetText(stext[i]);
+            textControl.SetPos(x, y);
             textControl.SetColor(Color.black);
             textControl.SetAnchor(2);
             textControl.EnableShadow(false);
-            num2 += spacing;
-            num++;
+            y += spacing;
+            index++;
         }
-        num2 = (int)Mathfx.ScreenY(60f);
+        y = (int)Mathfx.ScreenY(60f);
         for (int j = 0; j < NumStrings; j++)
         {
-            TextControl textControl2 = (TextControl)ScoreText[num].GetComponent(typeof(TextControl));
-            ScoreText[num].SetActiveRecursively(true);
-            string text2 = " ...";
-            textControl2.SetText(text2);
-            textControl2.SetPos(x, num2);
+            TextControl textControl2 = (TextControl)ScoreText[index].GetComponent(typeof(TextControl));
+            ScoreText[index].SetActiveRecursively(true);
+            textControl2.SetText(" ...");
+            textControl2.SetPos(x, y);
             textControl2.SetColor(Color.black);
             textControl2.SetAnchor(0);
             textControl2.EnableShadow(false);
-            num2 += spacing;
-            num++;
+            y += spacing;
+            index++;
         }
     }
 
@@ -591,17 +588,17 @@ public class AchievementScreenNew : ControllableMenu
                     femaster.SimulateTap();
                 }
             }
-            bool flag = false;
+            bool result = false;
             if (Mode == 2)
             {
-                flag = (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]);
+                result = (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]);
             }
             else
             {
-                flag = (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]);
+                result = (GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]);
             }
             base.FUpdate();
-            return flag;
+            return result;
         }
         return false;
     }
