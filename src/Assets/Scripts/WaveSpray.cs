@@ -28,10 +28,8 @@ public class WaveSpray : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.FindWithTag("WaveGenerator");
-		waveGenerator = (WaveGenerator)gameObject.GetComponent(typeof(WaveGenerator));
-		GameObject gameObject2 = GameObject.FindWithTag("Wave");
-		wave = (Wave)gameObject2.GetComponent(typeof(Wave));
+		waveGenerator = (WaveGenerator)GameObject.FindWithTag("WaveGenerator").GetComponent(typeof(WaveGenerator));
+		wave = (Wave)GameObject.FindWithTag("Wave").GetComponent(typeof(Wave));
 		thisTransform = base.transform;
 		startSections = sections - endSections;
 		vertexCount = sections * 2 + 2;
@@ -112,86 +110,84 @@ public class WaveSpray : MonoBehaviour
 
 	private int[] CreateTriangles()
 	{
-		int[] array = new int[sections * 6 * 2];
-		int num = 0;
+		int[] triangles = new int[sections * 6 * 2];
+		int index = 0;
 		for (int i = 0; i < sections; i++)
 		{
-			int num2 = i * 2;
-			array[(num++)] = num2;
-			array[(num++)] = num2 + 1;
-			array[(num++)] = num2 + 2;
-			array[(num++)] = num2 + 1;
-			array[(num++)] = num2 + 3;
-			array[(num++)] = num2 + 2;
-			array[(num++)] = num2;
-			array[(num++)] = num2 + 2;
-			array[(num++)] = num2 + 1;
-			array[(num++)] = num2 + 1;
-			array[(num++)] = num2 + 2;
-			array[(num++)] = num2 + 3;
+			int vertex = i * 2;
+			triangles[(index++)] = vertex;
+			triangles[(index++)] = vertex + 1;
+			triangles[(index++)] = vertex + 2;
+			triangles[(index++)] = vertex + 1;
+			triangles[(index++)] = vertex + 3;
+			triangles[(index++)] = vertex + 2;
+			triangles[(index++)] = vertex;
+			triangles[(index++)] = vertex + 2;
+			triangles[(index++)] = vertex + 1;
+			triangles[(index++)] = vertex + 1;
+			triangles[(index++)] = vertex + 2;
+			triangles[(index++)] = vertex + 3;
 		}
-		return array;
+		return triangles;
 	}
 
 	public void UpdatePositions(float startX, float endX, float waveHeight, float angleRatio)
 	{
-		float num = startX;
-		float num2 = (endX - startX) / (float)startSections;
-		float num3 = waveHeight * angleRatio;
-		float num4 = 0f;
-		float num5 = num3 / (float)startSections;
-		int num8;
-		int num9;
-		int num10;
-		int num11;
-		int num12;
+		float x = startX;
+		float xStep = (endX - startX) / (float)startSections;
+		float sprayHeight = waveHeight * angleRatio;
+		float height = 0f;
+		float heightStep = sprayHeight / (float)startSections;
+		int startFirst;
+		int startEnd;
+		int endFirst;
+		int endEnd;
+		int step;
 		if (leftHandSide)
 		{
-			num8 = 0;
-			num9 = startVertexCount;
-			num10 = startVertexCount;
-			num11 = vertexCount;
-			num12 = 2;
+			startFirst = 0;
+			startEnd = startVertexCount;
+			endFirst = startVertexCount;
+			endEnd = vertexCount;
+			step = 2;
 		}
 		else
 		{
-			num8 = vertexCount - 2;
-			num9 = endVertexCount - 2;
-			num10 = endVertexCount - 2;
-			num11 = -2;
-			num12 = -2;
+			startFirst = vertexCount - 2;
+			startEnd = endVertexCount - 2;
+			endFirst = endVertexCount - 2;
+			endEnd = -2;
+			step = -2;
 		}
-		for (int i = num8; i != num9; i += num12)
+		for (int i = startFirst; i != startEnd; i += step)
 		{
-			Vector3 unmodifiedPeakPosition = wave.GetUnmodifiedPeakPosition(num);
+			Vector3 unmodifiedPeakPosition = wave.GetUnmodifiedPeakPosition(x);
 			vertices[i] = waveGenerator.CalculateOffset(unmodifiedPeakPosition) - thisTransform.position;
 			vertices[i + 1] = vertices[i];
 			if (vertices[i].y < 0f)
 			{
-				vertices[i + 1].y = vertices[i + 1].y + num4 * 2f;
+				vertices[i + 1].y = vertices[i + 1].y + height * 2f;
 			}
 			else
 			{
-				vertices[i + 1].y = vertices[i + 1].y + num4;
+				vertices[i + 1].y = vertices[i + 1].y + height;
 			}
-			num += num2;
-			num4 += num5;
+			x += xStep;
+			height += heightStep;
 		}
-		int num13 = 1;
-		if (vertices[num9 - num12].y < 0f)
+		int section = 1;
+		if (vertices[startEnd - step].y < 0f)
 		{
-			num3 *= 2f;
+			sprayHeight *= 2f;
 		}
-		for (int j = num10; j != num11; j += num12)
+		for (int j = endFirst; j != endEnd; j += step)
 		{
-			vertices[j] = vertices[j - num12];
-			int num14 = j;
-			vertices[num14].x = vertices[num14].x + num2;
+			vertices[j] = vertices[j - step];
+			vertices[j].x = vertices[j].x + xStep;
 			vertices[j + 1] = vertices[j];
-			float num15 = (float)num13 * invEndSections;
-			int num16 = j + 1;
-			vertices[num16].y = vertices[num16].y + num3 * (1f - num15 * num15);
-			num13++;
+			float t = (float)section * invEndSections;
+			vertices[j + 1].y = vertices[j + 1].y + sprayHeight * (1f - t * t);
+			section++;
 		}
 		mesh.vertices = vertices;
 		mesh.bounds = new Bounds(thisTransform.position, boundsSize);
@@ -199,28 +195,28 @@ public class WaveSpray : MonoBehaviour
 
 	public void InitialiseUVs()
 	{
-		float num = 1f;
-		float num2 = 0f;
+		float minU = 1f;
+		float maxU = 0f;
 		UVs = mesh.uv;
 		for (int i = 0; i < UVs.Length; i++)
 		{
-			if (UVs[i].x < num)
+			if (UVs[i].x < minU)
 			{
-				num = UVs[i].x;
+				minU = UVs[i].x;
 			}
-			if (UVs[i].x > num2)
+			if (UVs[i].x > maxU)
 			{
-				num2 = UVs[i].x;
+				maxU = UVs[i].x;
 			}
 		}
 		minUVOffset = new Vector2(0f, 0f);
-		maxUVOffset = new Vector2((num2 - num) * 0.5f, 0f);
+		maxUVOffset = new Vector2((maxU - minU) * 0.5f, 0f);
 		UVScale = maxUVOffset - minUVOffset;
 		currentUVOffset = minUVOffset;
 		scrollRate.x *= UVScale.x;
 		for (int j = 0; j < UVs.Length; j++)
 		{
-			UVs[j].x = (UVs[j].x - num) * 0.5f + num;
+			UVs[j].x = (UVs[j].x - minU) * 0.5f + minU;
 		}
 		mesh.uv = UVs;
 	}
