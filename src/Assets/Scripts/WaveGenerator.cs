@@ -110,12 +110,9 @@ public class WaveGenerator : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		player = (Player)gameObject.GetComponent("Player");
-		GameObject gameObject2 = GameObject.FindWithTag("Arrow");
-		arrow = (Arrow)gameObject2.GetComponent(typeof(Arrow));
-		GameObject gameObject3 = GameObject.FindWithTag("Wave");
-		wave = (Wave)gameObject3.GetComponent(typeof(Wave));
+		player = (Player)GameObject.FindWithTag("Player").GetComponent("Player");
+		arrow = (Arrow)GameObject.FindWithTag("Arrow").GetComponent(typeof(Arrow));
+		wave = (Wave)GameObject.FindWithTag("Wave").GetComponent(typeof(Wave));
 		spawningWaves = false;
 		bigWaveCounter = UnityEngine.Random.Range(5, 8);
 	}
@@ -168,8 +165,7 @@ public class WaveGenerator : MonoBehaviour
 		if (Mathfx.IsEditor)
 		{
 			position = CalculateGerstnerOffset(position);
-			VertexData result = wave.GetWaveColourOffset(position);
-			return result;
+			return wave.GetWaveColourOffset(position);
 		}
 		return _CalculateColourOffset(position);
 	}
@@ -178,15 +174,15 @@ public class WaveGenerator : MonoBehaviour
 	{
 		if (Mathfx.IsEditor)
 		{
-			float num = Mathf.Clamp01((GetBeachDistance(position) - minDistance) * ampFactor);
-			Vector2 vector = new Vector2(position.x, position.z);
-			float num2 = Vector2.Dot(waveVector1, vector) - ft1;
-			float num3 = Vector2.Dot(waveVector2, vector) - ft2;
-			float num4 = Vector2.Dot(waveVector3, vector) - ft3;
-			float num5 = Vector2.Dot(waveVector4, vector) - ft4;
-			Vector2 vector2 = vector - (ampFactor1 * Mathf.Sin(num2) + ampFactor2 * Mathf.Sin(num3) + ampFactor3 * Mathf.Sin(num4) + ampFactor4 * Mathf.Sin(num5));
-			float y = (amplitude1 * Mathf.Cos(num2) + amplitude2 * Mathf.Cos(num3) + amplitude3 * Mathf.Cos(num4) + amplitude4 * Mathf.Cos(num5)) * num;
-			return new Vector3(vector2.x, y, vector2.y);
+			float falloff = Mathf.Clamp01((GetBeachDistance(position) - minDistance) * ampFactor);
+			Vector2 flatPosition = new Vector2(position.x, position.z);
+			float phase1 = Vector2.Dot(waveVector1, flatPosition) - ft1;
+			float phase2 = Vector2.Dot(waveVector2, flatPosition) - ft2;
+			float phase3 = Vector2.Dot(waveVector3, flatPosition) - ft3;
+			float phase4 = Vector2.Dot(waveVector4, flatPosition) - ft4;
+			Vector2 displaced = flatPosition - (ampFactor1 * Mathf.Sin(phase1) + ampFactor2 * Mathf.Sin(phase2) + ampFactor3 * Mathf.Sin(phase3) + ampFactor4 * Mathf.Sin(phase4));
+			float y = (amplitude1 * Mathf.Cos(phase1) + amplitude2 * Mathf.Cos(phase2) + amplitude3 * Mathf.Cos(phase3) + amplitude4 * Mathf.Cos(phase4)) * falloff;
+			return new Vector3(displaced.x, y, displaced.y);
 		}
 		return _CalculateGerstnerOffset(position);
 	}
