@@ -23,7 +23,7 @@ public class Mathfx
 		}
 		Mathfx.IsEditor = false;
 		Mathfx.MachineVersion = 0;
-		if (iPhoneSettings.generation == iPhoneGeneration.iPad1Gen || iPhoneSettings.generation == iPhoneGeneration.iPad2Gen || (Screen.width == 2048 && (double)Screen.dpi > 320.0))
+		if (iPhoneSettings.generation == iPhoneGeneration.iPad1Gen || iPhoneSettings.generation == iPhoneGeneration.iPad2Gen || (Screen.width == 2048 && Screen.dpi > 320f))
 		{
 			Mathfx.MachineVersion = 1;
 		}
@@ -35,32 +35,32 @@ public class Mathfx
 		{
 			Mathfx.MachineVersion = 2;
 		}
-		if (Screen.width == 2048 && (double)Screen.dpi > 320.0)
+		if (Screen.width == 2048 && Screen.dpi > 320f)
 		{
 			Mathfx.MachineVersion = 1;
 		}
 		if (iPhoneSettings.generation == iPhoneGeneration.Unknown)
 		{
-			if ((double)Screen.width > 480.0)
+			if (Screen.width > 480)
 			{
 				Mathfx.MachineVersion = 1;
 			}
-			if ((double)Screen.width >= 960.0)
+			if (Screen.width >= 960)
 			{
 				Mathfx.MachineVersion = 2;
 			}
 		}
-		if (Screen.width == 1024 && (double)Screen.dpi == 260.0)
+		if (Screen.width == 1024 && Screen.dpi == 260f)
 		{
 			Mathfx.MachineVersion = 1;
 		}
 		if (Application.isEditor)
 		{
-			if ((double)Screen.width > 480.0)
+			if (Screen.width > 480)
 			{
 				Mathfx.MachineVersion = 1;
 			}
-			if ((double)Screen.width == 960.0)
+			if (Screen.width == 960)
 			{
 				Mathfx.MachineVersion = 2;
 			}
@@ -105,28 +105,28 @@ public class Mathfx
 
 	public static float KeepAspectScreen(float value)
 	{
-		float single = (float)Screen.width / 480f;
-		float single1 = (float)Screen.height / 320f;
-		if (single < single1)
+		float scaleX = Screen.width / 480f;
+		float scaleY = Screen.height / 320f;
+		if (scaleX < scaleY)
 		{
-			value *= single;
+			value *= scaleX;
 		}
 		else
 		{
-			value *= single1;
+			value *= scaleY;
 		}
 		return value;
 	}
 
 	public static float ScreenX(float value)
 	{
-		value *= (float)Screen.width / 480f;
+		value *= Screen.width / 480f;
 		return value;
 	}
 
 	public static float ScreenY(float value)
 	{
-		value *= (float)Screen.height / 320f;
+		value *= Screen.height / 320f;
 		return value;
 	}
 
@@ -206,17 +206,17 @@ public class Mathfx
 	
 	public static Vector3 NearestPoint(Vector3 lineStart, Vector3 lineEnd, Vector3 point)
 	{
-		Vector3 vector3 = Vector3.Normalize(lineEnd - lineStart);
-		float single = Vector3.Dot(point - lineStart, vector3) / Vector3.Dot(vector3, vector3);
-		return lineStart + single * vector3;
+		Vector3 lineDirection = Vector3.Normalize(lineEnd - lineStart);
+		float closestPoint = Vector3.Dot(point - lineStart, lineDirection) / Vector3.Dot(lineDirection, lineDirection);
+		return lineStart + closestPoint * lineDirection;
 	}
 	
 	public static Vector3 NearestPointStrict(Vector3 lineStart, Vector3 lineEnd, Vector3 point)
 	{
-		Vector3 vector3 = lineEnd - lineStart;
-		Vector3 vector31 = Vector3.Normalize(vector3);
-		float single = Vector3.Dot(point - lineStart, vector31) / Vector3.Dot(vector31, vector31);
-		return lineStart + Mathf.Clamp(single, 0f, Vector3.Magnitude(vector3)) * vector31;
+		Vector3 fullDirection = lineEnd - lineStart;
+		Vector3 lineDirection = Vector3.Normalize(fullDirection);
+		float closestPoint = Vector3.Dot(point - lineStart, lineDirection) / Vector3.Dot(lineDirection, lineDirection);
+		return lineStart + Mathf.Clamp(closestPoint, 0f, Vector3.Magnitude(fullDirection)) * lineDirection;
 	}
 	
 	public static float Sinerp(float start, float end, float value)
