@@ -27,17 +27,17 @@ public class ShoppingMain : ControllableMenu
 
     public int Tap(float x, float y, bool doubleclick)
     {
-        int num = -1;
+        int bar = -1;
         if (BarToSelect != null)
         {
-            num = BarToSelect.Value;
+            bar = BarToSelect.Value;
             BarToSelect = null;
         }
         else
         {
-            num = AssetMgr.CheckButtons(x, y);
+            bar = AssetMgr.CheckButtons(x, y);
         }
-        return num;
+        return bar;
     }
 
     public void FadeOn()
@@ -222,9 +222,9 @@ public class ShoppingMain : ControllableMenu
                 BarToSelect = 3;
                 femaster.SimulateTap();
             }
-            bool flag = GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B];
+            bool result = GamePadController.Instance.CurrentDevice.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B];
             base.FUpdate();
-            return flag;
+            return result;
         }
         return false;
     }

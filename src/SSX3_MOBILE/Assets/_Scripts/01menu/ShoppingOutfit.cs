@@ -64,13 +64,13 @@ public class ShoppingOutfit : MonoBehaviour
 
     public void Touch(float x, float y)
     {
-        float num = (firstX - x) * Multiplier;
+        float dx = (firstX - x) * Multiplier;
         firstX = x;
-        characterRotVel += num * 0.15f;
-        float num2 = (firstY - y) * Multiplier;
+        characterRotVel += dx * 0.15f;
+        float dy = (firstY - y) * Multiplier;
         firstY = y;
-        characterYVel -= num2 * 0.0015f;
-        if (Mathf.Abs(num) + Mathf.Abs(num2) > 50f && !swipePlayed)
+        characterYVel -= dy * 0.0015f;
+        if (Mathf.Abs(dx) + Mathf.Abs(dy) > 50f && !swipePlayed)
         {
             swipePlayed = true;
             femaster.PlaySound(swipeAudioClip);
@@ -85,10 +85,10 @@ public class ShoppingOutfit : MonoBehaviour
             firstY = y;
             swipePlayed = false;
         }
-        int num = AssetMgr.CheckButtons(x, y);
+        int bar = AssetMgr.CheckButtons(x, y);
         if (confirmBuy)
         {
-            switch (num)
+            switch (bar)
             {
             case 0:
                 confirmBuy = false;
@@ -138,10 +138,10 @@ public class ShoppingOutfit : MonoBehaviour
             }
             return -1;
         }
-        float num2 = 64f / (float)Screen.width * 0.5f;
-        float num3 = 64f / (float)Screen.height * 0.5f;
-        Vector3 vector = leftArrow.transform.position - new Vector3(0.5f, 0.5f, 0f);
-        if (x > vector.x - num2 && x < vector.x + num2 && y > vector.y - num3 && y < vector.y + num3)
+        float halfWidth = 64f / Screen.width * 0.5f;
+        float halfHeight = 64f / Screen.height * 0.5f;
+        Vector3 leftArrowPos = leftArrow.transform.position - new Vector3(0.5f, 0.5f, 0f);
+        if (x > leftArrowPos.x - halfWidth && x < leftArrowPos.x + halfWidth && y > leftArrowPos.y - halfHeight && y < leftArrowPos.y + halfHeight)
         {
             switch (characterComponent)
             {
@@ -173,8 +173,8 @@ public class ShoppingOutfit : MonoBehaviour
             }
             playerAnimation.SetCharacterData(characterManager.GetCurrentCharacter(true));
         }
-        Vector3 vector2 = rightArrow.transform.position - new Vector3(0.5f, 0.5f, 0f);
-        if (x > vector2.x - num2 && x < vector2.x + num2 && y > vector2.y - num3 && y < vector2.y + num3)
+        Vector3 rightArrowPos = rightArrow.transform.position - new Vector3(0.5f, 0.5f, 0f);
+        if (x > rightArrowPos.x - halfWidth && x < rightArrowPos.x + halfWidth && y > rightArrowPos.y - halfHeight && y < rightArrowPos.y + halfHeight)
         {
             switch (characterComponent)
             {
@@ -206,10 +206,10 @@ public class ShoppingOutfit : MonoBehaviour
             }
             playerAnimation.SetCharacterData(characterManager.GetCurrentCharacter(true));
         }
-        switch (num)
+        switch (bar)
         {
         case 0:
-            return num;
+            return bar;
         case 1:
             if (UnityEngine.Debug.isDebugBuild)
             {
@@ -238,13 +238,13 @@ public class ShoppingOutfit : MonoBehaviour
                 AssetMgr.SetBarText(1, Language.Translate("CONFIRM"));
                 AssetMgr.SetBarTargetPosition(1, 0.5f, -0.2f);
             }
-            return num;
+            return bar;
         case 2:
             characterManager.ResetLastOwned();
             characterComponent = ECharacterComponent.E_CC_SUIT;
             characterManager.wearingShorts = false;
             playerAnimation.SetCharacterData(characterManager.GetCurrentCharacter(true));
-            AssetMgr.SetColour(num, new Color(0.345f, 0.608f, 0.87f));
+            AssetMgr.SetColour(bar, new Color(0.345f, 0.608f, 0.87f));
             AssetMgr.SetColour(3, Color.white);
             AssetMgr.SetColour(4, Color.white);
             femaster.PlaySound(selectAudioClip);
@@ -263,7 +263,7 @@ public class ShoppingOutfit : MonoBehaviour
             characterComponent = ECharacterComponent.E_CC_SHORTS;
             characterManager.wearingShorts = true;
             playerAnimation.SetCharacterData(characterManager.GetCurrentCharacter(true));
-            AssetMgr.SetColour(num, new Color(0.345f, 0.608f, 0.87f));
+            AssetMgr.SetColour(bar, new Color(0.345f, 0.608f, 0.87f));
             AssetMgr.SetColour(2, Color.white);
             AssetMgr.SetColour(4, Color.white);
             femaster.PlaySound(selectAudioClip);
@@ -282,7 +282,7 @@ public class ShoppingOutfit : MonoBehaviour
             characterComponent = ECharacterComponent.E_CC_SHIRT;
             characterManager.wearingShorts = true;
             playerAnimation.SetCharacterData(characterManager.GetCurrentCharacter(true));
-            AssetMgr.SetColour(num, new Color(0.345f, 0.608f, 0.87f));
+            AssetMgr.SetColour(bar, new Color(0.345f, 0.608f, 0.87f));
             AssetMgr.SetColour(2, Color.white);
             AssetMgr.SetColour(3, Color.white);
             femaster.PlaySound(selectAudioClip);
