@@ -146,7 +146,7 @@ public class Mathfx
 	public static float Berp(float start, float end, float value)
 	{
 		value = Mathf.Clamp01(value);
-		value = (Mathf.Sin(value * 3.14159274f * (0.2f + 2.5f * value * value * value)) * Mathf.Pow(1f - value, 2.2f) + value) * (1f + 1.2f * (1f - value));
+		value = (Mathf.Sin(value * Mathf.PI * (0.2f + 2.5f * value * value * value)) * Mathf.Pow(1f - value, 2.2f) + value) * (1f + 1.2f * (1f - value));
 		return start + (end - start) * value;
 	}
 	
@@ -167,31 +167,31 @@ public class Mathfx
 	
 	public static float Clerp(float start, float end, float value)
 	{
-		float single = 0f;
-		float single1 = 360f;
-		float single2 = Mathf.Abs((single1 - single) / 2f);
-		float single3 = 0f;
-		float single4 = 0f;
-		if (end - start < -single2)
+		float min = 0f;
+		float max = 360f;
+		float half = Mathf.Abs((max - min) / 2f);
+		float retval = 0f;
+		float diff = 0f;
+		if (end - start < -half)
 		{
-			single4 = (single1 - start + end) * value;
-			single3 = start + single4;
+			diff = (max - start + end) * value;
+			retval = start + diff;
 		}
-		else if (end - start <= single2)
+		else if (end - start <= half)
 		{
-			single3 = start + (end - start) * value;
+			retval = start + (end - start) * value;
 		}
 		else
 		{
-			single4 = -(single1 - end + start) * value;
-			single3 = start + single4;
+			diff = -(max - end + start) * value;
+			retval = start + diff;
 		}
-		return single3;
+		return retval;
 	}
 	
 	public static float Coserp(float start, float end, float value)
 	{
-		return Mathf.Lerp(start, end, 1f - Mathf.Cos(value * 3.14159274f * 0.5f));
+		return Mathf.Lerp(start, end, 1f - Mathf.Cos(value * Mathf.PI * 0.5f));
 	}
 
 	public static float Hermite(float start, float end, float value)
@@ -221,14 +221,13 @@ public class Mathfx
 	
 	public static float Sinerp(float start, float end, float value)
 	{
-		return Mathf.Lerp(start, end, Mathf.Sin(value * 3.14159274f * 0.5f));
+		return Mathf.Lerp(start, end, Mathf.Sin(value * Mathf.PI * 0.5f));
 	}
 	
 	public static float SmoothStep(float x, float min, float max)
 	{
 		x = Mathf.Clamp(x, min, max);
-		float single = (x - min) / (max - min);
-		float single1 = (x - min) / (max - min);
-		return -2f * single * single * single + 3f * single1 * single1;
+		float t = (x - min) / (max - min);
+		return -2f * t * t * t + 3f * t * t;
 	}
 }
