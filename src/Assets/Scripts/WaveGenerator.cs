@@ -302,14 +302,14 @@ public class WaveGenerator : MonoBehaviour
 		maxClosingShrinkRate = environment.maxClosingShrinkRate;
 		if (Mathfx.IsEditor)
 		{
-			float num = 6.28318548f / waveLength1;
-			ampFactor1 = waveVector1 / num * amplitude1;
-			num = 6.28318548f / waveLength2;
-			ampFactor2 = waveVector2 / num * amplitude2;
-			num = 6.28318548f / waveLength3;
-			ampFactor3 = waveVector3 / num * amplitude3;
-			num = 6.28318548f / waveLength4;
-			ampFactor4 = waveVector4 / num * amplitude4;
+			float waveNumber = 2f * Mathf.PI / waveLength1;
+			ampFactor1 = waveVector1 / waveNumber * amplitude1;
+			waveNumber = 2f * Mathf.PI / waveLength2;
+			ampFactor2 = waveVector2 / waveNumber * amplitude2;
+			waveNumber = 2f * Mathf.PI / waveLength3;
+			ampFactor3 = waveVector3 / waveNumber * amplitude3;
+			waveNumber = 2f * Mathf.PI / waveLength4;
+			ampFactor4 = waveVector4 / waveNumber * amplitude4;
 			minDistance = -minDistanceOffset;
 			ampFactor = 1f / falloffDistance;
 		}
