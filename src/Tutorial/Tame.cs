@@ -216,7 +216,12 @@ public class Tame : ControllableGenericBase
 			NextTapped = true;
 		}
 		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			EndMain();
+			if(MainTutorialFinished) {
+				GM.skipPressed = true;
+				GM.tutorialRetry = true;
+			} else {
+				EndMain();
+			}
 		}
 		UpdateButtonStates();
 	}
@@ -312,17 +317,6 @@ public class Tame : ControllableGenericBase
 		}//end if 
 	}
 
-	private void GamePadListenerEnd(GamePadDevice device) {
-		if(device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]) {
-			NextTapped = true;
-		}
-		if(device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			GM.skipPressed = true;
-			GM.tutorialRetry = true;
-		}
-		UpdateButtonStates();
-	}
-
 	private IEnumerator EndTutorial()
 	{
 		bool Win = false;
@@ -353,7 +347,7 @@ public class Tame : ControllableGenericBase
 		EndText = EndText.Replace("(MONDO)", Mondo);	
 		
 		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);		
-		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListenerEnd);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
 		timeManager.PauseTime(1.0f);
 
 		InitNext();
@@ -382,7 +376,7 @@ public class Tame : ControllableGenericBase
 		StopRiderPage();
 		
 		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListenerEnd);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
 		timeManager.UnpauseTime(1.0f);
 		RemoveAll();
 	}

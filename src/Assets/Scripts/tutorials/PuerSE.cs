@@ -268,7 +268,11 @@ public class PuerSE : ControllableGenericBase {
 		}
 		
 		if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			EndMain();
+			if (MainTutorialFinished) {
+				GM.tutorialRetry = true;
+			} else {
+				EndMain();
+			}
 		}
 		
 		UpdateButtonStates();
@@ -375,18 +379,6 @@ public class PuerSE : ControllableGenericBase {
 		}
 	}
 
-	private void GamePadListenerEnd(GamePadDevice device) {
-		if (device.IsButtonDown(GamePadButton.Button_A) && !LastButtonState[GamePadButton.Button_A]) {
-			NextTapped = true;
-		}
-		
-		if (device.IsButtonDown(GamePadButton.Button_B) && !LastButtonState[GamePadButton.Button_B]) {
-			GM.tutorialRetry = true;
-		}
-		
-		UpdateButtonStates();
-	}
-
 	IEnumerator EndTutorial() {
 		
 		bool Win = false;
@@ -421,7 +413,7 @@ public class PuerSE : ControllableGenericBase {
 		EndText = EndText.Replace("(MONDO)", Mondo);
 		
 		Messenger<TouchInformation>.AddListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListenerEnd);
+		Messenger<GamePadDevice>.AddListener("GamePadListener", GamePadListener);
 			
 		timeManager.PauseTime(1);
 		
@@ -450,7 +442,7 @@ public class PuerSE : ControllableGenericBase {
 		StopRiderPage();
 		
 		Messenger<TouchInformation>.RemoveListener("TouchTap", TouchTapEnd);
-		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListenerEnd);
+		Messenger<GamePadDevice>.RemoveListener("GamePadListener", GamePadListener);
 		
 		timeManager.UnpauseTime(1);
 
