@@ -1209,6 +1209,7 @@ public class Puer : ControllableGenericBase
 		if(GC.IsRegistered("Skip"))
 			if(GC.CheckForTap("Skip",(int)ti.Position.x,(int)ti.Position.y)) 
 			{
+				StopCoroutine("MainTutorial");
 				EndMain();
 			}	
 	}
@@ -1224,7 +1225,10 @@ public class Puer : ControllableGenericBase
             if (EndScreen)
                 GM.tutorialRetry = true;
             else
+            {
+                StopCoroutine("MainTutorial");
                 EndMain();
+            }
         }
 
         UpdateButtonStates();
@@ -1544,7 +1548,6 @@ public class Puer : ControllableGenericBase
 
 	void EndMain()
 	{
-		StopCoroutine("MainTutorial");
 		
 		StopRiderPage();
 		
